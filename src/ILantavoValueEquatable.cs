@@ -1,0 +1,10 @@
+namespace De.Lantavo.Common.Model
+{
+    /// <summary>
+    /// ignoreId lets two objects match even when their identifiers differ.
+    /// </summary>
+    public interface ILantavoValueEquatable<in T>
+    {
+        bool ValueEquals(T other, bool ignoreId);
+    }
+}
