@@ -13,7 +13,7 @@ namespace De.Lantavo.Common.Model
     /// Type of the collection elements
     /// </typeparam>
     [CollectionDataContract]
-    public class TrackableCollection<T> : ObservableCollection<T>
+    public class LantavoTrackableCollection<T> : ObservableCollection<T>
     {
         #region [Operations]
 

@@ -7,7 +7,7 @@ namespace De.Lantavo.Common.Model
     /// <summary>
     /// Provides some methods for comparison or support them.
     /// </summary>
-    public static class EqualityTools
+    public static class LantavoEqualityTools
     {
         /// <summary>
         /// Returns whether two binary values are equal
