@@ -1,0 +1,547 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Text;
+using De.Lantavo.Common.Model;
+using Xunit;
+
+namespace De.Lantavo.Common.Model.Tests
+{
+    public class ChecksSettingsTests
+    {
+        #region B10 simple checks
+
+        [Fact]
+        public void B10_ReportsAClippedPage()
+        {
+            var check = LantavoSimpleCheckFactory.CreateSimpleCheckPageClipping();
+            var checks = new LantavoSimpleCheckCollection("Area 1") { check };
+            check.Enabled = true;
+            check.Data = new LantavoMillimeterBorderPlain { Left = 5, Top = 0, Right = -2, Bottom = 1 };
+            check.Function = border => border.AreAllNullOrPositive ? LantavoSimpleCheckResult.Ok : LantavoSimpleCheckResult.Failed;
+
+            check.Update();
+
+            Assert.Equal(LantavoSimpleCheckResult.Error, check.Result);
+            Assert.Equal("Error: Area 1: Page clipping-" + check.Data, check.ResultString);
+            Assert.True(check.HasResultInformation);
+            Assert.Equal("_JobValidation_PageClipping_Error", check.ResultInformation.LocalizationKey);
+            Assert.Equal(LantavoSimpleCheckResult.Error, checks.Result);
+            Assert.Same(check, checks.GetValue(typeof(LantavoSimpleCheckPageClipping)));
+            Assert.Same(checks, check.Parent);
+
+            check.Enabled = false;
+
+            Assert.Equal(LantavoSimpleCheckResult.Ok, check.Result);
+            Assert.Equal("OK: Area 1: Page clipping", check.ResultString);
+            Assert.False(check.HasResultInformation);
+            Assert.Equal(LantavoSimpleCheckResult.Ok, checks.Result);
+        }
+
+        [Fact]
+        public void B10_IgnoredWarningBecomesInfo()
+        {
+            var check = LantavoSimpleCheckFactory.CreateSimpleCheckMissingFonts();
+            new LantavoSimpleCheckCollection("Page 1") { check };
+            check.Enabled = true;
+            check.ResultBase = LantavoSimpleCheckResult.Warning;
+
+            Assert.True(check.CanIgnoreWarning);
+            Assert.Equal("Warning: Page 1: Missing fonts- - ", check.ResultString);
+            Assert.Equal("_JobValidation_MissingFonts_Warning", check.ResultInformation.LocalizationKey);
+
+            check.IgnoreWarning = true;
+
+            Assert.Equal(LantavoSimpleCheckResult.Info, check.Result);
+            Assert.Equal("Ignored: Page 1: Missing fonts", check.ResultString);
+            Assert.Null(check.ResultInformation);
+        }
+
+        [Fact]
+        public void B10_ChildListsRollUpToTheMostSevereResult()
+        {
+            var fileChecks = new LantavoSimpleCheckCollection("File 1");
+            var pageChecks = new LantavoSimpleCheckCollection("Page 1") { LantavoSimpleCheckFactory.CreateSimpleCheckMissingFonts() };
+            var areaChecks = new LantavoSimpleCheckCollection("Area 1") { LantavoSimpleCheckFactory.CreateSimpleCheckImageClipping(), LantavoSimpleCheckFactory.CreateSimpleCheckMediaFixed() };
+            Assert.True(fileChecks.TryAddChildList(pageChecks));
+            Assert.True(pageChecks.TryAddChildList(areaChecks));
+            Assert.False(pageChecks.TryAddChildList(areaChecks));
+            foreach (var check in fileChecks)
+                check.Enabled = true;
+
+            areaChecks.GetValue(typeof(LantavoSimpleCheckMediaFixed)).ResultBase = LantavoSimpleCheckResult.Info;
+            pageChecks.GetValue(typeof(LantavoSimpleCheckMissingFonts)).ResultBase = LantavoSimpleCheckResult.Warning;
+
+            Assert.Equal(3, fileChecks.Count());
+            Assert.Null(fileChecks.GetValue(typeof(LantavoSimpleCheckMissingFonts)));
+            Assert.Equal(LantavoSimpleCheckResult.Warning, fileChecks.Result);
+
+            Assert.True(pageChecks.RemoveChildList(areaChecks));
+            pageChecks.GetValue(typeof(LantavoSimpleCheckMissingFonts)).ResultBase = LantavoSimpleCheckResult.Ok;
+
+            Assert.Equal(LantavoSimpleCheckResult.Ok, fileChecks.Result);
+            Assert.Equal("OK: Page 1: Missing fonts", fileChecks.ResultString);
+        }
+
+        #endregion
+
+        #region C5 preferences
+
+        [Fact]
+        public void C5_FiltersEnabledChecksByPreferences()
+        {
+            var preferences = new LantavoPreferenceCollection();
+            var checks = new LantavoSimpleCheckCollection("Area 1");
+            var enabledChecks = new LantavoEnabledSimpleCheckCollection(checks, preferences, true);
+            var switchedOff = new List<bool>();
+            preferences.Add(LantavoPreferenceFactory.CreateSimpleCheckClippingInPrinterMarginsPreference(true, null));
+            preferences.Add(LantavoPreferenceFactory.CreateSimpleCheckImageClippingPreference(false, switchedOff.Add));
+            preferences.Add(LantavoPreferenceFactory.CreateSimpleCheckPageClippingPreference(true, null));
+            preferences.Add(LantavoPreferenceFactory.CreateSimpleCheckPaperTypeNotLoadedPreference(true, null));
+            preferences.Add(LantavoPreferenceFactory.CreateSimpleCheckPaperRollSheetSizeNotLoadedPreference(true, null));
+            preferences.Add(LantavoPreferenceFactory.CreateSimpleCheckMissingFontsPreference(true, null));
+            preferences.Add(LantavoPreferenceFactory.CreateSimpleCheckMediaFixedPreference(true, null));
+            var imageClipping = LantavoSimpleCheckFactory.CreateSimpleCheckImageClipping();
+            var pageClipping = LantavoSimpleCheckFactory.CreateSimpleCheckPageClipping();
+            var mediaFixed = LantavoSimpleCheckFactory.CreateSimpleCheckMediaFixed();
+            checks.Add(imageClipping);
+            checks.Add(pageClipping);
+            checks.Add(mediaFixed);
+
+            imageClipping.ResultBase = LantavoSimpleCheckResult.Failed;
+            pageClipping.ResultBase = LantavoSimpleCheckResult.Ok;
+            mediaFixed.ResultBase = LantavoSimpleCheckResult.Info;
+
+            var pageClippingPreference = preferences.GetValue(typeof(LantavoSimpleCheckPageClipping));
+            Assert.Equal("Page clipping", pageClippingPreference.DisplayName);
+            Assert.Equal("_JobValidationPreference_PageClipping_Name", pageClippingPreference.LocalizationKey);
+            Assert.Equal("Page clipping (LantavoSimpleCheckPageClipping) is enabled", pageClippingPreference.ResultString);
+            Assert.True(preferences.AnyActive);
+            Assert.False(imageClipping.Enabled);
+            Assert.Equal(new LantavoSimpleCheckBase[] { mediaFixed }, enabledChecks);
+            Assert.Equal(LantavoSimpleCheckResult.Info, enabledChecks.Result);
+            Assert.Equal("Ignored: Area 1: Media fixed", enabledChecks.ResultString);
+
+            preferences.GetValue(typeof(LantavoSimpleCheckImageClipping)).Enabled = true;
+            Assert.Equal(new[] { true }, switchedOff);
+        }
+
+        #endregion
+
+        #region B12 fonts
+
+        [Theory]
+        [InlineData("ADOBE#Arial,Bold Italic", "ADOBE#Arial", "Bold\tItalic\tNormal")]
+        [InlineData("Arial,Italic Bold", "Arial", "Bold\tItalic\tNormal")]
+        [InlineData("Arial", "Arial", "Normal\tNormal\tNormal")]
+        [InlineData("A,B,C", "A,B,C", "Normal\tNormal\tNormal")]
+        public void B12_ParsesFontStrings(string value, string name, string properties)
+        {
+            var result = LantavoFontEntry.ParseFontString(value);
+
+            Assert.True(result.Item1);
+            Assert.Equal(name, result.Item2);
+            Assert.Equal(properties, result.Item3);
+        }
+
+        [Fact]
+        public void B12_FindsIdenticalFonts()
+        {
+            var parsed = LantavoFontEntry.ParseFontString("ADOBE#Arial,Medium");
+            var entry = new LantavoFontEntry
+            {
+                Name = parsed.Item2,
+                FontProperties = LantavoFontEntry.ParseFontProperty("Bold") + LantavoFontEntry.FONT_PROPERTIES_DELIMITER + parsed.Item3
+            };
+
+            Assert.True(LantavoFontEntry.IsFontIdentical(entry, "arial", "medium\tnormal\tnormal"));
+            Assert.True(LantavoFontEntry.IsFontIdentical(entry, "Arial", LantavoFontEntry.ParseFontProperty("Bold")));
+            Assert.False(LantavoFontEntry.IsFontIdentical(entry, "Arial", LantavoFontEntry.ParseFontProperty("Italic")));
+            Assert.False(LantavoFontEntry.IsFontIdentical(entry, "ADOBE", parsed.Item3));
+        }
+
+        #endregion
+
+        #region B13 HPGL
+
+        [Fact]
+        public void B13_ValidatesComparesAndAppliesHpglSettings()
+        {
+            var preset = new LantavoHpglPreset();
+            preset.Setting.Merge = true;
+            preset.Setting.HpglPens.Add(new LantavoHpglPen { PenNumber = 2, Width = 0.35, Color = new LantavoRgbColorValue(0, 0, 255) });
+            preset.Setting.HpglPens.Add(new LantavoHpglPen { PenNumber = 1, Width = 0.5, Color = new LantavoRgbColorValue(255, 0, 0) });
+            var copy = new LantavoHpglSetting();
+            copy.CopyContentFrom(preset.Setting);
+
+            Assert.True(preset.Setting.IsValid());
+            Assert.True(copy.ContentEquals(preset.Setting));
+            Assert.False(copy.ValueEquals(preset.Setting, false));
+            Assert.True(copy.HpglPens[1].CompareWith(copy.HpglPens[0]) < 0);
+
+            copy.HpglPens[0].Width = -1;
+            Assert.False(copy.IsValid());
+            Assert.False(copy.ContentEquals(preset.Setting));
+
+            var unitary = LantavoUnitaryHpglSetting.CreateNonUnitary();
+            Assert.True(unitary.AnythingNonUnitary());
+            preset.ApplySettingTo(unitary);
+
+            Assert.False(unitary.AnythingNonUnitary());
+            Assert.True(unitary.HasSameContent(preset.Setting));
+            Assert.True(unitary.HpglSetting().ContentEquals(preset.Setting));
+        }
+
+        [Theory]
+        [InlineData(0, 0.0, true)]
+        [InlineData(255, 1.0, true)]
+        [InlineData(256, 1.0, false)]
+        [InlineData(-1, 1.0, false)]
+        [InlineData(3, -0.1, false)]
+        public void B13_PenRanges(short penNumber, double width, bool valid)
+        {
+            var pen = new LantavoHpglPen { PenNumber = penNumber, Width = width, Color = new LantavoRgbColorValue(1, 2, 3) };
+
+            Assert.Equal(valid, pen.IsValid());
+        }
+
+        #endregion
+
+        #region B11 labels and stamps
+
+        [Fact]
+        public void B11_ComparesAndCopiesStampsAndTechnicalLabels()
+        {
+            var preset = new LantavoStampPreset { DisplayName = "Draft" };
+            Assert.False(preset.Setting.HasContent);
+            preset.Setting.TextContent = "DRAFT";
+            preset.Setting.Border.Left = 3;
+            var copy = new LantavoStampPreset { DisplayName = "Other name" };
+
+            Assert.True(copy.CopyContentFrom(preset, true));
+
+            Assert.True(copy.Setting.HasContent);
+            Assert.Equal(3, copy.Setting.Border.Left);
+            Assert.True(copy.ContentEquals(preset));
+            copy.Setting.TextContent = "draft";
+            Assert.True(copy.ContentEquals(preset));
+            Assert.False(copy.Setting.ValueEquals(preset.Setting, true));
+
+            var completed = 0;
+            var stamp = new LantavoStampSetting();
+            stamp.ComplexUpdateOccurred += (sender, e) => completed++;
+            stamp.UpdateComplexFrom(preset.Setting);
+            Assert.Equal(1, completed);
+            Assert.True(stamp.ValueEquals(preset.Setting, true));
+
+            var label = new LantavoTechnicalLabel { LabelFields = LantavoTechnicalLabelFields.None, Position = (LantavoLabelPosition)1 };
+            var other = new LantavoTechnicalLabel(label) { Position = (LantavoLabelPosition)2 };
+            Assert.True(label.ContentEquals(other));
+            Assert.False(label.ValueEquals(other, false));
+            label.LabelFields = (LantavoTechnicalLabelFields)1;
+            other.CopyContentFrom(label);
+            Assert.True(label.ValueEquals(other, false));
+            other.Position = (LantavoLabelPosition)2;
+            Assert.False(label.ContentEquals(other));
+        }
+
+        #endregion
+
+        #region B14 preview requests
+
+        [Fact]
+        public void B14_AdjustsTheStampForPreview()
+        {
+            var stamp = new LantavoStampSetting { ImagePath = "logos\\lantavo.png", ScaleWithImage = true };
+            var container = new LantavoTilePreviewFilterContainer(null, null, "scanner.icc", stamp, null, null, 0.5, default(LantavoRotation), new LantavoMillimeterRectangle(0, 0, 210, 297), default(LantavoColorMode), new LantavoJobFile());
+
+            var adjusted = container.AdjustStampForPreview(new TestStampPresetProvider());
+            var unresolved = container.AdjustStampForPreview(null);
+
+            Assert.Equal("C:\\Stamps\\logos\\lantavo.png", adjusted.ImagePath);
+            Assert.False(adjusted.ScaleWithImage);
+            Assert.True(adjusted.ScalePositionWithImage);
+            Assert.Equal("logos\\lantavo.png", unresolved.ImagePath);
+            Assert.Same(stamp, container.StampSetting);
+            Assert.Equal("logos\\lantavo.png", stamp.ImagePath);
+            Assert.True(stamp.ScaleWithImage);
+            Assert.Throws<ArgumentNullException>(() => new LantavoTilePreviewFilterContainer(null, null, null, stamp, null, null, 1, default(LantavoRotation), null, default(LantavoColorMode), new LantavoJobFile()));
+
+            var tile = new De.Lantavo.GraphicsEngine.LantavoGffPreviewTile(new LantavoPixelRectangle(0, 0, 256, 256), 0.5, "tile_0_0", "png");
+            var tileWithCallback = new LantavoGffPreviewTileWithCallback(tile, (path, ok) => { });
+            Assert.Equal("tile_0_0.png", tileWithCallback.GffPreviewTile.OutputFileName);
+            Assert.Throws<ArgumentException>(() => new De.Lantavo.GraphicsEngine.LantavoGffPreviewTile(new LantavoPixelRectangle(0, 0, 1, 1), 0, "tile", "png"));
+        }
+
+        private class TestStampPresetProvider : TestListEntryProvider<LantavoStampPreset>, ILantavoStampPresetProvider
+        {
+            public string ResolveImagePath(string imageSubpathName)
+            {
+                return "C:\\Stamps\\" + imageSubpathName;
+            }
+        }
+
+        #endregion
+
+        #region C10 email print
+
+        [Fact]
+        public void C10_KeepsEmailPrintSettings()
+        {
+            var setting = new LantavoEmailPrintSetting();
+
+            Assert.Equal(LantavoEmailSendServerType.POP, setting.ServerType);
+            Assert.Equal(110, setting.PortNumber);
+            Assert.Equal(string.Empty, setting.InboxFolder);
+            Assert.Equal(3, setting.PollingInterval);
+            Assert.Equal("Pages", setting.EmailSendCustomKeywordDictionary[LantavoEmailSendCustomKeyword.Pages].Value);
+            Assert.False(setting.IsValid());
+
+            setting.ServerName = "mail.example.com";
+            setting.UserName = "printer";
+            setting.EmailAddress = "printer@example.com";
+            Assert.True(setting.IsValid());
+
+            setting.ServerType = LantavoEmailSendServerType.IMAP;
+            setting.ConnectionSecurityType = LantavoEmailSendConnectionSecurityType.SSL;
+            setting.PortNumber = LantavoEmailPrintSetting.GetDefaultPort(setting.ServerType, setting.ConnectionSecurityType);
+            Assert.Equal(993, setting.PortNumber);
+            Assert.False(setting.IsValid());
+            setting.InboxFolder = LantavoEmailPrintSetting.GetDefaultInboxFolder(setting.ServerType);
+            setting.Password = "s3cret";
+            Assert.True(setting.IsValid());
+
+            var serializer = new DataContractSerializer(typeof(LantavoEmailPrintSetting));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, setting);
+            var xml = Encoding.UTF8.GetString(stream.ToArray());
+            stream.Position = 0;
+            var readBack = (LantavoEmailPrintSetting)serializer.ReadObject(stream);
+
+            Assert.DoesNotContain("s3cret", xml);
+            Assert.Equal("s3cret", readBack.Password);
+            Assert.True(readBack.ContentEquals(setting));
+            var copy = new LantavoEmailPrintSetting();
+            copy.CopyContent(setting);
+            Assert.True(copy.ValueEquals(setting, false));
+        }
+
+        [Theory]
+        [InlineData(LantavoEmailSendServerType.POP, LantavoEmailSendConnectionSecurityType.STARTTLS, 110)]
+        [InlineData(LantavoEmailSendServerType.POP, LantavoEmailSendConnectionSecurityType.SSL, 995)]
+        [InlineData(LantavoEmailSendServerType.IMAP, LantavoEmailSendConnectionSecurityType.None, 143)]
+        [InlineData(LantavoEmailSendServerType.IMAP, LantavoEmailSendConnectionSecurityType.Invalid, LantavoEmailPrintSetting.INVALID_PORT)]
+        [InlineData(LantavoEmailSendServerType.None, LantavoEmailSendConnectionSecurityType.None, LantavoEmailPrintSetting.INVALID_PORT)]
+        public void C10_DefaultPorts(LantavoEmailSendServerType serverType, LantavoEmailSendConnectionSecurityType security, int port)
+        {
+            Assert.Equal(port, LantavoEmailPrintSetting.GetDefaultPort(serverType, security));
+        }
+
+        #endregion
+
+        #region C11 hot folder
+
+        [Fact]
+        public void C11_KeepsHotFolderSettings()
+        {
+            var preset = new LantavoHotFolderPreset();
+            var setting = preset.Setting;
+            Assert.False(setting.IsValid());
+            setting.Folder = "\\\\server\\scans";
+            setting.Username = "scanner";
+            setting.Password = "pa55";
+            Assert.True(setting.IsValid());
+
+            var serializer = new DataContractSerializer(typeof(LantavoHotFolderSetting));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, setting);
+            var xml = Encoding.UTF8.GetString(stream.ToArray());
+            stream.Position = 0;
+            var readBack = (LantavoHotFolderSetting)serializer.ReadObject(stream);
+
+            Assert.DoesNotContain("pa55", xml);
+            Assert.Equal("pa55", readBack.Password);
+            var copy = new LantavoHotFolderSetting();
+            copy.CopyContent(setting);
+            Assert.True(copy.ContentEquals(setting));
+            copy.Password = "other";
+            Assert.False(copy.ContentEquals(setting));
+        }
+
+        #endregion
+
+        #region C13 multi-selection settings
+
+        [Fact]
+        public void C13_MarksMixedValuesOfASelection()
+        {
+            var first = new LantavoJobArea { HpglSetting = new LantavoHpglSetting() };
+            var second = new LantavoJobArea { HpglSetting = new LantavoHpglSetting { Merge = true } };
+            var areas = new[] { first, second };
+            foreach (var area in areas)
+            {
+                area.PrintSetting.NestingDistance = 5;
+                area.PrintSetting.MaximumCount = 2;
+                area.PanelSetting.HorizontalPanelMode = LantavoPanelMode.SpecifyHorizontalCount;
+                area.PanelSetting.HorizontalOverlap = 10;
+                area.PlacementSetting.PlacementMode = LantavoPlacementMode.Roll;
+                area.PlacementSetting.DoCropOnPrinterMargins = true;
+            }
+            first.PrintSetting.NestingMode = LantavoNestMode.Nest2Up;
+            second.PrintSetting.NestingMode = LantavoNestMode.Off;
+            first.PanelSetting.HorizontalCount = 2;
+            second.PanelSetting.HorizontalCount = 3;
+            first.PlacementSetting.AnchorRoll = LantavoAnchorRoll.Inside;
+            second.PlacementSetting.AnchorRoll = LantavoAnchorRoll.Outside;
+
+            var print = areas.CalculateUnitaryPrintSetting();
+            var panel = LantavoJobItemHelperStatic.CalculateUnitaryPanelSetting(areas);
+            var placement = LantavoJobItemHelperStatic.CalculateUnitaryPlacementSettingForUpdate(areas);
+            var hpgl = LantavoJobItemHelperStatic.CalculateUnitaryHpglSetting(areas);
+
+            Assert.Equal(LantavoNestMode.NestNone, print.NestingMode);
+            Assert.Equal(5, print.NestingDistance);
+            Assert.Null(print.PrintSetting());
+            Assert.Equal(LantavoUnitaryPanelSetting.NonUnitaryHorizontalCount, panel.HorizontalCount);
+            Assert.Equal(10, panel.HorizontalOverlap);
+            Assert.Null(panel.PanelSetting());
+            Assert.Equal(LantavoAnchorRoll.NonUnitary, placement.AnchorRoll);
+            Assert.Equal(true, placement.DoCropOnPrinterMargins);
+            Assert.Null(placement.PlacementSetting());
+            Assert.Null(hpgl.Merge);
+            Assert.Equal(LantavoHpglLineRasterMode.Auto, hpgl.LineRasterMode);
+            Assert.Null(hpgl.HpglSetting());
+
+            second.PrintSetting.NestingMode = LantavoNestMode.Nest2Up;
+            second.PanelSetting.HorizontalCount = 2;
+            second.PlacementSetting.AnchorRoll = LantavoAnchorRoll.Inside;
+            second.HpglSetting.Merge = false;
+
+            print = areas.CalculateUnitaryPrintSetting();
+            Assert.False(print.AnythingNonUnitary());
+            Assert.Equal(true, new LantavoUnitaryPrintSetting(print).DoTwoUpPrinting);
+            Assert.Equal(2, print.PrintSetting().EffectiveMaximumCount);
+            Assert.Equal(2, LantavoJobItemHelperStatic.CalculateUnitaryPanelSetting(areas).PanelSetting().HorizontalCount);
+            Assert.True(LantavoJobItemHelperStatic.CalculateUnitaryPlacementSettingForUpdate(areas).HasSameContent(first.PlacementSetting));
+            Assert.True(LantavoJobItemHelperStatic.CalculateUnitaryHpglSetting(areas).HpglSetting().ContentEquals(first.HpglSetting));
+        }
+
+        [Theory]
+        [InlineData(LantavoNestMode.Off, 3, 0)]
+        [InlineData(LantavoNestMode.WithoutNesting, 0, 0)]
+        [InlineData(LantavoNestMode.Nest2Up, 0, int.MaxValue)]
+        [InlineData(LantavoNestMode.Nest2Up, 3, 3)]
+        public void C13_EffectiveMaximumCountFollowsNesting(LantavoNestMode mode, int maximumCount, int effective)
+        {
+            var printSetting = new LantavoPrintSetting { NestingMode = mode, MaximumCount = maximumCount };
+
+            Assert.Equal(effective, printSetting.EffectiveMaximumCount);
+        }
+
+        [Fact]
+        public void C13_FinishingResolvesItsFoldingOnce()
+        {
+            var foldings = new CountingFoldingPresetProvider();
+            var providers = new LantavoProviders { FoldingPresetProvider = foldings };
+            var foldingChanges = 0;
+
+            var finishing = new LantavoFinishing(7, LantavoExitTrayLocation.MainStacker, providers);
+            finishing.PropertyChanged += (sender, e) => { if (e.PropertyName == LantavoFinishing.FoldingPropertyName) foldingChanges++; };
+            finishing.FoldingId = 8;
+
+            Assert.Equal(2, foldings.Lookups);
+            Assert.Equal(1, foldingChanges);
+            Assert.Equal(8, finishing.Folding.Id);
+            Assert.Equal(LantavoFinishing.NonUnitaryFoldingId, LantavoFinishing.CreateNonUnitary(providers).FoldingId);
+        }
+
+        /// <summary>
+        /// Hands out a new copy of a folding preset on each lookup, as the provider contract says.
+        /// </summary>
+        private class CountingFoldingPresetProvider : TestListEntryProvider<LantavoFoldingPreset>, ILantavoListEntryProvider<LantavoFoldingPreset>
+        {
+            public int Lookups { get; private set; }
+
+            public new LantavoFoldingPreset FindActiveListEntryById(int id)
+            {
+                Lookups++;
+                return new LantavoFoldingPreset { Id = id, IsActive = true };
+            }
+        }
+
+        #endregion
+
+        #region C16 setup strings
+
+        [Fact]
+        public void C16_ParsesSetupStrings()
+        {
+            var data = new LantavoSetupStringData();
+            data.ParseParameter("/Color = red /File=\"C:\\a b\\c.pdf\" /A=\"x\"y -- comment /Ignored=1");
+
+            var path = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllLines(path, new[] { "/COPIES=2", "/color=blue /Empty=" });
+                data.ParseFile(path);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+
+            // "A" is rejected (text after the closing quote), "Ignored" is in the comment, and
+            // "color" from the file overwrites "Color".
+            Assert.Equal(4, data.Count());
+            Assert.Equal("blue", data.GetValue("COLOR"));
+            Assert.Equal("C:\\a b\\c.pdf", data.GetValue("file"));
+            Assert.True(data.TryGetValue("Copies", out var copies));
+            Assert.Equal("2", copies);
+            Assert.True(data.ContainsKey("empty"));
+            Assert.False(data.ContainsKey("A"));
+            Assert.False(data.TryGetValue("Ignored", out var ignored));
+            Assert.Equal(string.Empty, ignored);
+        }
+
+        #endregion
+
+        #region C15 cost tracking
+
+        [Fact]
+        public void C15_MergesCostTrackingData()
+        {
+            var cyan = (LantavoColorantColor)1;
+            var magenta = (LantavoColorantColor)2;
+            var yellow = (LantavoColorantColor)3;
+            var current = new LantavoCostTrackingData { Id = 7, Coverage = 0.1 };
+            current.PlaneCoverages.Add(new LantavoPlaneCoverage { PlaneColor = cyan, Coverage = 0.2 });
+            current.PlaneCoverages.Add(new LantavoPlaneCoverage { PlaneColor = magenta, Coverage = 0.3 });
+            var kept = current.PlaneCoverages[1];
+            var printed = new DateTime(2026, 1, 2);
+            var update = new LantavoCostTrackingData { Id = 9, Coverage = 0.5, NonwhiteCoverage = 0.4, RollWidth = 0.9, RollHeight = 1.2, LastPrintedAt = printed };
+            update.PlaneCoverages.Add(new LantavoPlaneCoverage { PlaneColor = magenta, Coverage = 0.6 });
+            update.PlaneCoverages.Add(new LantavoPlaneCoverage { PlaneColor = yellow, Coverage = 0.7 });
+
+            current.Merge(update);
+
+            Assert.Equal(7, current.Id);
+            Assert.Equal(0.5, current.Coverage);
+            Assert.Equal(0.4, current.NonwhiteCoverage);
+            Assert.Equal(0.9, current.RollWidth);
+            Assert.Equal(1.2, current.RollHeight);
+            Assert.Equal(printed, current.LastPrintedAt);
+            // Cyan is gone, magenta keeps its object with the new coverage, yellow is a new object
+            // that belongs to current, not to update.
+            Assert.Equal(new[] { magenta, yellow }, current.PlaneCoverages.Select(x => x.PlaneColor));
+            Assert.Same(kept, current.PlaneCoverages[0]);
+            Assert.Equal(0.6, kept.Coverage);
+            Assert.Equal(0.7, current.PlaneCoverages[1].Coverage);
+            Assert.Same(current, current.PlaneCoverages[1].CostTrackingData);
+            Assert.Same(update, update.PlaneCoverages[1].CostTrackingData);
+        }
+
+        #endregion
+    }
+}
