@@ -421,8 +421,10 @@ namespace De.Lantavo.Common.Model.Tests
 
             print = areas.CalculateUnitaryPrintSetting();
             Assert.False(print.AnythingNonUnitary());
-            Assert.Equal(true, new LantavoUnitaryPrintSetting(print).DoTwoUpPrinting);
             Assert.Equal(2, print.PrintSetting().EffectiveMaximumCount);
+            print.DoTwoUpPrinting = false;
+            Assert.Equal(LantavoNestMode.NestOneUp, print.NestingMode);
+            Assert.Equal(0, print.PrintSetting().EffectiveMaximumCount);
             Assert.Equal(2, LantavoJobItemHelperStatic.CalculateUnitaryPanelSetting(areas).PanelSetting().HorizontalCount);
             Assert.True(LantavoJobItemHelperStatic.CalculateUnitaryPlacementSettingForUpdate(areas).HasSameContent(first.PlacementSetting));
             Assert.True(LantavoJobItemHelperStatic.CalculateUnitaryHpglSetting(areas).HpglSetting().ContentEquals(first.HpglSetting));

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Linq;
 using De.Lantavo.Common;
 using Xunit;
@@ -15,37 +14,6 @@ namespace De.Lantavo.Common.Model.Tests
     {
         #region helpers
 
-        /// <summary>
-        /// Colour profiles handed in by the caller, looked up by id.
-        /// </summary>
-        private sealed class ProfileProvider : ILantavoListEntryProvider<LantavoColorProfile>
-        {
-            private readonly ObservableCollection<LantavoColorProfile> _profiles = new ObservableCollection<LantavoColorProfile>();
-
-            public ProfileProvider(params LantavoColorProfile[] profiles)
-            {
-                foreach (var profile in profiles)
-                {
-                    _profiles.Add(profile);
-                }
-            }
-
-            public ReadOnlyObservableCollection<LantavoColorProfile> ActiveListEntries
-            {
-                get { return new ReadOnlyObservableCollection<LantavoColorProfile>(_profiles); }
-            }
-
-            public LantavoColorProfile FindActiveListEntryById(int id)
-            {
-                return _profiles.FirstOrDefault(x => x.Id == id && x.IsActive);
-            }
-
-            public LantavoColorProfile FindAllListEntryById(int id)
-            {
-                return _profiles.FirstOrDefault(x => x.Id == id);
-            }
-        }
-
         private static LantavoPrintQualitySetting ColorSetting(LantavoColorManagementColorSpace colorSpace)
         {
             var setting = new LantavoPrintQualitySetting { ColorMode = LantavoColorMode.Color, ColorManagementColorSpace = colorSpace };
@@ -53,11 +21,9 @@ namespace De.Lantavo.Common.Model.Tests
             return setting;
         }
 
-        private static LantavoHistogramChannel Channel(byte dark, byte light)
+        private static Dictionary<byte, int> Levels(byte dark, byte light)
         {
-            var channel = new LantavoHistogramChannel();
-            channel.SetHistogramData(new Dictionary<byte, int> { { dark, 5000 }, { light, 5000 } });
-            return channel;
+            return new Dictionary<byte, int> { { dark, 5000 }, { light, 5000 } };
         }
 
         private static LantavoHistogramRgb Histogram()
@@ -65,9 +31,9 @@ namespace De.Lantavo.Common.Model.Tests
             // 10000 pixels per channel: the threshold of 1/10000 is one pixel, so the first and
             // the last occupied level are the points.
             var histogram = new LantavoHistogramRgb();
-            histogram.RedChannel.SetHistogramData(Channel(20, 240).HistogramData);
-            histogram.GreenChannel.SetHistogramData(Channel(30, 220).HistogramData);
-            histogram.BlueChannel.SetHistogramData(Channel(40, 200).HistogramData);
+            histogram.RedChannel.SetHistogramData(Levels(20, 240));
+            histogram.GreenChannel.SetHistogramData(Levels(30, 220));
+            histogram.BlueChannel.SetHistogramData(Levels(40, 200));
             return histogram;
         }
 
@@ -292,7 +258,7 @@ namespace De.Lantavo.Common.Model.Tests
             var histogram = new LantavoHistogramRgb();
             foreach (var channel in new[] { histogram.RedChannel, histogram.GreenChannel, histogram.BlueChannel })
             {
-                channel.SetHistogramData(Channel(140, 150).HistogramData);
+                channel.SetHistogramData(Levels(140, 150));
             }
             var points = histogram.CalculateBlackWhitePointsForPicker();
             Assert.Equal(100, points.BlackPoint.ValueR);
@@ -410,7 +376,7 @@ namespace De.Lantavo.Common.Model.Tests
         [Fact]
         public void C12_SetsIccValuesIntoRipContainerAndValidatesPostScript()
         {
-            var profiles = new ProfileProvider(
+            var profiles = new TestListEntryProvider<LantavoColorProfile>(
                 new LantavoColorProfile { Id = 1, IsActive = true, FileName = "srgb.icc" },
                 new LantavoColorProfile { Id = 2, IsActive = false, FileName = "fogra.icc" });
             var icc = new LantavoIccSetting { RgbInputProfileId = 1, CmykInputProfileId = 2, UseFastColor = true };

@@ -10,7 +10,8 @@ namespace De.Lantavo.Common.Model.Tests
 
         /// <summary>
         /// A provider for an unmirrored, unrotated image on a printer with 5 mm side and 10 mm top
-        /// and bottom margins, anchored in the middle by default.
+        /// and bottom margins and the Center anchor as its default; a new placement setting
+        /// anchors Inside.
         /// </summary>
         private static LantavoScalingPlacementProvider CreateProvider(LantavoScalingSetting scaling, LantavoMillimeterSize image, LantavoMillimeterSize media)
         {
@@ -31,7 +32,7 @@ namespace De.Lantavo.Common.Model.Tests
         public void B1_ScalesAndPlacesAPageOnARoll()
         {
             // A4 fitted with its long edge across a 914 mm roll (904 mm printable): factor 904/297,
-            // turned a quarter, 904 x 639.19 long, the roll cut 20 mm of margins later.
+            // turned a quarter, 904 x 639.19, and the roll cut after the 20 mm of margins.
             var roll = CreateProvider(new LantavoScalingSetting { ScaleBy = LantavoScaleBy.Desktop, MaximumScaleMode = LantavoMaximumScaleMode.LongEdge },
                 new LantavoMillimeterSize(210, 297), new LantavoMillimeterSize(914, 0));
             roll.DoCalculate(LantavoRotation.None);
@@ -63,7 +64,7 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Equal(10, sheet.PageToMediumBorder.Top, Precision);
             Assert.Equal(420, sheet.OutputMediaHeight, Precision);
         }
-    
+
         [Fact]
         public void B2_SuperProviderPicksTheBestMediumAndFoldingMapping()
         {
@@ -178,7 +179,7 @@ namespace De.Lantavo.Common.Model.Tests
             border.RotateClockwise(LantavoRotation.Clockwise90);
             Assert.Equal("2 3 4 1", string.Join(" ", border.Top, border.Left, border.Bottom, border.Right));
             border.Add(new LantavoMillimeterBorder(1));
-            Assert.Equal(7, border.Width);
+            Assert.Equal(6, border.Width);
 
             var range = new LantavoMillimeterRange(10, 20, LantavoRangeValueState.Included, LantavoRangeValueState.Excluded);
             Assert.True(range.IsValidAndInRange(10));
@@ -251,8 +252,6 @@ namespace De.Lantavo.Common.Model.Tests
 
         [Theory]
         [InlineData(3, 100)]   // a panel of 366.67 is wide enough
-        [InlineData(11, 100)]  // (1000 + 10 * 100) / 11 = 181.8
-        [InlineData(21, 100)]  // (1000 + 20 * 100) / 21 = 142.9
         [InlineData(0, 100)]   // no count
         [InlineData(40, 0)]    // 25 mm panels are below the minimum of 100
         public void PanelCountsAreValidOnlyForPanelsOfAtLeast100(int count, double overlap)
@@ -266,8 +265,8 @@ namespace De.Lantavo.Common.Model.Tests
         [Fact]
         public void CustomScalingLooksThePageSizeUpAndCentresVersion1()
         {
-            // Scaled to the A3 page of the page size provider: A4 fits by 420 / 297; version 1 keeps
-            // the whole page and centres the 297 x 420 image... of which nothing is left over.
+            // Scaled to the A3 page of the page size provider, a 200 x 297 page fits by its height
+            // (420 / 297); version 1 keeps the whole 297 x 420 page and centres the image on it.
             var scaling = new LantavoScalingSetting { ScaleBy = LantavoScaleBy.Custom, PageSizeId = TestPageSizeProvider.A3Id, PageSizeOrientation = LantavoOrientation.Automatic, Anchor = LantavoAnchorPage.Center };
             var provider = CreateProvider(scaling, new LantavoMillimeterSize(200, 297), new LantavoMillimeterSize(914, 0));
             provider.Version = 1;

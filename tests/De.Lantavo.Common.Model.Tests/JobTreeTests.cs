@@ -116,6 +116,89 @@ namespace De.Lantavo.Common.Model.Tests
 
         #endregion
 
+        #region A5 serialization
+
+        [Fact]
+        public void A5_SerializesAJobItemAndRewiresItAfterReading()
+        {
+            var item = BuildTree(2, 1);
+            var serializer = new DataContractSerializer(typeof(LantavoJobItem));
+            LantavoJobItem read;
+            using (var stream = new MemoryStream())
+            {
+                serializer.WriteObject(stream, item);
+                stream.Position = 0;
+                read = (LantavoJobItem)serializer.ReadObject(stream);
+            }
+            read.InitializeManuallyRecursively();
+
+            Assert.True(read.ValueEquals(item, false));
+            var file = read.JobFiles[1];
+            var panel = file.JobPages[0].JobAreas[0].JobPanels[0];
+            Assert.Same(read, file.JobItem);
+            Assert.Same(panel, panel.JobObjects[0].JobPanel);
+            Assert.Equal(read.AllJobPages(), read.JobPages);
+
+            // The handlers work again: removing a file takes its pages out of the item's list.
+            read.JobFiles.RemoveAt(0);
+            Assert.Equal(1, read.ChildrenCount);
+            Assert.Equal(new[] { file.JobPages[0] }, read.JobPages);
+        }
+
+        #endregion
+
+        #region A9 statuses and actions
+
+        [Fact]
+        public void A9_AppliesStatusTransitionsAndActionRules()
+        {
+            var item = BuildTree(1, 2);
+            var objects = item.AllJobObjects().ToList();
+            objects[0].Status = LantavoProcessingStatuses.Opened;
+            objects[1].Status = LantavoProcessingStatuses.Done;
+
+            // Only the Opened object moves to Waiting.
+            Assert.Equal(1, item.SetStatusesWaitingFromOpened());
+            Assert.Equal(LantavoProcessingStatuses.Waiting | LantavoProcessingStatuses.Done, item.GetStatuses());
+            Assert.Equal(LantavoProcessingStatuses.Waiting, item.GetStatuses().DisplayStatus());
+            Assert.True(item.CanPutOnHold());
+            Assert.False(item.CanResume());
+
+            objects[0].Status = LantavoProcessingStatuses.OnHold;
+            Assert.False(item.CanPutOnHold());
+            Assert.True(item.CanResume());
+            Assert.False(item.CanDelete());
+            Assert.True(item.CanRemove());
+
+            objects[1].Status = LantavoProcessingStatuses.Opened;
+            Assert.False(item.CanResume());
+            Assert.False(item.CanRemove());
+            Assert.Equal(1, item.SetStatusesPausedFromOpened());
+            Assert.True(item.CanResume());
+
+            objects[1].WaitingReason = LantavoWaitingReasons.WaitingForConfirmation;
+            Assert.Equal(LantavoWaitingReasons.WaitingForConfirmation, item.GetWaitingReasons());
+
+            // A file whose preparation finished counts as prepared.
+            item.JobFiles[0].SetPreparationStatusFinished();
+            Assert.Equal(LantavoPreparationStatuses.FileFinished, item.PreparationStatus);
+            Assert.Equal(Tuple.Create(1, 1), item.PreparationCount);
+        }
+
+        [Theory]
+        [InlineData(LantavoProcessingStatuses.Opened | LantavoProcessingStatuses.Waiting, true)]
+        [InlineData(LantavoProcessingStatuses.JobNew | LantavoProcessingStatuses.DoNotPrint, true)]
+        [InlineData(LantavoProcessingStatuses.Paused | LantavoProcessingStatuses.Done, false)]
+        public void A9_MovesOnlyJobsNotYetPrinting(LantavoProcessingStatuses status, bool canMove)
+        {
+            var item = BuildTree(1, 1);
+            item.AllJobObjects().Single().Status = status;
+            var subset = new LantavoJobItemSubset(item);
+            Assert.Equal(canMove, subset.CanMove());
+        }
+
+        #endregion
+
         #region A16 progress counter
 
         [Fact]
