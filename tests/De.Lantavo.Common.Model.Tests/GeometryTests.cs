@@ -28,6 +28,27 @@ namespace De.Lantavo.Common.Model.Tests
             };
         }
 
+        /// <summary>
+        /// A super provider for a landscape A1 drawing (841 x 594, factor 1) with autorotation,
+        /// offered a 914 and a 610 mm roll on the printer of <see cref="CreateProvider"/>.
+        /// </summary>
+        private static LantavoScalingPlacementSuperProvider CreateSuperProvider(LantavoAutoRotation autorotation)
+        {
+            var super = new LantavoScalingPlacementSuperProvider(new TestPageSizeProvider(), LantavoReferenceRectangleSelector.Printable)
+            {
+                ScalingSetting = new LantavoScalingSetting(),
+                PlacementSetting = new LantavoPlacementSetting(),
+                OriginalSize = new LantavoMillimeterSize(841, 594),
+                CurrentRotation = LantavoRotation.AutoRotation,
+                CurrentAutorotation = autorotation,
+                CurrentMirroring = LantavoMirroring.Normal,
+                CurrentPrinterBorder = new LantavoMillimeterBorder(10, 5, 10, 5),
+                CurrentDefaultAnchorRoll = LantavoAnchorRoll.Center,
+            };
+            super.AddCurrentMediaSizes(new LantavoMillimeterSize(914, 0), new LantavoMillimeterSize(610, 0));
+            return super;
+        }
+
         [Fact]
         public void B1_ScalesAndPlacesAPageOnARoll()
         {
@@ -70,18 +91,7 @@ namespace De.Lantavo.Common.Model.Tests
         {
             // A landscape A1 (841 x 594) on a 610 and a 914 roll with autorotation: only turned does
             // it fit the 610 roll, and that result covers more of its medium than the 914 one.
-            var super = new LantavoScalingPlacementSuperProvider(new TestPageSizeProvider(), LantavoReferenceRectangleSelector.Printable)
-            {
-                ScalingSetting = new LantavoScalingSetting(),
-                PlacementSetting = new LantavoPlacementSetting(),
-                OriginalSize = new LantavoMillimeterSize(841, 594),
-                CurrentRotation = LantavoRotation.AutoRotation,
-                CurrentAutorotation = LantavoAutoRotation.AutorotationCommon,
-                CurrentMirroring = LantavoMirroring.Normal,
-                CurrentPrinterBorder = new LantavoMillimeterBorder(10, 5, 10, 5),
-                CurrentDefaultAnchorRoll = LantavoAnchorRoll.Center,
-            };
-            super.AddCurrentMediaSizes(new LantavoMillimeterSize(914, 0), new LantavoMillimeterSize(610, 0));
+            var super = CreateSuperProvider(LantavoAutoRotation.AutorotationCommon);
             super.DoCalculate(LantavoRotation.None);
 
             Assert.Equal(610, super.OutputMediaSize.Width);
@@ -107,6 +117,19 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Equal(900, super.OutputPrintSize.Height, Precision);
             Assert.Equal(29.5, super.OutputWhiteBorder.Top, Precision);
             Assert.Equal(29.5, super.OutputWhiteBorder.Bottom, Precision);
+        }
+
+        [Fact]
+        public void WithoutAutorotationAnUnrotatedResultWinsOverBetterCoverage()
+        {
+            // The same drawing and rolls as in B2: the turned 610 result covers more, but without
+            // autorotation the unrotated 914 result wins once both are fully visible.
+            var super = CreateSuperProvider(LantavoAutoRotation.NoAutorotation);
+            super.DoCalculate(LantavoRotation.None);
+
+            Assert.Equal(914, super.OutputMediaSize.Width);
+            Assert.Equal(LantavoRotation.Clockwise0, super.OutputRotation);
+            Assert.Equal(841, super.OutputPrintSize.Width, Precision);
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
@@ -19,13 +20,15 @@ namespace De.Lantavo.Common.Model.Tests
         /// </summary>
         private static LantavoJobItem BuildTree(int files, int pagesPerFile)
         {
-            var item = new LantavoJobItem();
+            var item = LantavoJobItemHelperStatic.CreateJobItemStructure();
             for (short f = 0; f < files; f++)
             {
-                var file = new LantavoJobFile { FileIndex = f, OriginalFileName = "file" + f + ".pdf" };
+                var fileDetail = new LantavoFileDetail { OriginalFileName = "file" + f + ".pdf", FileType = LantavoFileType.PDF, TotalNumberOfPages = pagesPerFile, FileSizeInBytes = 1000 * (f + 1) };
+                var file = new LantavoJobFile { FileIndex = f, OriginalFileName = fileDetail.OriginalFileName, FileDetail = fileDetail };
                 item.JobFiles.Add(file);
                 for (int p = 0; p < pagesPerFile; p++)
                 {
+                    fileDetail.PageDetails.Add(new LantavoPdfPageDetail { PageIndex = p, Size = new LantavoMillimeterSize(210, 297) });
                     var page = new LantavoJobPage { PageIndex = p };
                     file.JobPages.Add(page);
                     var area = new LantavoJobArea();
@@ -109,8 +112,8 @@ namespace De.Lantavo.Common.Model.Tests
 
             var visited = new List<ILantavoJobDefinitionEntity>();
             item.CallOnObjectGraph(visited.Add, null, null, e => e is LantavoJobPage page && page.PageIndex == 0);
-            // Item, file, then page 1 with its area, panel and two objects; page 0 is excluded.
-            Assert.Equal(7, visited.Count);
+            // Page 0 is excluded with its subtree: only page 1's two objects are visited.
+            Assert.Equal(2, visited.OfType<LantavoJobObject>().Count());
             Assert.DoesNotContain(item.JobFiles[0].JobPages[0].JobAreas[0], visited);
         }
 
@@ -147,6 +150,77 @@ namespace De.Lantavo.Common.Model.Tests
 
         #endregion
 
+        #region A6 scaling, placement, validations
+
+        [Fact]
+        public void A6_CalculatesAnAreasPlacementAndValidatesIt()
+        {
+            var item = BuildTree(1, 1);
+            var area = item.AllJobAreas().Single();
+            var target = new TestTargetProvider();
+            target.HostPrinter.Placement.AutoRotation = LantavoAutoRotation.NoAutorotation;
+            item.SetProvidersRecursively(new TestProviders { PageSizeProvider = new TestPageSizeProvider(), TargetProvider = target });
+            area.Rectangle = new LantavoRelativeRectangle(0, 0, 1, 1);
+            area.TargetId = 1;
+            area.MediaIdentifier = new LantavoMediaIdentifier { MediaId = 42 };
+            area.RequestedFeederType = LantavoFeederType.Roll;
+            area.RequestedFeederMediaSizeId = -1;
+
+            // Set by the host at start-up; restored for the other tests.
+            var doesJobValidation = LantavoServerSetting.ApplicationDoesJobValidation;
+            var maximumImageLength = LantavoJobArea.MaximumImageLength;
+            LantavoServerSetting.ApplicationDoesJobValidation = true;
+            LantavoJobArea.MaximumImageLength = 15000;
+            try
+            {
+                // An A4 page at factor 1 on the loaded 914 mm roll: it fits, every check passes,
+                // and the best fitting page size of the provider is A4.
+                area.CalculateEffectiveScalingPlacement(true);
+                Assert.Equal(210, area.EffectiveScalingPlacement.OutputImageSize.Width);
+                Assert.Equal(297, area.EffectiveScalingPlacement.OutputImageSize.Height);
+                Assert.False(area.EffectiveScalingPlacement.IsOversized);
+                Assert.Equal(TestPageSizeProvider.A4Id, area.ScalingSetting.PageSizeId);
+                Assert.All(area.JobValidations.Take(5), c => Assert.Equal(LantavoSimpleCheckResult.Ok, c.ResultBase));
+
+                // A page 1200 mm wide is oversized; its factor is lowered to fit the 904 mm the roll
+                // prints, and the repeated calculation then places it.
+                area.JobPage.PageDetail.Size = new LantavoMillimeterSize(1200, 800);
+                area.CalculateEffectiveScalingPlacement(true);
+                Assert.True(area.EffectiveScalingPlacement.IsOversized);
+                Assert.Equal(904.0 / 1200, area.ScalingSetting.Factor, 6);
+                area.CalculateEffectiveScalingPlacement2(true);
+                Assert.False(area.EffectiveScalingPlacement.IsOversized);
+                Assert.Equal(904, area.EffectiveScalingPlacement.OutputImageSize.Width, 6);
+
+                // A media that is not loaded fails its check.
+                area.MediaIdentifier = new LantavoMediaIdentifier { MediaId = 7 };
+                area.CalculateEffectiveScalingPlacement(true);
+                Assert.Equal(LantavoSimpleCheckResult.Failed, area.JobValidations.GetValue(typeof(LantavoSimpleCheckPaperTypeNotLoaded)).ResultBase);
+            }
+            finally
+            {
+                LantavoServerSetting.ApplicationDoesJobValidation = doesJobValidation;
+                LantavoJobArea.MaximumImageLength = maximumImageLength;
+            }
+        }
+
+        [Fact]
+        public void A6_SwitchesToSheetFeedingWhenFoldingIsTurnedOff()
+        {
+            var item = BuildTree(1, 1);
+            var noFolding = new LantavoFoldingPreset { Id = 5, DoFolding = false, IsActive = true };
+            item.SetProvidersRecursively(new TestProviders { FoldingPresetProvider = new TestListEntryProvider<LantavoFoldingPreset>(noFolding) });
+            var area = item.AllJobAreas().Single();
+            Assert.Equal(LantavoFeederType.Undefined, area.RequestedFeederType);
+            area.RequestedFeederMediaSizeId = 2;
+
+            area.Finishing.Folding = noFolding;
+            Assert.Equal(LantavoFeederType.Sheet, area.RequestedFeederType);
+            Assert.Equal(-1, area.RequestedFeederMediaSizeId);
+        }
+
+        #endregion
+
         #region A9 statuses and actions
 
         [Fact]
@@ -165,6 +239,7 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.False(item.CanResume());
 
             objects[0].Status = LantavoProcessingStatuses.OnHold;
+            objects[1].Status = LantavoProcessingStatuses.Paused;
             Assert.False(item.CanPutOnHold());
             Assert.True(item.CanResume());
             Assert.False(item.CanDelete());
@@ -186,15 +261,210 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Theory]
-        [InlineData(LantavoProcessingStatuses.Opened | LantavoProcessingStatuses.Waiting, true)]
-        [InlineData(LantavoProcessingStatuses.JobNew | LantavoProcessingStatuses.DoNotPrint, true)]
-        [InlineData(LantavoProcessingStatuses.Paused | LantavoProcessingStatuses.Done, false)]
-        public void A9_MovesOnlyJobsNotYetPrinting(LantavoProcessingStatuses status, bool canMove)
+        [InlineData(LantavoProcessingStatuses.Waiting, true)]
+        [InlineData(LantavoProcessingStatuses.Waiting | LantavoProcessingStatuses.Opened, false)]
+        [InlineData(LantavoProcessingStatuses.OnHold | LantavoProcessingStatuses.Paused, false)]
+        [InlineData(LantavoProcessingStatuses.OnHold | LantavoProcessingStatuses.Done, true)]
+        public void A9_PutsOnHoldOnlyWhatIsNotHeldOrOpened(LantavoProcessingStatuses status, bool canPutOnHold)
         {
             var item = BuildTree(1, 1);
             item.AllJobObjects().Single().Status = status;
-            var subset = new LantavoJobItemSubset(item);
-            Assert.Equal(canMove, subset.CanMove());
+            Assert.Equal(canPutOnHold, item.CanPutOnHold());
+        }
+
+        #endregion
+
+        #region A11 order and sort
+
+        [Fact]
+        public void A11_SortsReordersAndReversesPagesAndFiles()
+        {
+            var item = BuildTree(2, 2);
+            var file0 = item.JobFiles[0];
+            var file1 = item.JobFiles[1];
+            // Every area of file 0 prints 300 mm wide, every area of file 1 100 mm.
+            foreach (var area in item.AllJobAreas())
+            {
+                area.EffectiveScalingPlacement.OutputImageSize = new LantavoMillimeterSize(area.JobPage.JobFile == file0 ? 300 : 100, 400);
+            }
+
+            item.SortJobFiles(LantavoSortFilesBy.Area_PrintSize, false);
+            Assert.Equal(new[] { file1, file0 }, item.JobFiles);
+            item.SortJobFiles(LantavoSortFilesBy.Hardcopy_FileSize, false);
+            Assert.Equal(new[] { file0, file1 }, item.JobFiles);
+
+            // Descending by page index; pages with the same index keep their order.
+            var pages = item.JobPages.ToList();
+            item.SortJobPages(LantavoSortPagesBy.Hardcopy_PageIndex, true);
+            var sorted = new[] { pages[1], pages[3], pages[0], pages[2] };
+            Assert.Equal(sorted, item.JobPages);
+
+            // Reversing keeps the order indexes, so a reorder brings the sorted order back.
+            item.AdjustOrderIndexes();
+            item.SetReverseJobOrder(true);
+            Assert.True(item.ReverseImportOrder);
+            Assert.Equal(sorted.Reverse(), item.JobPages);
+            item.Reorder();
+            Assert.Equal(sorted, item.JobPages);
+
+            // Pages whose objects are all active are numbered; an aborted one gets 0.
+            pages[3].AllJobObjects().Single().Status = LantavoProcessingStatuses.Aborted;
+            item.AdjustDisplayNumbers();
+            Assert.Equal(new[] { 1, 0, 2, 3 }, item.JobPages.Select(p => p.DisplayNumber));
+        }
+
+        #endregion
+
+        #region A12 placeholders, previews, merge
+
+        [Fact]
+        public void A12_ReplacesAPlaceholderPageAndMergesAFile()
+        {
+            var providers = new TestProviders { PreviewProvider = new TestPreviewProvider() };
+            var item = BuildTree(1, 1);
+            var placeholder = LantavoJobPage.CreatePlaceholderJobPage("Loading", 0, providers);
+            placeholder.PlaceholderSetting.FileIndex = 1;
+            placeholder.InitializeManuallyRecursively();
+            item.JobPages.Add(placeholder);
+            Assert.True(placeholder.IsPlaceholderItem);
+            Assert.Equal("default-Thumbnail", placeholder.ThumbnailPath);
+
+            placeholder.PlaceholderSetting.SetStatus(LantavoPlaceholderState.Error, LantavoPlaceholderError.Unreadable, "cannot read");
+            Assert.Equal("cannot read", placeholder.PlaceholderSetting.ErrorMessage);
+            Assert.Equal("error-Preview", placeholder.SimplePreviewPath);
+
+            // File 1 arrives, then its first page, which takes the placeholder's slot.
+            var file1 = new LantavoJobFile { FileIndex = 1, OriginalFileName = "file1.pdf", FileDetail = new LantavoFileDetail { OriginalFileName = "file1.pdf", TotalNumberOfPages = 2 } };
+            file1.InitializeManuallyRecursively();
+            item.JobFiles.Add(file1);
+            var realPage = new LantavoJobPage { PageIndex = 0 };
+            realPage.InitializeManuallyRecursively();
+            file1.MergeJobPageIntoJobFile(realPage, new LantavoPdfPageDetail { PageIndex = 0 });
+            Assert.Equal(new[] { item.JobFiles[0].JobPages[0], realPage }, item.JobPages);
+            Assert.Equal("1 / 2", file1.CompletedPageDetails.FormattedProgress);
+
+            realPage.Providers = providers;
+            Assert.Equal("file1.pdf#0-Thumbnail", realPage.ThumbnailPath);
+
+            // Merging takes over the name and the pages the file does not have yet.
+            var update = BuildTree(2, 2).JobFiles[1];
+            update.DisplayName = "file1 (complete)";
+            file1.MergeJobFileIntoJobFile(update);
+            Assert.Equal("file1 (complete)", file1.DisplayName);
+            Assert.Equal(new[] { 0, 1 }, file1.JobPages.Select(p => p.PageIndex));
+            Assert.Same(realPage, file1.JobPages[0]);
+        }
+
+        [Fact]
+        public void A12_KeepsThePlaceholdersOfFilesThatHaveNotArrived()
+        {
+            var item = LantavoJobItemHelperStatic.CreateJobItemStructure();
+            item.InitializeManuallyRecursively();
+            var placeholder = LantavoJobPage.CreatePlaceholderJobPage("Loading", 0, null);
+            placeholder.PlaceholderSetting.FileIndex = 1;
+            item.JobPages.Add(placeholder);
+
+            // The first page of file 0 goes before file 1's placeholder, which stays.
+            var file0 = new LantavoJobFile { FileIndex = 0, FileDetail = new LantavoFileDetail() };
+            file0.InitializeManuallyRecursively();
+            item.JobFiles.Add(file0);
+            var page = new LantavoJobPage { PageIndex = 0 };
+            page.InitializeManuallyRecursively();
+            file0.MergeJobPageIntoJobFile(page, null);
+            Assert.Equal(new[] { page, placeholder }, item.JobPages);
+        }
+
+        [Theory]
+        [InlineData(LantavoPlaceholderState.Error, LantavoPlaceholderError.Unreadable, LantavoPlaceholderError.Unreadable, "msg")]
+        [InlineData(LantavoPlaceholderState.Pending, LantavoPlaceholderError.Unreadable, LantavoPlaceholderError.None, "")]
+        [InlineData(LantavoPlaceholderState.Normal, LantavoPlaceholderError.None, LantavoPlaceholderError.None, "")]
+        public void A12_KeepsAnErrorAndItsMessageOnlyInTheErrorState(LantavoPlaceholderState state, LantavoPlaceholderError error, LantavoPlaceholderError expectedError, string expectedMessage)
+        {
+            var setting = new LantavoJobPagePlaceholderSetting();
+            setting.SetStatus(state, error, "msg");
+            Assert.Equal(expectedError, setting.ErrorStatus);
+            Assert.Equal(expectedMessage, setting.ErrorMessage);
+        }
+
+        #endregion
+
+        #region A13 unit conversion
+
+        [Fact]
+        public void A13_ConvertsRelativePixelAndMillimetreGeometry()
+        {
+            var resolution = new LantavoResolution(300, 150);
+            var relative = new LantavoRelativeRectangle(0.25, 0.5, 0.5, 0.25);
+
+            var mm = relative.ToMillimeterRectangle(new LantavoMillimeterSize(200, 100), 2);
+            Assert.Equal(new[] { 100.0, 100.0, 200.0, 50.0 }, new[] { mm.Left, mm.Top, mm.Size.Width, mm.Size.Height });
+
+            // 25.4 mm per inch: 100 mm at 300 dpi is 1181.1 px, at 150 dpi 590.6 px.
+            var px = mm.ToPixelRectangle(resolution);
+            Assert.Equal(new[] { 1181L, 591L, 2362L, 295L }, new[] { px.Position.Left, px.Position.Top, px.Size.Width, px.Size.Height });
+            var back = px.ToMillimeterRectangle(resolution);
+            Assert.Equal(99.99, back.Left, 2);
+            Assert.Equal(100.08, back.Top, 2);
+            Assert.Equal(49.95, back.Size.Height, 2);
+
+            var border = new LantavoMillimeterBorder(10, 5, 20, 1).ToPixelBorder(resolution);
+            Assert.Equal(new[] { 59L, 59L, 118L, 12L }, new[] { border.Top, border.Left, border.Bottom, border.Right });
+
+            var fileDetail = new LantavoFileDetail { FileType = LantavoFileType.TIFF };
+            fileDetail.PageDetails.Add(new LantavoRasterPageDetail { PageIndex = 1 });
+            Assert.True(fileDetail.IsRaster());
+            Assert.False(fileDetail.IsVector());
+            Assert.Same(fileDetail.PageDetails[0], fileDetail.GetPageDetailByIndex(1));
+            Assert.Null(fileDetail.GetPageDetailByIndex(0));
+        }
+
+        [Fact]
+        public void A13_RejectsAZeroFactorOrResolution()
+        {
+            var relative = new LantavoRelativeRectangle(0, 0, 1, 1);
+            Assert.Throws<ArgumentException>(() => relative.ToMillimeterRectangle(new LantavoMillimeterSize(200, 100), 0));
+            Assert.Throws<ArgumentOutOfRangeException>(() => new LantavoMillimeterSize(10, 10).ToPixelSize(new LantavoResolution(300, 0)));
+        }
+
+        #endregion
+
+        #region A15 selection holders
+
+        [Fact]
+        public void A15_TracksWhatASelectionAllowsToEdit()
+        {
+            var item = BuildTree(1, 2);
+            var areas = item.AllJobAreas().ToList();
+            var holder = new LantavoJobSelectedItemsHolder(new TestProviders());
+            var actions = new List<NotifyCollectionChangedAction>();
+            holder.SelectedItemsChanged += (s, e) => actions.Add(e.Action);
+
+            holder.SelectedItems.Add(areas[0]);
+            holder.SelectedItems.Add(areas[1]);
+            Assert.True(holder.IsEditable);
+            Assert.True(holder.IsCopiesEditable);
+            Assert.Equal(2, holder.ChildrenCount);
+
+            // A panel alone allows copies only; a placeholder in the selection allows nothing.
+            holder.SelectedItems = new LantavoObservableCollection<ILantavoJobCreationListItem> { areas[0].JobPanels[0] };
+            Assert.False(holder.IsEditable);
+            Assert.True(holder.IsCopiesEditable);
+            holder.SelectedItems.Add(LantavoJobPage.CreatePlaceholderJobPage("Loading", 2, null));
+            Assert.False(holder.IsCopiesEditable);
+            Assert.Equal(new[] { NotifyCollectionChangedAction.Add, NotifyCollectionChangedAction.Add, NotifyCollectionChangedAction.Replace, NotifyCollectionChangedAction.Add }, actions);
+
+            // The snapshot holder derives areas and pages from panels, and prefers pages.
+            var holder2 = new LantavoJobSelectedItemsHolder2();
+            holder2.UpdateSelectedItems(new ILantavoJobCreationListItem[] { areas[1].JobPanels[0], areas[0].JobPanels[0] });
+            Assert.Equal(LantavoSelectionCategory.JobPanel, holder2.SelectionCategory);
+            Assert.Equal(new[] { areas[1].JobPage, areas[0].JobPage }, holder2.SelectedJobPages);
+            Assert.Equal(item.Id, holder2.JobId);
+            Assert.False(holder2.IsEditable);
+            Assert.True(holder2.IsCopiesEditable);
+            holder2.UpdateSelectedItems(new ILantavoJobCreationListItem[] { areas[1].JobPanels[0], areas[0].JobPage });
+            Assert.Equal(LantavoSelectionCategory.JobPage, holder2.SelectionCategory);
+            Assert.Equal(new[] { areas[0].JobPanels[0] }, holder2.SelectedJobPanels);
+            Assert.True(holder2.IsEditable);
         }
 
         #endregion

@@ -11,7 +11,8 @@ namespace De.Lantavo.Common.Model.Tests
 
         /// <summary>
         /// A fresh job item with one file (with a file detail) and one page holding the given
-        /// number of areas; each area has one panel with the given copies and objects.
+        /// number of areas; each area has one panel with the given copies and objects. The areas
+        /// get their settings as CreateJobPageStructure gives them.
         /// </summary>
         private static LantavoJobItem BuildItem(int areas, int copies, params LantavoProcessingStatuses[] objectStatuses)
         {
@@ -22,7 +23,7 @@ namespace De.Lantavo.Common.Model.Tests
             file.JobPages.Add(page);
             for (int a = 0; a < areas; a++)
             {
-                var area = new LantavoJobArea();
+                var area = new LantavoJobArea { HpglSetting = new LantavoHpglSetting(), PsSetting = new LantavoPsSetting(), PrintQualitySetting = new LantavoPrintQualitySetting() };
                 page.JobAreas.Add(area);
                 var panel = new LantavoJobPanel { Copies = copies };
                 area.JobPanels.Add(panel);
@@ -32,6 +33,179 @@ namespace De.Lantavo.Common.Model.Tests
                 }
             }
             return item;
+        }
+
+        /// <summary>
+        /// A job item made as the program makes it: one file from a file detail with the given
+        /// number of pages, shaped like the file of <see cref="BuildItem"/>.
+        /// </summary>
+        private static LantavoJobItem BuildFromFileDetail(int pages)
+        {
+            var templateFile = BuildItem(1, 1, LantavoProcessingStatuses.Waiting).JobFiles[0];
+            var fileDetail = new LantavoFileDetail { FileFingerprint = "fp-1" };
+            for (int i = 0; i < pages; i++)
+            {
+                fileDetail.PageDetails.Add(new LantavoPdfPageDetail { PageIndex = i, Title = "sheet " + i, Size = new LantavoMillimeterSize(210, 297) });
+            }
+            var item = LantavoJobItemHelperStatic.CreateJobItemStructure();
+            item.JobFiles.Add(LantavoJobItemHelperStatic.CreateJobFileStructure(fileDetail, System.IO.Path.Combine("in", "plan.pdf"), templateFile));
+            return item;
+        }
+
+        #endregion
+
+        #region A2 job structure
+
+        [Fact]
+        public void A2_CreatesAJobStructureFromAFileDetailAndConsolidatesObjects()
+        {
+            var item = BuildFromFileDetail(3);
+            var file = item.JobFiles.Single();
+
+            Assert.Equal("fp-1", file.FileFingerprint);
+            Assert.Equal(new[] { "Page 1", "Page 2", "Page 3" }, file.JobPages.Select(p => p.DisplayName));
+            Assert.Equal(new[] { "sheet 0", "sheet 1", "sheet 2" }, file.JobPages.Select(p => p.Title));
+            Assert.Equal(new[] { "Panel 1", "Panel 1", "Panel 1" }, item.AllJobPanels().Select(p => p.DisplayName));
+            // The objects take the status of the template's object.
+            Assert.All(item.AllJobObjects(), o => Assert.Equal(LantavoProcessingStatuses.Waiting, o.Status));
+
+            // 2 sets of 3 copies give 6 objects per panel, one for each set and copy number.
+            item.SetCount = 2;
+            foreach (var panel in item.AllJobPanels())
+            {
+                panel.Copies = 3;
+            }
+            LantavoJobItemHelperStatic.ConsolidateJobObjects(item);
+            var firstPanel = item.AllJobPanels().First();
+            Assert.Equal(18, item.AllJobObjects().Count());
+            Assert.Equal(6, firstPanel.JobObjects.Select(o => (o.SetNumber, o.CopyNumber)).Distinct().Count());
+
+            // Fewer copies remove the objects with the higher copy numbers.
+            foreach (var panel in item.AllJobPanels())
+            {
+                panel.Copies = 1;
+            }
+            LantavoJobItemHelperStatic.ConsolidateJobObjects(item);
+            Assert.Equal(new[] { (0, 0), (1, 0) }, firstPanel.JobObjects.Select(o => (o.SetNumber, o.CopyNumber)).OrderBy(x => x));
+        }
+
+        [Fact]
+        public void A2_OnlyNotPrintedObjectsGoIntoTheNewJob()
+        {
+            var original = BuildFromFileDetail(1);
+            original.SetCount = 2;
+            original.AllJobPanels().Single().Copies = 2;
+            // As after the placement calculation, which the reprint copies.
+            original.AllJobAreas().Single().EffectiveScalingPlacement.ScalingFactor = 1.0;
+            LantavoJobItemHelperStatic.ConsolidateJobObjects(original);
+            foreach (var jobObject in original.AllJobObjects())
+            {
+                jobObject.Status = jobObject.SetNumber == 1 && jobObject.CopyNumber == 1 ? LantavoProcessingStatuses.Unprinted : LantavoProcessingStatuses.Done;
+            }
+
+            var reprint = LantavoJobItemHelperStatic.CreateJobItemStructureFromExisting(original, true);
+
+            // One pending object at 2 copies per set makes one set.
+            Assert.Equal(1, reprint.SetCount);
+            Assert.Equal(2, reprint.AllJobPanels().Single().Copies);
+            Assert.Equal(new[] { LantavoProcessingStatuses.Done, LantavoProcessingStatuses.Done, LantavoProcessingStatuses.Done, LantavoProcessingStatuses.Unprinted },
+                reprint.AllJobObjects().OrderBy(o => o.SetNumber).ThenBy(o => o.CopyNumber).Select(o => o.Status));
+
+            // Nothing pending: no files at all.
+            foreach (var jobObject in original.AllJobObjects())
+            {
+                jobObject.Status = LantavoProcessingStatuses.Done;
+            }
+            Assert.Empty(LantavoJobItemHelperStatic.CreateJobItemStructureFromExisting(original, true).JobFiles);
+        }
+
+        [Fact]
+        public void A2_APanelWhoseFirstObjectIsOnHoldIsNotPrintable()
+        {
+            var panel = BuildItem(1, 1, LantavoProcessingStatuses.Hold).AllJobPanels().Single();
+
+            Assert.False(LantavoJobItemHelperStatic.IsPrintable(panel, new LantavoHostPrinterSetting()));
+        }
+
+        #endregion
+
+        #region A3 templates
+
+        [Fact]
+        public void A3_UpdatesATemplateAndFillsANewJobFromIt()
+        {
+            var source = BuildItem(1, 2, LantavoProcessingStatuses.Done);
+            source.JobType = LantavoJobTypes.Template;
+            source.JobTitle = "Poster";
+            source.SetCount = 3;
+            source.AccountingSetting.UserSid = "S-1-5-21-7";
+            source.AllJobAreas().Single().Mirroring = LantavoMirroring.Mirrored;
+            var template = BuildItem(1, 1, LantavoProcessingStatuses.Waiting);
+            template.JobType = LantavoJobTypes.Template;
+
+            LantavoJobItemHelperStatic.UpdateJobTemplateFromJobItem(template, source, null, null);
+
+            Assert.Equal("Poster", template.JobTitle);
+            Assert.Equal(3, template.SetCount);
+            Assert.Equal("-1", template.AccountingSetting.UserSid);
+            Assert.Equal(LantavoMirroring.Mirrored, template.AllJobAreas().Single().Mirroring);
+            Assert.Equal(2, template.AllJobPanels().Single().Copies);
+            // The copied status goes back to "not scheduled".
+            Assert.Equal(LantavoProcessingStatuses.NotScheduledForPrinting, template.AllJobObjects().Single().Status);
+
+            // The template as the template list shows it.
+            var id = System.Guid.NewGuid();
+            var listed = new LantavoJobTemplateSubset(new LantavoJobTemplate(template, id, LantavoTemplateType.Undefined) { DisplayName = "Poster A1" });
+            Assert.Equal(id, listed.Id);
+            Assert.Equal("Poster A1", listed.Name);
+            Assert.Equal("-1", listed.UserSid);
+            Assert.False(listed.IsPrivate);
+
+            // Every area of the new job is filled from the template's one area.
+            var job = BuildItem(2, 1, LantavoProcessingStatuses.Done);
+            LantavoJobItemHelperStatic.FillJobItemFromJobTemplate(job, template);
+            Assert.Equal(3, job.SetCount);
+            Assert.Equal(new[] { LantavoMirroring.Mirrored, LantavoMirroring.Mirrored }, job.AllJobAreas().Select(a => a.Mirroring));
+            Assert.Equal(new[] { 2, 2 }, job.AllJobPanels().Select(p => p.Copies));
+            Assert.All(job.AllJobObjects(), o => Assert.Equal(LantavoProcessingStatuses.NotScheduledForPrinting, o.Status));
+
+            // A page takes the template page's content but keeps its own name.
+            var page = job.JobFiles[0].JobPages[0];
+            page.DisplayName = "Page 7";
+            template.JobFiles[0].JobPages[0].IsInkedArea = true;
+            page.ApplyTemplateContentFrom(template.JobFiles[0]);
+            Assert.True(page.IsInkedArea);
+            Assert.Equal("Page 7", page.DisplayName);
+
+            // Content copy with and without the accounting data.
+            var copyAll = LantavoJobItemHelperStatic.CreateJobItemStructure();
+            copyAll.CopyContentFrom(source, LantavoCopyContentMode.All);
+            var copyExcept = LantavoJobItemHelperStatic.CreateJobItemStructure();
+            copyExcept.CopyContentFrom(source, LantavoCopyContentMode.AllExceptAccounting);
+            Assert.Equal("S-1-5-21-7", copyAll.AccountingSetting.UserSid);
+            Assert.Equal("-1", copyExcept.AccountingSetting.UserSid);
+            Assert.Equal("Poster", copyExcept.JobTitle);
+        }
+
+        [Fact]
+        public void A3_HoldAndFailedStatusesSurviveTheTemplateFill()
+        {
+            var template = BuildItem(1, 1, LantavoProcessingStatuses.Hold);
+            template.JobType = LantavoJobTypes.Template;
+            var job = BuildItem(1, 1, LantavoProcessingStatuses.Done);
+
+            LantavoJobItemHelperStatic.FillJobItemFromJobTemplate(job, template);
+
+            Assert.Equal(LantavoProcessingStatuses.Hold, job.AllJobObjects().Single().Status);
+        }
+
+        [Fact]
+        public void A3_AFillFromAJobThatIsNoTemplateIsRefused()
+        {
+            var notATemplate = BuildItem(1, 1, LantavoProcessingStatuses.Done);
+
+            Assert.Throws<System.ArgumentException>(() => LantavoJobItemHelperStatic.FillJobItemFromJobTemplate(BuildItem(1, 1), notATemplate));
+            Assert.Throws<System.ArgumentException>(() => LantavoJobItemHelperStatic.UpdateJobTemplateFromJobItem(notATemplate, notATemplate, null, null));
         }
 
         #endregion
@@ -139,6 +313,35 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Equal("1 / 2", monitor.UnitaryCompletedObjects.FormattedProgress);
             Assert.Equal(0.5, monitor.UnitaryOverallProgress);
             Assert.Same(objectSubsets[0], monitor.AllJobObjectSubsets().First());
+        }
+
+        [Fact]
+        public void A10_AnUnchangedSummaryIsNotMergedAgain()
+        {
+            var item = BuildItem(1, 1, LantavoProcessingStatuses.Waiting);
+            var monitor = new LantavoJobItemSubset(item);
+            monitor.InitializeManuallyRecursively();
+            var finished = 0;
+            monitor.UpdateFromFinished += (s, e) => finished++;
+
+            var same = new LantavoJobItemSubset(item);
+            same.InitializeManuallyRecursively();
+            LantavoJobItemSubset.UpdaterIfNecessary(monitor, same);
+            Assert.Equal(0, finished);
+
+            LantavoJobItemSubset.Updater(monitor, same);
+            Assert.Equal(1, finished);
+        }
+
+        [Fact]
+        public void A10_APanelWhoseFirstObjectIsNotPrintedCountsNoObjects()
+        {
+            var item = BuildItem(2, 2, LantavoProcessingStatuses.DoNotPrint, LantavoProcessingStatuses.Done);
+            var monitor = new LantavoJobItemSubset(item);
+            monitor.InitializeManuallyRecursively();
+
+            // Each panel expects 0 objects; the done object still counts as completed.
+            Assert.Equal("2 / 0", monitor.UnitaryCompletedObjects.FormattedProgress);
         }
 
         #endregion
