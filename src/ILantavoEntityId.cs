@@ -1,4 +1,4 @@
-namespace De.Lantavo.Common.Model
+namespace De.Lantavo.Common
 {
     /// <summary>
     /// Exposes an entity's identifier with a caller-chosen key type.
@@ -9,5 +9,17 @@ namespace De.Lantavo.Common.Model
         /// Read-only here; implementers decide how it is assigned.
         /// </summary>
         TId Id { get; }
+    }
+
+    /// <summary>
+    /// Exposes the 64-bit identifier of an entity; entities matched by id (see
+    /// LantavoEqualityTools.GetValueEqualized) implement it.
+    /// </summary>
+    public interface ILantavoEntityId
+    {
+        /// <summary>
+        /// The entity's identifier.
+        /// </summary>
+        long Id { get; }
     }
 }

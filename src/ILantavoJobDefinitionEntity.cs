@@ -55,4 +55,22 @@ namespace De.Lantavo.Common.Model
         /// </summary>
         void FixTemporaryIdsOnObjectGraph();
     }
+
+    /// <summary>
+    /// A job definition entity of type <typeparamref name="T"/>: it compares and equalizes itself with
+    /// another instance of its own type and names the property paths below it.
+    /// </summary>
+    /// <typeparam name="T">The implementing entity type.</typeparam>
+    public interface ILantavoJobDefinitionEntity<T> : ILantavoJobDefinitionEntity, ILantavoValueEquatable<T>, ILantavoValueEqualizable<T>
+    {
+        /// <summary>
+        /// Paths of all non-parent navigation properties below this entity.
+        /// </summary>
+        IReadOnlyList<string> NonParentNavigationPropertyPaths { get; }
+
+        /// <summary>
+        /// Reduced form of <see cref="NonParentNavigationPropertyPaths"/> (without the instance entries).
+        /// </summary>
+        IReadOnlyList<string> NonParentNavigationPropertyPathsReduced { get; }
+    }
 }

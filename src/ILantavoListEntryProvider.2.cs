@@ -2,10 +2,10 @@ namespace De.Lantavo.Common.Model
 {
     /// <summary>
     /// Narrows the two-setting lookups to a pair of settings on top of the single-setting provider;
-    /// the type parameters are contravariant, so a provider over a base setting type serves derived
-    /// ones.
+    /// the pair's type parameters are contravariant, so a provider over a base setting type serves
+    /// derived ones (TSetting1 stays invariant like in the base interface).
     /// </summary>
-    public interface ILantavoListEntryProvider<T, in TSetting1, in TSetting2A, in TSetting2B>
+    public interface ILantavoListEntryProvider<T, TSetting1, in TSetting2A, in TSetting2B>
         : ILantavoListEntryProvider<T, TSetting1>
         where T : ILantavoListEntry
     {

@@ -1,5 +1,4 @@
 using De.Lantavo.Common.Crypto;
-using De.Lantavo.Printer;
 
 namespace De.Lantavo.Common.Model
 {

@@ -1,7 +1,6 @@
 using System;
-using De.Lantavo.Core;
 
-namespace De.Lantavo.Common.Model
+namespace De.Lantavo.Common
 {
     /// <summary>
     /// Makes this object equal to another in value; the callback is handed each object removed

@@ -1,4 +1,4 @@
-namespace De.Lantavo.Common.Model
+namespace De.Lantavo.Common
 {
     /// <summary>
     /// ignoreId lets two objects match even when their identifiers differ.

@@ -78,4 +78,17 @@ namespace De.Lantavo.Common.Model
     public class LantavoEmailSendCustomKeywordDictionary : Dictionary<LantavoEmailSendCustomKeyword, LantavoNotifyString>
     {
     }
+
+    /// <summary>
+    /// Keywords an email print job may carry in its mail to set job values.
+    /// </summary>
+    public enum LantavoEmailSendCustomKeyword
+    {
+        Copy,
+        File,
+        Media,
+        Pin,
+        Zoom,
+        Pages
+    }
 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace De.Lantavo.Common.Model
+namespace De.Lantavo.Common
 {
     /// <summary>
     /// Provides some methods for comparison or support them.
@@ -122,7 +122,7 @@ namespace De.Lantavo.Common.Model
         /// New object to initialize, if existing object has the same id.
         /// </param>
         /// <param name="comparer">
-        /// The comparer; it is not used.
+        /// The comparer that tells whether both objects are the same entity (e.g. an IdComparer).
         /// </param>
         /// <param name="actionWhenRemoved">
         /// This actions will be called on objects, which are not provided anymore
@@ -135,7 +135,7 @@ namespace De.Lantavo.Common.Model
            T other,
            IEqualityComparer<T> comparer,
            Action<object> actionWhenRemoved)
-           where T : class, ILantavoEntityId, ILantavoValueEqualizable<T>
+           where T : class, ILantavoValueEqualizable<T>
         {
             // With no previous instance, the incoming object is taken as-is and nothing is
             // reported removed.
@@ -146,14 +146,14 @@ namespace De.Lantavo.Common.Model
             
             // A missing or differently identified incoming object replaces the old one. The old
             // one is passed to actionWhenRemoved, which must not be null here.
-            if (other == null || other.Id != instance.Id)
+            if (other == null || !comparer.Equals(other, instance))
             {
                 actionWhenRemoved(instance);
                 return other;
             }
             
             // When the ids match, the existing instance is kept and updated in place, so
-            // references held elsewhere stay valid. The comparer is never consulted.
+            // references held elsewhere stay valid.
             instance.ValueEqualizeTo(other, actionWhenRemoved);
             return instance;        
         }

@@ -596,7 +596,7 @@ namespace De.Lantavo.Common.Model {
 
       ImageDataFormat = other.ImageDataFormat;
 
-      FileGraphicsEngineError = LantavoEqualityTools.GetValueEqualized(FileGraphicsEngineError, other.FileGraphicsEngineError, LantavoSetupStringData.IdComparer, actionWhenRemoved);
+      FileGraphicsEngineError = LantavoEqualityTools.GetValueEqualized<LantavoFileGraphicsEngineError>(FileGraphicsEngineError, other.FileGraphicsEngineError, LantavoSetupStringData.IdComparer, actionWhenRemoved);
 
       // Pages are paired by Id through LantavoPageDetail.IdComparer. Each pair is equalized
       // recursively with the same removal callback.

@@ -39,7 +39,6 @@ namespace De.Lantavo.Common.Model
                 throw new ArgumentNullException("source");
             }
 
-            RegisterOwnPropertyChanged();
             // The FoldingId change triggers CalcFolding, which does nothing while Providers is
             // null.
             FoldingId = source.FoldingId;
@@ -67,7 +66,6 @@ namespace De.Lantavo.Common.Model
             // Providers must be set before FoldingId, so that the FoldingId change event can
             // resolve Folding through the provider.
             Providers = providers;
-            RegisterOwnPropertyChanged();
             FoldingId = foldingId;
             ExitTray = exitTray;
         }

@@ -322,11 +322,12 @@ namespace De.Lantavo.Common.Model
 				foreach (LantavoFontWeight lantavoFontWeight in Enum.GetValues(typeof(LantavoFontWeight)))
 				{
 					// For each enum, the first member in Enum.GetValues order whose name occurs
-					// anywhere in the text wins. The match is ordinal and case-sensitive.
+					// anywhere in the text wins and is removed from it. The match is ordinal and
+					// case-sensitive.
 					if (fontPropertyPart.Contains(lantavoFontWeight.ToString()))
 					{
 						fontWeight = lantavoFontWeight.ToString();
-						fontPropertyPart = fontPropertyPart.Substring(fontWeight.Length);
+						fontPropertyPart = fontPropertyPart.Remove(fontPropertyPart.IndexOf(fontWeight, StringComparison.Ordinal), fontWeight.Length);
 						break;
 					}
 				}
@@ -336,7 +337,7 @@ namespace De.Lantavo.Common.Model
 					if (fontPropertyPart.Contains(lantavoFontStyle.ToString()))
 					{
 						fontStyle = lantavoFontStyle.ToString();
-						fontPropertyPart = fontPropertyPart.Substring(fontStyle.Length);
+						fontPropertyPart = fontPropertyPart.Remove(fontPropertyPart.IndexOf(fontStyle, StringComparison.Ordinal), fontStyle.Length);
 						break;
 					}
 				}
@@ -346,7 +347,7 @@ namespace De.Lantavo.Common.Model
 					if (fontPropertyPart.Contains(lantavoFontStretch.ToString()))
 					{
 						fontStretch = lantavoFontStretch.ToString();
-						fontPropertyPart = fontPropertyPart.Substring(fontStretch.Length);
+						fontPropertyPart = fontPropertyPart.Remove(fontPropertyPart.IndexOf(fontStretch, StringComparison.Ordinal), fontStretch.Length);
 						break;
 					}
 				}

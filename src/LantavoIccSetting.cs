@@ -80,9 +80,8 @@ namespace De.Lantavo.Common.Model
         /// <summary>
         /// Compares only what counts for the given colour space. Rgb compares the intent and the
         /// RGB and CMYK input-profile settings. RgbNative adds the device-CMYK, overprint,
-        /// fast-colour and X3 flags. Cmyk and CmykNative compare nothing, so any two instances of
-        /// the same type are equal. An unknown colour space gives false, but only after the earlier
-        /// checks, so passing the same instance is true for any colour space.
+        /// fast-colour and X3 flags, and so does every other colour space. Cmyk and CmykNative
+        /// compare nothing, so any two instances of the same type are equal.
         /// </summary>
         public Boolean ContentEquals(LantavoIccSetting other, global::De.Lantavo.Common.LantavoColorManagementColorSpace colorManagementColorSpace)
         {
@@ -111,6 +110,8 @@ namespace De.Lantavo.Common.Model
                     result &= CmykUseEmbeddedProfile == other.CmykUseEmbeddedProfile;
                     result &= CmykInputProfileId == other.CmykInputProfileId;
                     break;
+                // Any other colour space (Default, Lab, DeviceCmyk, BlackChannel) compares every value.
+                default:
                 case global::De.Lantavo.Common.LantavoColorManagementColorSpace.RgbNative:
                     result &= RenderingIntent == other.RenderingIntent;
                     result &= RgbUseEmbeddedProfile == other.RgbUseEmbeddedProfile;
@@ -124,9 +125,6 @@ namespace De.Lantavo.Common.Model
                     break;
                 case global::De.Lantavo.Common.LantavoColorManagementColorSpace.Cmyk:
                 case global::De.Lantavo.Common.LantavoColorManagementColorSpace.CmykNative:
-                    break;
-                default:
-                    result = false;
                     break;
             }
 
@@ -158,6 +156,7 @@ namespace De.Lantavo.Common.Model
                     result &= unitaryOther.CmykInputProfileId == CmykInputProfileId;
                     result &= unitaryOther.RenderingIntent == RenderingIntent;
                     break;
+                default:
                 case global::De.Lantavo.Common.LantavoColorManagementColorSpace.RgbNative:
                     result &= unitaryOther.RgbUseEmbeddedProfile is Boolean v3 && v3 == RgbUseEmbeddedProfile;
                     result &= unitaryOther.RgbInputProfileId == RgbInputProfileId;
@@ -172,9 +171,6 @@ namespace De.Lantavo.Common.Model
                     break;
                 case global::De.Lantavo.Common.LantavoColorManagementColorSpace.Cmyk:
                 case global::De.Lantavo.Common.LantavoColorManagementColorSpace.CmykNative:
-                    break;
-                default:
-                    result = false;
                     break;
             }
 

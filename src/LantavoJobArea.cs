@@ -1096,6 +1096,7 @@ namespace De.Lantavo.Common.Model
 				else
 				{
 					RequestedFeederMediaSizeId = mediaSizeId;
+					RequestedFeederType = feederType;
 				}
 			}
 			else

@@ -532,7 +532,7 @@ namespace De.Lantavo.Common.Model
         {
             get
             {
-                var printer = UnitaryTarget as LantavoPrinterInfo;
+                var printer = UnitaryTarget as De.Lantavo.Printer.LantavoInstalledPrinter;
                 if (printer != null)
                 {
                     return printer.PrinterStateInfo.MediaSizes.MediaSizes.FirstOrDefault(x => x.Id == RequestedFeederMediaSizeId);
@@ -612,7 +612,7 @@ namespace De.Lantavo.Common.Model
 
         protected override LantavoMediaSize CalculateUnitaryNeededMediaSizeForUpdate()
         {
-            var printer = UnitaryTarget as LantavoPrinterInfo;
+            var printer = UnitaryTarget as De.Lantavo.Printer.LantavoInstalledPrinter;
             if (printer != null)
             {
                 return printer.PrinterStateInfo.MediaSizes.MediaSizes.FirstOrDefault(x => x.Id == NeededMediaSizeId);

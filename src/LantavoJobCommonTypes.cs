@@ -47,10 +47,15 @@ namespace De.Lantavo.Common.Model
     /// </summary>
     public enum LantavoSimpleCheckResult
     {
-        None,
+        Undefined,
         Ok,
         Info,
         Warning,
-        Error
+        Error,
+
+        /// <summary>
+        /// Name the job area's checks use for <see cref="Error"/>.
+        /// </summary>
+        Failed = Error
     }
 }

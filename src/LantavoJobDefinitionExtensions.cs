@@ -1497,7 +1497,7 @@ namespace De.Lantavo.Common.Model
             }
         }
 
-        public static void SetProvidersRecursively(LantavoUnitaryJobPropertiesBase item, ILantavoProviders providers)
+        public static void SetProvidersRecursively(this LantavoUnitaryJobPropertiesBase item, ILantavoProviders providers)
         {
             if (item == null)
             {

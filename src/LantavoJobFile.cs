@@ -1,4 +1,3 @@
-using De.Lantavo.Common.SharedResources;
 using System;
 using System.Collections.Specialized;
 using System.ComponentModel;

@@ -12,7 +12,7 @@ namespace De.Lantavo.Common.Model
     [DataContract(IsReference = true)]
     [KnownType(typeof(LantavoJobItemSubset))]
     [KnownType(typeof(LantavoJobPageSubset))]
-    public partial class LantavoJobFileSubset : LantavoUnitaryJobSubsetPropertiesBase, INotifyPropertyChanged, ILantavoJobDefinitionEntity<LantavoJobFileSubset>, ILantavoUpdateFrom<LantavoJobFileSubset>, ILantavoUpdateFrom<LantavoJobFile>
+    public partial class LantavoJobFileSubset : LantavoUnitaryJobSubsetPropertiesBase, INotifyPropertyChanged, ILantavoJobDefinitionEntity<LantavoJobFileSubset>, ILantavoJobMonitorListItem, ILantavoUpdateFrom<LantavoJobFileSubset>, ILantavoUpdateFrom<LantavoJobFile>
     {
         /// <summary>
         /// Order matters: a status's progress is the sum of the weights of all earlier rows plus

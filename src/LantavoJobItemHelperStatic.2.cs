@@ -77,27 +77,27 @@ namespace De.Lantavo.Common.Model
 
         public static LantavoNestMode CalculateUnitaryPrintSettingNestingModeForUpdate(this IEnumerable<LantavoPrintSetting> printSettings)
         {
-            return printSettings.UnitaryAggregator(c => c.NestingMode, LantavoUnitaryPrintSetting.NonUnitaryNestingMode);
+            return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(printSettings, c => c.NestingMode, LantavoUnitaryPrintSetting.NonUnitaryNestingMode);
         }
 
         public static double CalculateUnitaryPrintSettingNestingDistanceForUpdate(this IEnumerable<LantavoPrintSetting> printSettings)
         {
-            return printSettings.UnitaryAggregator(c => c.NestingDistance, LantavoUnitaryPrintSetting.NonUnitaryNestingDistance);
+            return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(printSettings, c => c.NestingDistance, LantavoUnitaryPrintSetting.NonUnitaryNestingDistance);
         }
 
         public static int CalculateUnitaryPrintSettingMaximumCountForUpdate(this IEnumerable<LantavoPrintSetting> printSettings)
         {
-            return printSettings.UnitaryAggregator(c => c.MaximumCount, LantavoUnitaryPrintSetting.NonUnitaryMaximumCount);
+            return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(printSettings, c => c.MaximumCount, LantavoUnitaryPrintSetting.NonUnitaryMaximumCount);
         }
 
         public static bool? CalculateUnitaryPrintSettingSavePaperCutForUpdate(this IEnumerable<LantavoPrintSetting> printSettings)
         {
-            return printSettings.UnitaryAggregator(c => c.SavePaperCut, LantavoUnitaryPrintSetting.NonUnitarySavePaperCut);
+            return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(printSettings, c => c.SavePaperCut, LantavoUnitaryPrintSetting.NonUnitarySavePaperCut);
         }
 
         public static double CalculateUnitaryPrintSettingMaximumHeightForUpdate(this IEnumerable<LantavoPrintSetting> printSettings)
         {
-            return printSettings.UnitaryAggregator(c => c.MaximumHeight, LantavoUnitaryPrintSetting.NonUnitaryMaximumHeight);
+            return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(printSettings, c => c.MaximumHeight, LantavoUnitaryPrintSetting.NonUnitaryMaximumHeight);
         }
 
         public static int CalculateMinCopyCount(this IEnumerable<LantavoJobPanel> jobPanels)
@@ -115,7 +115,7 @@ namespace De.Lantavo.Common.Model
             return returnValue;
         }
 
-        public static int CalculateUnitaryCopyCount(IEnumerable<LantavoJobPanel> jobPanels)
+        public static int CalculateUnitaryCopyCount(this IEnumerable<LantavoJobPanel> jobPanels)
         {
             if (jobPanels == null)
             {
@@ -124,7 +124,7 @@ namespace De.Lantavo.Common.Model
 
             // -1 is the non-unitary result when copy counts differ; 0 is the extra default handed
             // to the aggregator.
-            return jobPanels.UnitaryAggregator(c => c.Copies, -1, 0);
+            return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(jobPanels, c => c.Copies, -1, 0);
         }
 
         public static int CalculateUnitaryCopyCount(this ILantavoJobCreationListItem creationListItem)
@@ -221,7 +221,7 @@ namespace De.Lantavo.Common.Model
 
         public static bool? CalculateUnitaryIsInkedArea(this IEnumerable<LantavoJobPage> jobPages)
         {
-            return jobPages.UnitaryAggregator(c => (bool?)c.IsInkedArea, LantavoUnitaryJobPropertiesBase.NonUnitaryIsInkedArea);
+            return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(jobPages, c => (bool?)c.IsInkedArea, LantavoUnitaryJobPropertiesBase.NonUnitaryIsInkedArea);
         }
 
         public static bool? CalculateUnitaryIgnoreWastage(this IEnumerable<LantavoJobPanel> jobPanels)
@@ -231,7 +231,7 @@ namespace De.Lantavo.Common.Model
 
         public static bool? CalculateUnitaryIgnoreWastage(this IEnumerable<LantavoJobArea> jobAreas)
         {
-            return jobAreas.UnitaryAggregator(c => (bool?)c.IgnoreWastage,
+            return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(jobAreas, c => (bool?)c.IgnoreWastage,
                                                 LantavoUnitaryJobPropertiesBase.NonUnitaryIgnoreWastage);
         }
 
@@ -342,7 +342,7 @@ namespace De.Lantavo.Common.Model
                 return LantavoExitTrayLocation.Automatic;
             }
 
-            var printer = CalculateUnitaryTarget(jobArea.TargetId, targetProvider) as LantavoPrinterInfo;
+            var printer = CalculateUnitaryTarget(jobArea.TargetId, targetProvider) as De.Lantavo.Printer.LantavoInstalledPrinter;
 
             if (printer == null)
             {
@@ -372,7 +372,7 @@ namespace De.Lantavo.Common.Model
             {
                 // A null area inside the list yields Automatic through the single-area overload,
                 // and that value takes part in the aggregation.
-                returnValue = jobAreas.UnitaryAggregator(c => CalculateUnitaryExitTrayLocations(c, targetProvider), LantavoExitTrayLocation.Automatic);
+                returnValue = LantavoUnitaryPropertiesHelpers.UnitaryAggregator(jobAreas, c => CalculateUnitaryExitTrayLocations(c, targetProvider), LantavoExitTrayLocation.Automatic);
             }
 
             return returnValue;
@@ -567,12 +567,12 @@ namespace De.Lantavo.Common.Model
         public static int CalculateUnitaryFinishingFoldingId(this IEnumerable<LantavoJobArea> jobAreas)
         {
             // -1 means the areas use different folding ids.
-            return jobAreas.UnitaryAggregator(c => c.Finishing.FoldingId, -1);
+            return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(jobAreas, c => c.Finishing.FoldingId, -1);
         }
 
         public static LantavoExitTrayLocation CalculateUnitaryFinishingExitTray(this IEnumerable<LantavoJobArea> jobAreas)
         {
-            return jobAreas.UnitaryAggregator<LantavoJobArea, LantavoExitTrayLocation>(c => c.Finishing.ExitTray, LantavoExitTrayLocation.Automatic);
+            return LantavoUnitaryPropertiesHelpers.UnitaryAggregator<LantavoJobArea, LantavoExitTrayLocation>(jobAreas, c => c.Finishing.ExitTray, LantavoExitTrayLocation.Automatic);
         }
 
         public static LantavoPsPreset CalculateUnitaryPsPreset(LantavoPsSetting psSetting, ILantavoPsPresetProvider psPresetProvider, string userSid)
@@ -733,12 +733,12 @@ namespace De.Lantavo.Common.Model
 
         public static bool? CalculateUnitaryPsSettingApplyTransparencyForUpdate(this IEnumerable<LantavoUnitaryPsSetting> unitaryPsSettings)
         {
-            return unitaryPsSettings.UnitaryAggregator(c => c.ApplyTransparency, LantavoUnitaryPsSetting.NonUnitaryApplyTransparency);
+            return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryPsSettings, c => c.ApplyTransparency, LantavoUnitaryPsSetting.NonUnitaryApplyTransparency);
         }
 
         public static bool? CalculateUnitaryPsSettingShowAnnotationsForUpdate(this IEnumerable<LantavoUnitaryPsSetting> unitaryPsSettings)
         {
-            return unitaryPsSettings.UnitaryAggregator(c => c.ShowAnnotations, LantavoUnitaryPsSetting.NonUnitaryShowAnnotations);
+            return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryPsSettings, c => c.ShowAnnotations, LantavoUnitaryPsSetting.NonUnitaryShowAnnotations);
         }    
     }
 }

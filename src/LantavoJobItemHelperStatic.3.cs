@@ -14,7 +14,7 @@ namespace De.Lantavo.Common.Model
     /// Check the MinFeatureSize value and return whether to modify the job or not
     /// If Error nothing to modify
     /// </summary>
-    public static LantavoPostscriptMinFeatureSize? CalculateUnitaryPsSettingMinFeatureSizeForUpdate(IEnumerable<LantavoUnitaryPsSetting> unitaryPsSettings)
+    public static LantavoPostscriptMinFeatureSize? CalculateUnitaryPsSettingMinFeatureSizeForUpdate(this IEnumerable<LantavoUnitaryPsSetting> unitaryPsSettings)
     {
       // The result is the common value when all settings agree, and the NonUnitary marker when
       // they do not. The other per-property methods follow the same pattern.
@@ -25,7 +25,7 @@ namespace De.Lantavo.Common.Model
     /// Check the MinLineWidth value and return whether to modify the job or not
     /// If Error nothing to modify
     /// </summary>
-    public static LantavoPostscriptMinLineWidth? CalculateUnitaryPsSettingMinLineWidthForUpdate(IEnumerable<LantavoUnitaryPsSetting> unitaryPsSettings)
+    public static LantavoPostscriptMinLineWidth? CalculateUnitaryPsSettingMinLineWidthForUpdate(this IEnumerable<LantavoUnitaryPsSetting> unitaryPsSettings)
     {
       return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryPsSettings, c => c.MinLineWidth, LantavoUnitaryPsSetting.NonUnitaryMinLineWidth);
     }
@@ -34,7 +34,7 @@ namespace De.Lantavo.Common.Model
     /// Check the NoInterpolation value and return whether to modify the job or not
     /// If Error nothing to modify
     /// </summary>
-    public static bool? CalculateUnitaryPsSettingNoInterpolationForUpdate(IEnumerable<LantavoUnitaryPsSetting> unitaryPsSettings)
+    public static bool? CalculateUnitaryPsSettingNoInterpolationForUpdate(this IEnumerable<LantavoUnitaryPsSetting> unitaryPsSettings)
     {
       return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryPsSettings, c => c.NoInterpolation, LantavoUnitaryPsSetting.NonUnitaryNoInterpolation);
     }
@@ -43,7 +43,7 @@ namespace De.Lantavo.Common.Model
     /// Check the DitherPPI value and return whether to modify the job or not
     /// If Error nothing to modify
     /// </summary>
-    public static double? CalculateUnitaryPsSettingDitherPPIForUpdate(IEnumerable<LantavoUnitaryPsSetting> unitaryPsSettings)
+    public static double? CalculateUnitaryPsSettingDitherPPIForUpdate(this IEnumerable<LantavoUnitaryPsSetting> unitaryPsSettings)
     {
       return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryPsSettings, c => c.DitherPPI, LantavoUnitaryPsSetting.NonUnitaryDitherPPI);
     }
@@ -52,7 +52,7 @@ namespace De.Lantavo.Common.Model
     /// Check the ScreenFrequency value and return whether to modify the job or not
     /// If Error nothing to modify
     /// </summary>
-    public static double? CalculateUnitaryPsSettingScreenFrequencyForUpdate(IEnumerable<LantavoUnitaryPsSetting> unitaryPsSettings)
+    public static double? CalculateUnitaryPsSettingScreenFrequencyForUpdate(this IEnumerable<LantavoUnitaryPsSetting> unitaryPsSettings)
     {
       return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryPsSettings, c => c.ScreenFrequency, LantavoUnitaryPsSetting.NonUnitaryScreenFrequency);
     }
@@ -61,7 +61,7 @@ namespace De.Lantavo.Common.Model
     /// Check the DitherMode value and return whether to modify the job or not
     /// If Error nothing to modify
     /// </summary>
-    public static LantavoPostscriptDitherModeEx? CalculateUnitaryPsSettingDitherModeForUpdate(IEnumerable<LantavoUnitaryPsSetting> unitaryPsSettings)
+    public static LantavoPostscriptDitherModeEx? CalculateUnitaryPsSettingDitherModeForUpdate(this IEnumerable<LantavoUnitaryPsSetting> unitaryPsSettings)
     {
       return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryPsSettings, c => c.DitherMode, LantavoUnitaryPsSetting.NonUnitaryDitherMode);
     }
@@ -69,7 +69,7 @@ namespace De.Lantavo.Common.Model
     /// <summary>
     /// Calculate the user sid
     /// </summary>
-    public static string CalculateUnitaryPsPresetUserSid(IEnumerable<LantavoJobArea> jobAreas)
+    public static string CalculateUnitaryPsPresetUserSid(this IEnumerable<LantavoJobArea> jobAreas)
     {
       // The null-conditional access lets null areas count as a null sid. When the sids differ, the
       // fallback is null, so the result cannot distinguish "no owner" from "owners disagree".
@@ -638,7 +638,7 @@ namespace De.Lantavo.Common.Model
     /// <summary>
     /// Calculates the common feeder media size
     /// </summary>
-    public static int CalculateUnitaryFeederMediaSizeId(IEnumerable<LantavoJobArea> jobAreas)
+    public static int CalculateUnitaryFeederMediaSizeId(this IEnumerable<LantavoJobArea> jobAreas)
     {
       // Null areas count as NotSetId. The third argument is the value used for the empty or
       // not-set case, and the fourth is the result when the areas disagree. For example, ids 5, 5

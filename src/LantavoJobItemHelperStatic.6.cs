@@ -458,7 +458,7 @@ namespace De.Lantavo.Common.Model
         }
 
 
-        public static LantavoMillimeterSize CalculateUnitaryPrintSize(IEnumerable<LantavoJobArea> jobAreas)
+        public static LantavoMillimeterSize CalculateUnitaryPrintSize(this IEnumerable<LantavoJobArea> jobAreas)
         {
             // The result starts out non-unitary and is only updated when areas exist. A null or
             // empty input therefore stays non-unitary.

@@ -224,7 +224,7 @@ namespace De.Lantavo.Common.Model
         /// <para>Calculates and returns the common LantavoMirroring of the LantavoJobAreas if they are unitary.
         /// If the LantavoMirroring is not unitary, Mirroring.UnitaryUndefinedValue is returned.</para>
         /// </summary>
-        public static LantavoMirroring CalculateUnitaryMirroring(IEnumerable<LantavoJobArea> jobAreas)
+        public static LantavoMirroring CalculateUnitaryMirroring(this IEnumerable<LantavoJobArea> jobAreas)
         {
             // Undefined and UnitaryUndefinedValue are handed to the aggregator, so mixed mirroring
             // comes back as UnitaryUndefinedValue, as the summary states.
@@ -239,7 +239,7 @@ namespace De.Lantavo.Common.Model
         /// <para>Calculates and returns the common LantavoRotation of the JobAreas(without taking mirroring into account).
         /// If the LantavoRotation is not unitary, Rotation.UnitaryUndefinedValue is returned.</para>
         /// </summary>
-        public static LantavoRotation CalculateUnitaryUserRotation(IEnumerable<LantavoJobArea> jobAreas)
+        public static LantavoRotation CalculateUnitaryUserRotation(this IEnumerable<LantavoJobArea> jobAreas)
         {
             // The same rule applies here: mixed user rotations yield UnitaryUndefinedValue.
             return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(

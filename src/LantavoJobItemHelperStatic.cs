@@ -14,7 +14,7 @@ namespace De.Lantavo.Common.Model
     /// </summary>
     /// <remarks>Of course it references <c>LantavoJobItem</c>.
     /// It must be moved together with it.</remarks>
-    public static class LantavoJobItemHelperStatic
+    public static partial class LantavoJobItemHelperStatic
     {
         /// <summary>
         /// General color mode to be used for monochrome vector graphics.

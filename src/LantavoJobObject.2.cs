@@ -1,10 +1,7 @@
 namespace De.Lantavo.Common.Model
 {
     using De.Lantavo.Common;
-    using De.Lantavo.Common.Database;
-    using De.Lantavo.Common.Equivalence;
     using De.Lantavo.Common.Model;
-    using De.Lantavo.Common.ValidationExtensions;
     using System;
     using System.Collections.Generic;
     using System.Runtime.Serialization;

@@ -1,7 +1,5 @@
 namespace De.Lantavo.Common.Model
 {
-    using De.Lantavo.Common.Equivalence;
-    using De.Lantavo.Common.JobValidation;
     using System;
     using System.ComponentModel;
     using System.Runtime.Serialization;

@@ -1,9 +1,5 @@
 namespace De.Lantavo.Common.Model
 {
-    using De.Lantavo.Common.Database;
-    using De.Lantavo.Common.Equivalence;
-    using De.Lantavo.Common.JobValidation;
-    using De.Lantavo.Common.ValidationExtensions;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

@@ -880,13 +880,14 @@ namespace De.Lantavo.Common.Model
                     // afterwards.
                     jobItem.JobPages.Insert(positionToInsert, this);
 
-                    // The anchor is removed only when it is a placeholder, so a real page takes
-                    // over a placeholder's slot. Example: a placeholder for file 3 page 0 anchors
+                    // The anchor is removed only when it is the placeholder of this file and page,
+                    // so a real page takes over its placeholder's slot. Example: a placeholder for file 3 page 0 anchors
                     // an arriving real file 3 page 0; the real page is inserted right after it,
                     // and the placeholder is then removed. Inserting before removing keeps the
                     // computed index valid, because the anchor still sits where the index was
                     // measured.
-                    if (previousPage != null && previousPage.PlaceholderSetting != null)
+                    if (previousPage != null && previousPage.PlaceholderSetting != null
+                        && previousPage.FileIndexResolved() == JobFile.FileIndex && previousPage.PageIndex == PageIndex)
                     {
                         // Remove placeholder, because normal page is there
                         jobItem.JobPages.Remove(previousPage);

@@ -133,11 +133,11 @@ namespace De.Lantavo.Common.Model
             // Status must be assigned first, because ErrorStatus below is derived from it.
             this.Status = status;
 
-            // The error is kept only when the state is Error. Any other state resets ErrorStatus
-            // to Unknown, whatever error was passed in.
-            this.ErrorStatus = this.Status == LantavoPlaceholderState.Error ? error : LantavoPlaceholderError.Unknown;
+            // The error and its message are kept only when the state is Error. Any other state
+            // resets ErrorStatus to None, whatever error was passed in.
+            this.ErrorStatus = this.Status == LantavoPlaceholderState.Error ? error : LantavoPlaceholderError.None;
 
-            this.ErrorMessage = this.ErrorStatus == LantavoPlaceholderError.Unknown ? errorMessage : string.Empty;
+            this.ErrorMessage = this.ErrorStatus != LantavoPlaceholderError.None ? errorMessage : string.Empty;
         }
 
         /// <summary>

@@ -17,7 +17,7 @@ namespace De.Lantavo.Common.Model
 	[KnownType(typeof(LantavoJobObjectSubset))]
 
 
-  public class LantavoJobPanelSubset : LantavoUnitaryJobSubsetPropertiesBase, INotifyPropertyChanged, ILantavoJobDefinitionEntity<LantavoJobPanelSubset>
+  public class LantavoJobPanelSubset : LantavoUnitaryJobSubsetPropertiesBase, INotifyPropertyChanged, ILantavoJobDefinitionEntity<LantavoJobPanelSubset>, ILantavoJobMonitorListItem
   {
     #region Fields
     

@@ -292,8 +292,8 @@ namespace De.Lantavo.Common.Model
                             ) => { return jp?.OriginalFileExtensionOnly ?? String.Empty; }, useDescendingOrder);
                         break;
                     case LantavoSortFilesBy.Area_PrintSize:
-                        jobItem.JobPages.ReorderCollection<LantavoJobPage, double>((jp)
-                            => { return jp?.JobAreas == null ? 0 : jp.JobAreas.CalculateUnitaryPrintSize().Width; }, useDescendingOrder);
+                        jobItem.JobFiles.ReorderCollection<LantavoJobFile, double>((jf)
+                            => { return jf?.JobPages == null ? 0 : jf.AllJobAreas().CalculateUnitaryPrintSize().Width; }, useDescendingOrder);
                         break;
                     case LantavoSortFilesBy.Logical_JobAreasCount:
                         jobItem.JobFiles.ReorderCollection<LantavoJobFile, int>((jf) => { return jf?.AllJobPanels()?.CalculateUnitaryCopyCount() ?? 0; }, useDescendingOrder);

@@ -1,4 +1,3 @@
-using De.Lantavo.Common.Data;
 using De.Lantavo.Common.Model;
 using System;
 using System.Collections;
@@ -133,8 +132,9 @@ namespace De.Lantavo.Common.Model
             : base(true, providers)
         {
             // The holder listens to its own PropertyChanged so that replacing the collection
-            // recomputes the flags.
+            // recomputes the flags, and to the initial collection, as the setter does for later ones.
             PropertyChanged += This_PropertyChanged;
+            _selectedItems.CollectionChanged += SelectedItems_CollectionChanged;
         }
 
         private void OnSelectedItemsChanged(NotifyCollectionChangedEventArgs e)

@@ -562,9 +562,9 @@ namespace De.Lantavo.Common.Model
         [SuppressMessage("Microsoft.Design", "CA1061:DoNotHideBaseClassMethods", Justification = "This is no implementation of inherited member and is a strategic naming decision.")]
         public void Mirror(LantavoMirroring mirroring)
         {
-            // Only Horizontal swaps Left and Right; any other value leaves the instance unchanged.
+            // Only Horizontally swaps Left and Right; any other value leaves the instance unchanged.
             // Top and Bottom are never swapped here.
-            if (mirroring == LantavoMirroring.Horizontal)
+            if (mirroring == LantavoMirroring.Horizontally)
             {
                 var temp = Left;
                 Left = Right;

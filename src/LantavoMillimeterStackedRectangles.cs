@@ -479,7 +479,7 @@ namespace De.Lantavo.Common.Model
         /// Clips each rectangle, in list order, to the one before it and writes the result back
         /// into the list. A rectangle is clipped only when its outer one has a positive area;
         /// otherwise it stays as it is but still becomes the outer one for the next. Returns false
-        /// if any intersection had a negative area.
+        /// if any intersection had a negative width or height.
         /// </summary>
         private static bool EmbossRectangles(List<LantavoMillimeterRectangle> rectangleList, int startIndex, bool ignorePrintableRectangle)
         {
@@ -503,7 +503,7 @@ namespace De.Lantavo.Common.Model
                         rectangleHelper.CopyContent(rectangleToEmboss);
                         rectangleHelper.Intersect(outerRectangle);
 
-                        if (rectangleHelper.Area >= 0)
+                        if (rectangleHelper.Size.Width >= 0 && rectangleHelper.Size.Height >= 0)
                         {
                             rectangleToEmboss.CopyContent(rectangleHelper);
                         }

@@ -109,13 +109,10 @@ namespace De.Lantavo.Common.Model
 
         public LantavoPageDetail DeepCloneWithoutParent()
         {
-            // Clearing FileDetail keeps DeepClone from reaching the parent through this reference.
-            // Both assignments go through the setter, so the fixup removes the page from the old
-            // parent's PageDetails and then adds it again.
-            LantavoFileDetail backupFileDetail = this.FileDetail;
-            this.FileDetail = null;
-            LantavoPageDetail fileDetailCopy = LantavoNewTools.DeepClone(this);
-            this.FileDetail = backupFileDetail;
+            // Taking the page out of its parent's PageDetails clears FileDetail, which keeps
+            // DeepClone from reaching the parent; the page is put back at the same index.
+            LantavoPageDetail fileDetailCopy = null;
+            ExecuteWithoutParent((page, index) => fileDetailCopy = LantavoNewTools.DeepClone(page));
 
             return fileDetailCopy;
         }
@@ -515,7 +512,7 @@ namespace De.Lantavo.Common.Model
             this.ScanPassCache = other.ScanPassCache;
             this.Size.ValueEqualizeTo(other.Size, null);
             this.InkedArea.ValueEqualizeTo(other.InkedArea, null);
-            this.PageGraphicsEngineError = LantavoEqualityTools.GetValueEqualized(
+            this.PageGraphicsEngineError = LantavoEqualityTools.GetValueEqualized<LantavoPageGraphicsEngineError>(
                 this.PageGraphicsEngineError, other.PageGraphicsEngineError, LantavoSetupStringData.IdComparer, actionWhenRemoved);
             this.ColorSpaceInfos.UpdateFrom(
                 other.ColorSpaceInfos, LantavoColorSpaceInfo.IdComparer,

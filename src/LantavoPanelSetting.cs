@@ -128,35 +128,35 @@ namespace De.Lantavo.Common.Model
                 case LantavoPanelMode.ByCountAndHorizontalOverlap:
                     // Solves count * width - (count - 1) * overlap = image width. Example: width
                     // 1000, overlap 50 and count 3 give panels 366.67 wide starting at 0, 316.67
-                    // and 633.33.
+                    // and 633.33 from the image's left edge.
                     newWidth = (fullImage.Size.Width + HorizontalOverlap * (HorizontalCount - 1)) / HorizontalCount;
                     for (int i = 0; i < HorizontalCount; ++i)
                     {
-                        var addRectangle = new LantavoMillimeterRectangle(fullImage) { Left = i * (newWidth - HorizontalOverlap) };
+                        var addRectangle = new LantavoMillimeterRectangle(fullImage) { Left = fullImage.Left + i * (newWidth - HorizontalOverlap) };
                         // Clamps the last panel so rounding cannot push it past the image's right
                         // edge.
-                        addRectangle.Size.Width = Math.Min(newWidth, fullImage.Size.Width - addRectangle.Left);
+                        addRectangle.Size.Width = Math.Min(newWidth, fullImage.Right - addRectangle.Left);
                         result.Add(addRectangle);
                     }
                     break;
                 case LantavoPanelMode.ByPanelWidthAndHorizontalOverlap:
                     {
-                        double left = 0.0;
+                        double left = fullImage.Left;
                         bool finished = false;
                         // Example: width 1000, panel 400 and overlap 50 give lefts 0, 350 and 700
                         // with widths 400, 400 and 300. IsValid keeps the overlap at most half the
                         // panel width, so each step advances by at least half a panel and the loop
                         // ends.
-                        while (!finished && left < fullImage.Size.Width)
+                        while (!finished && left < fullImage.Right)
                         {
                             var addRectangle = new LantavoMillimeterRectangle(fullImage) { Left = left };
-                            addRectangle.Size.Width = Math.Min(PanelWidth, fullImage.Size.Width - addRectangle.Left);
+                            addRectangle.Size.Width = Math.Min(PanelWidth, fullImage.Right - addRectangle.Left);
                             result.Add(addRectangle);
 
                             // Stops once a panel reaches the right edge. Without this, width 720
                             // with panel 400 and overlap 50 would add a third, 20-wide panel at
                             // 700 that lies entirely inside the previous one.
-                            finished = addRectangle.Left + addRectangle.Size.Width >= fullImage.Size.Width;
+                            finished = addRectangle.Left + addRectangle.Size.Width >= fullImage.Right;
                             left += PanelWidth - HorizontalOverlap;
                         }
                         break;

@@ -190,11 +190,10 @@ namespace De.Lantavo.Common.Model
         protected void InitializePropertiesAndFields(bool subscribeChildrenRelatedEvents)
         {
             // if we are in a transferred (send to client) result... Safer way to deal with it would be using an NPE-safe constructor
-            if (LantavoServerSetting.ApplicationIsServer || this is LantavoUnitaryJobSubsetPropertiesBase)
+            if (LantavoServerSetting.ApplicationIsServer)
             {
-                // On the server, and for LantavoUnitaryJobSubsetPropertiesBase instances, nothing
-                // is initialized or subscribed. The counts then stay 0 and false, and changes to
-                // Children are not tracked.
+                // On the server nothing is initialized or subscribed. The counts then stay 0 and
+                // false, and changes to Children are not tracked.
                 return;
             }
 

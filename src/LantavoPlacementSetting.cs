@@ -1,4 +1,3 @@
-using De.Lantavo.Common.Prepress;
 using System;
 using System.Linq;
 using System.Runtime.Serialization;

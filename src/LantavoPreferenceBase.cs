@@ -145,7 +145,7 @@ namespace De.Lantavo.Common.Model
         : LantavoPreferenceBase
         where T : LantavoSimpleCheckBase
     {
-        public LantavoPreferenceBase(string localizationKey, string displayName, bool enabled, Action<bool> updateAction, bool updateResultStringAutoOn )
+        public LantavoPreferenceBase(string displayName, string localizationKey, bool enabled, Action<bool> updateAction, bool updateResultStringAutoOn )
             : base(localizationKey, displayName, typeof(T), enabled, updateAction, updateResultStringAutoOn )
         {
         }

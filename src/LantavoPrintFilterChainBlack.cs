@@ -4,8 +4,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using De.Lantavo.Common;
 
-using De.Lantavo.Common.Prepress;
-
 namespace De.Lantavo.Common.Model
 {
   /// <summary>

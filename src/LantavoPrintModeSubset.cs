@@ -277,8 +277,8 @@ namespace De.Lantavo.Common.Model
 						// We need to make a copy and set the IsInAllSources property
 						var newPrintModeSubsets = new LantavoPrintModeSubset(printMode) { IsInAllSources = isInAllSources };
 
-						// If the PrintModeIds of the two PrintModeSubsets are different or they have the same PrintModeVersionId, the IDs are unset.
-						if (printModeFound.Identifier.PrintModeId != printMode.Identifier.PrintModeId || printModeFound.Identifier.PrintModeVersionId == printMode.Identifier.PrintModeVersionId)
+						// If the PrintModeIds or the PrintModeVersionIds of the two PrintModeSubsets are different, the IDs are unset.
+						if (printModeFound.Identifier.PrintModeId != printMode.Identifier.PrintModeId || printModeFound.Identifier.PrintModeVersionId != printMode.Identifier.PrintModeVersionId)
 						{
 							newPrintModeSubsets.Identifier.PrintModeId = -1;
 							newPrintModeSubsets.Identifier.PrintModeVersionId = -1;

@@ -27,7 +27,9 @@ namespace De.Lantavo.Common.Model
 
          base.Merge(other);
 
+         // A page of another kind has only the base values to take over.
          LantavoRasterPageDetail otherRaster = other as LantavoRasterPageDetail;
+         if (otherRaster == null) return;
          this.BitsPerSample = otherRaster.BitsPerSample;
          this.ResolutionIsGuessed = otherRaster.ResolutionIsGuessed;
          this.SizePixel.CopyContent(otherRaster.SizePixel);

@@ -1521,8 +1521,8 @@ namespace De.Lantavo.Common.Model
           this.Margins.ValueEqualizeTo( other.Margins, null );
           this.ScannerSettingMonochrome.ValueEqualizeTo( other.ScannerSettingMonochrome, null );
           this.FileFormatOutputSetting.ValueEqualizeTo( other.FileFormatOutputSetting, null );
-          FilterChainColor = LantavoEqualityTools.GetValueEqualized( FilterChainColor, other.FilterChainColor, LantavoFilterChain.IdComparer, actionWhenRemoved );
-          FilterChainMono = LantavoEqualityTools.GetValueEqualized( FilterChainMono, other.FilterChainMono, LantavoFilterChain.IdComparer, actionWhenRemoved );
+          FilterChainColor = LantavoEqualityTools.GetValueEqualized<LantavoScanFilterChainColor>( FilterChainColor, other.FilterChainColor, LantavoFilterChain.IdComparer, actionWhenRemoved );
+          FilterChainMono = LantavoEqualityTools.GetValueEqualized<LantavoScanFilterChainMono>( FilterChainMono, other.FilterChainMono, LantavoFilterChain.IdComparer, actionWhenRemoved );
         }
         #endregion
         #region ObjectGraph

@@ -28,8 +28,7 @@ namespace De.Lantavo.Common.Model {
 			}
 			LantavoSetupStringKeyValue keyValue;
 			try {
-				// Add matches keys case-insensitively, but ContainsKey and TryGetValue match
-				// exactly. A key added as "Color" is not found by TryGetValue("COLOR").
+				// Keys match case-insensitively here as in ContainsKey and TryGetValue.
 				keyValue = setupStringData.SetupStringKeyValues.SingleOrDefault(x => String.Equals(x.Key, key, StringComparison.OrdinalIgnoreCase));
 			} catch (InvalidOperationException) {
 				// Case sensitive fallback if multiple key-value pairs with the same case insensitive key were deserialized.
@@ -59,7 +58,7 @@ namespace De.Lantavo.Common.Model {
 			if (setupStringData == null) {
 				throw new ArgumentNullException(nameof(setupStringData));
 			}
-			return setupStringData.SetupStringKeyValues.Any(x => String.Equals(x.Key, key, StringComparison.Ordinal));
+			return setupStringData.SetupStringKeyValues.Any(x => String.Equals(x.Key, key, StringComparison.OrdinalIgnoreCase));
 		}
 
 		/// <summary>
@@ -86,9 +85,9 @@ namespace De.Lantavo.Common.Model {
 				throw new ArgumentNullException(nameof(setupStringData));
 			}
 
-			// SingleOrDefault throws InvalidOperationException if two pairs share the exact same
-			// key, and this method has no fallback for that.
-			LantavoSetupStringKeyValue keyValue = setupStringData.SetupStringKeyValues.SingleOrDefault(x => String.Equals(x.Key, key, StringComparison.Ordinal));
+			// SingleOrDefault throws InvalidOperationException if two pairs share the same key
+			// (ignoring case), and this method has no fallback for that.
+			LantavoSetupStringKeyValue keyValue = setupStringData.SetupStringKeyValues.SingleOrDefault(x => String.Equals(x.Key, key, StringComparison.OrdinalIgnoreCase));
 			// A missing key and a key with a null value both yield String.Empty; only the return
 			// value tells them apart.
 			value = keyValue?.Value ?? String.Empty;

@@ -125,7 +125,7 @@ namespace De.Lantavo.Common.Model
             return printerInfo?.GetSizes(mediaIdentifier?.GetMediaIdAsString(), feederType, mediaSizeId);
         }
 
-        public static IEnumerable<LantavoMillimeterSizePlain> GetAvailableSizes(this ILantavoTargetProvider provider, Int64 targetId, LantavoMediaIdentifier mediaIdentifier, LantavoFeederType feederType, Int32 mediaSizeId)
+        public static IEnumerable<LantavoMillimeterSizePlain> GetAvailableSizes(this ILantavoTargetProvider provider, Int64 targetId, LantavoMediaIdentifier mediaIdentifier, LantavoFeederType feederType, Int32 mediaSizeId = -1)
         {
             if (provider == null)
                 throw new ArgumentNullException(nameof(provider));
@@ -133,7 +133,7 @@ namespace De.Lantavo.Common.Model
             return printerInfo?.GetAvailableSizes(mediaIdentifier?.GetMediaIdAsString(), feederType, mediaSizeId);
         }
 
-        public static IEnumerable<LantavoMillimeterSizePlain> GetPossibleSizes(this ILantavoTargetProvider provider, Int64 targetId, LantavoFeederType feederType, Int32 mediaSizeId)
+        public static IEnumerable<LantavoMillimeterSizePlain> GetPossibleSizes(this ILantavoTargetProvider provider, Int64 targetId, LantavoFeederType feederType, Int32 mediaSizeId = -1)
         {
             if (provider == null)
                 throw new ArgumentNullException(nameof(provider));

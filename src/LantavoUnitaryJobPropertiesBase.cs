@@ -258,11 +258,11 @@ namespace De.Lantavo.Common.Model
         }
 
         /// <summary>
-        /// The base always receives false for child events and true for parent events, whatever the
-        /// flag holds. The flag only decides whether the initialisation below runs.
+        /// The base always receives false for child events and skips its own initialisation,
+        /// whatever the flag holds. The flag only decides whether the initialisation below runs.
         /// </summary>
         protected LantavoUnitaryJobPropertiesBase(bool subscribeChildrenRelatedEvents, ILantavoProviders providers)
-            : base(subscribeChildrenRelatedEvents: false, subscribeParentRelatedEvents: true)
+            : base(subscribeChildrenRelatedEvents: false, doNotInitializePropertiesAndFields: true)
         {
             // The field is assigned directly, so no change notice is raised during construction.
             _providers = providers;

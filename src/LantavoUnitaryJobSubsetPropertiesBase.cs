@@ -402,7 +402,7 @@ namespace De.Lantavo.Common.Model
         protected override void SubscribeAdditionalChildrenRelatedEvents()
         {
             base.SubscribeAdditionalChildrenRelatedEvents();
-            INotifyPropertyChanged me = this;
+            var me = (INotifyPropertyChanged)this;
             me.PropertyChanged += OwnUnitary_PropertyChanged;
             // Subscribes to the single instance created in InitializeUnitaryProperties. This
             // relies on that instance never being replaced afterwards.

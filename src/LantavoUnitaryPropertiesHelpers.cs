@@ -124,6 +124,14 @@ namespace De.Lantavo.Common.Model
 		}
 
 		/// <summary>
+		/// Overload of UnitaryAggregator method for valueNonUnitary == valueDefault == default(TValue)
+		/// </summary>
+		public static TValue UnitaryAggregator<T, TValue>(IEnumerable<T> collection, Func<T, TValue> getter)
+		{
+			return UnitaryAggregator<T, TValue>(collection, getter, default(TValue), default(TValue));
+		}
+
+		/// <summary>
 		/// Aggregating method for doubles that sum values of elements - returns 0 for an empty collection
 		/// </summary>
 		/// <typeparam name="T">Type of objects in our unitary collection</typeparam>
@@ -174,6 +182,14 @@ namespace De.Lantavo.Common.Model
 				result = valueDefault;
 			}
 			return result;
+		}
+
+		/// <summary>
+		/// Overload of GeneralAggregator method for valueDefault == default(TResult)
+		/// </summary>
+		public static TResult GeneralAggregator<T, TResult>(IEnumerable<T> collection, Func<IEnumerable<T>, TResult> aggregator)
+		{
+			return GeneralAggregator<T, TResult>(collection, aggregator, default(TResult));
 		}
 
 		/// <summary>

@@ -1,5 +1,4 @@
 using De.Lantavo.Common;
-using De.Lantavo.Common.I18n;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -557,7 +556,7 @@ namespace De.Lantavo.Common.Model
 				// In the mode-based overload, any mode other than Full skips navigation
 				// properties, and secrets are always copied. A null other is ignored here, while
 				// the four-parameter overload throws on null.
-				CopyContentFrom(other, false, (mode != LantavoFullPartialMode.Full), false);
+				CopyContentFrom(other, false, false, (mode != LantavoFullPartialMode.Full));
 			}
 		}
 
@@ -571,7 +570,7 @@ namespace De.Lantavo.Common.Model
 		{
 			// Secrets are always compared in this overload, and any mode other than Full leaves
 			// the roles out of the comparison.
-			return (ContentEquals(other, false, (mode != LantavoFullPartialMode.Full), false));
+			return (ContentEquals(other, false, false, (mode != LantavoFullPartialMode.Full)));
 		}
 
 		/// <summary>

@@ -159,7 +159,7 @@ namespace De.Lantavo.Common.Model.Tests
             var area = item.AllJobAreas().Single();
             var target = new TestTargetProvider();
             target.HostPrinter.Placement.AutoRotation = LantavoAutoRotation.NoAutorotation;
-            item.SetProvidersRecursively(new TestProviders { PageSizeProvider = new TestPageSizeProvider(), TargetProvider = target });
+            item.SetProvidersRecursively(new LantavoProviders { PageSizeProvider = new TestPageSizeProvider(), TargetProvider = target });
             area.Rectangle = new LantavoRelativeRectangle(0, 0, 1, 1);
             area.TargetId = 1;
             area.MediaIdentifier = new LantavoMediaIdentifier { MediaId = 42 };
@@ -209,7 +209,7 @@ namespace De.Lantavo.Common.Model.Tests
         {
             var item = BuildTree(1, 1);
             var noFolding = new LantavoFoldingPreset { Id = 5, DoFolding = false, IsActive = true };
-            item.SetProvidersRecursively(new TestProviders { FoldingPresetProvider = new TestListEntryProvider<LantavoFoldingPreset>(noFolding) });
+            item.SetProvidersRecursively(new LantavoProviders { FoldingPresetProvider = new TestListEntryProvider<LantavoFoldingPreset>(noFolding) });
             var area = item.AllJobAreas().Single();
             Assert.Equal(LantavoFeederType.Undefined, area.RequestedFeederType);
             area.RequestedFeederMediaSizeId = 2;
@@ -320,7 +320,7 @@ namespace De.Lantavo.Common.Model.Tests
         [Fact]
         public void A12_ReplacesAPlaceholderPageAndMergesAFile()
         {
-            var providers = new TestProviders { PreviewProvider = new TestPreviewProvider() };
+            var providers = new LantavoProviders { PreviewProvider = new TestPreviewProvider() };
             var item = BuildTree(1, 1);
             var placeholder = LantavoJobPage.CreatePlaceholderJobPage("Loading", 0, providers);
             placeholder.PlaceholderSetting.FileIndex = 1;
@@ -435,7 +435,7 @@ namespace De.Lantavo.Common.Model.Tests
         {
             var item = BuildTree(1, 2);
             var areas = item.AllJobAreas().ToList();
-            var holder = new LantavoJobSelectedItemsHolder(new TestProviders());
+            var holder = new LantavoJobSelectedItemsHolder(new LantavoProviders());
             var actions = new List<NotifyCollectionChangedAction>();
             holder.SelectedItemsChanged += (s, e) => actions.Add(e.Action);
 

@@ -93,40 +93,6 @@ namespace De.Lantavo.Common.Model.Tests
     }
 
     /// <summary>
-    /// The provider registry a caller hands in: every provider settable, nothing set by default.
-    /// </summary>
-    public class TestProviders : ILantavoProviders
-    {
-        public ILantavoPageSizeProvider PageSizeProvider { get; set; }
-        public ILantavoTargetProvider TargetProvider { get; set; }
-        public ILantavoStampPresetProvider StampPresetProvider { get; set; }
-        public ILantavoListEntryProvider<LantavoFoldingPreset> FoldingPresetProvider { get; set; }
-        public ILantavoHpglPresetProvider HpglPresetProvider { get; set; }
-        public ILantavoPsPresetProvider PsPresetProvider { get; set; }
-        public ILantavoTechnicalLabelPresetProvider TechnicalLabelPresetProvider { get; set; }
-        public ILantavoPrintQualityPresetProvider PrintQualityPresetProvider { get; set; }
-        public ILantavoScalingPlacementPresetProvider ScalingPlacementPresetProvider { get; set; }
-        public ILantavoMediaInfoSubsetProvider MediaInfoSubsetProvider { get; set; }
-        public ILantavoMediaTagProvider MediaTagProvider { get; set; }
-        public ILantavoFileDetailsProvider FileDetailsProvider { get; set; }
-        public ILantavoPreviewProvider PreviewProvider { get; set; }
-        public ILantavoWorkflowSettingsProvider WorkflowSettingProvider { get; set; }
-        public ILantavoAccountingValidationProvider AccountingValidationProvider { get; set; }
-        public ILantavoUserAccountingProvider UserAccountingProvider { get; set; }
-        public ILantavoMediaSizeProvider MediaSizeProvider { get; set; }
-        public ILantavoSecurePrintingValidationProvider SecurePrintingValidationProvider { get; set; }
-        public ILantavoPreviewSourceProvider PreviewSourceProvider { get; set; }
-        public ILantavoFontPresetProvider FontPresetProvider { get; set; }
-        public ILantavoListEntryProvider<LantavoFileFormatOutputPreset> FileFormatOutputPresetProvider { get; set; }
-        public ILantavoListEntryProvider<LantavoScanQualityPreset> ScanQualityPresetProvider { get; set; }
-        public De.Lantavo.Common.Crypto.ILantavoMasterSecretEncryptionProvider MasterSecretEncryptionProvider { get; set; }
-        public De.Lantavo.Common.Crypto.ILantavoChangingSessionSalt ChangingSessionSaltProvider { get; set; }
-        public LantavoJobSelectedItemsHolder SelectedItemsHolder { get; set; }
-        public LantavoJobSelectedItemsHolder2 SelectedItemsHolder2 { get; set; }
-        public bool UseNewJobItemWorkflow { get; set; }
-    }
-
-    /// <summary>
     /// Preview provider that answers a request at once with "file#page-size"; default and error
     /// previews are "default-size" and "error-size".
     /// </summary>

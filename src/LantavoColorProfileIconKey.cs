@@ -1,0 +1,9 @@
+namespace De.Lantavo.Common.Model
+{
+    /// <summary>
+    /// Icon of a colour profile.
+    /// </summary>
+    public enum LantavoColorProfileIconKey
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace De.Lantavo.Common.Model
+{
+    /// <summary>
+    /// Where a font comes from.
+    /// </summary>
+    public enum LantavoFontSource
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace De.Lantavo.Common.Model
+{
+    /// <summary>
+    /// Icon shown for an image entry in lists.
+    /// </summary>
+    public enum LantavoImageEntryIconKey
+    {
+    }
+}

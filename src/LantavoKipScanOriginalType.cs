@@ -1,0 +1,12 @@
+namespace De.Lantavo.Common.Model
+{
+    /// <summary>
+    /// Kind of original a KIP scanner is told it scans.
+    /// </summary>
+    public enum LantavoKipScanOriginalType
+    {
+        None,
+        BlackAndWhite,
+        GreyScale
+    }
+}

@@ -1,0 +1,9 @@
+namespace De.Lantavo.Common.Model
+{
+    /// <summary>
+    /// Icon of a PostScript preset.
+    /// </summary>
+    public enum LantavoPsPresetIconKey
+    {
+    }
+}
