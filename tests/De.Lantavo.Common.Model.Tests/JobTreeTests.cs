@@ -158,7 +158,6 @@ namespace De.Lantavo.Common.Model.Tests
             var item = BuildTree(1, 1);
             var area = item.AllJobAreas().Single();
             var target = new TestTargetProvider();
-            target.HostPrinter.Placement.AutoRotation = LantavoAutoRotation.NoAutorotation;
             item.SetProvidersRecursively(new LantavoProviders { PageSizeProvider = new TestPageSizeProvider(), TargetProvider = target });
             area.Rectangle = new LantavoRelativeRectangle(0, 0, 1, 1);
             area.TargetId = 1;
