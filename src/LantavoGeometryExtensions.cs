@@ -51,27 +51,7 @@ namespace De.Lantavo.Common.Model
         /// </summary>
         public static LantavoAnchorPage RotateAnchorPageBy90CCW(this LantavoAnchorPage anchor)
         {
-            switch (anchor)
-            {
-                case LantavoAnchorPage.TopLeft:
-                    return LantavoAnchorPage.BottomLeft;
-                case LantavoAnchorPage.Top:
-                    return LantavoAnchorPage.LeftCenter;
-                case LantavoAnchorPage.TopRight:
-                    return LantavoAnchorPage.TopLeft;
-                case LantavoAnchorPage.RightCenter:
-                    return LantavoAnchorPage.Top;
-                case LantavoAnchorPage.BottomRight:
-                    return LantavoAnchorPage.TopRight;
-                case LantavoAnchorPage.Bottom:
-                    return LantavoAnchorPage.RightCenter;
-                case LantavoAnchorPage.BottomLeft:
-                    return LantavoAnchorPage.BottomRight;
-                case LantavoAnchorPage.LeftCenter:
-                    return LantavoAnchorPage.Bottom;
-                default:
-                    return anchor;
-            }
+            return anchor.RotateAnchorPageBy90CW().RotateAnchorPageBy90CW().RotateAnchorPageBy90CW();
         }
 
         #endregion
@@ -79,21 +59,11 @@ namespace De.Lantavo.Common.Model
         #region Representation
 
         /// <summary>
-        /// The text of the size for tracing; "null" for none.
+        /// The text of a size, rectangle or border for tracing; "null" for none.
         /// </summary>
-        public static string GetRepresentation(this LantavoMillimeterSize size)
+        public static string GetRepresentation<T>(this T value) where T : class
         {
-            return size == null ? "null" : size.ToString();
-        }
-
-        public static string GetRepresentation(this LantavoMillimeterRectangle rectangle)
-        {
-            return rectangle == null ? "null" : rectangle.ToString();
-        }
-
-        public static string GetRepresentation(this LantavoMillimeterBorder border)
-        {
-            return border == null ? "null" : border.ToString();
+            return value == null ? "null" : value.ToString();
         }
 
         #endregion

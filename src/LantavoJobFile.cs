@@ -609,9 +609,24 @@ namespace De.Lantavo.Common.Model
 
         public LantavoJobFile DeepCloneWithoutParent()
         {
+            // Leaving the item takes this file's pages out of JobItem.JobPages; the file and those
+            // pages are put back at their former indexes, so the original stays as it was.
             var parent = JobItem;
+            var fileIndex = parent?.JobFiles.IndexOf(this) ?? -1;
+            var jobPages = parent?.JobPages.ToList();
             JobItem = null;
             var res = this.DeepClone();
+            if (fileIndex >= 0)
+            {
+                parent.JobFiles.Insert(fileIndex, this);
+                for (var i = 0; i < jobPages.Count; i++)
+                {
+                    if (!parent.JobPages.Contains(jobPages[i]))
+                    {
+                        parent.JobPages.Insert(i, jobPages[i]);
+                    }
+                }
+            }
             JobItem = parent;
             return res;
         }

@@ -541,12 +541,10 @@ namespace De.Lantavo.Common.Model
 
             if (!sourceIsTemplate)
             {
-                // Absolute and effective geometry is copied only between matching areas; a
-                // template's geometry would not fit the page of the target area.
-                targetJobArea.AbsoluteRectangle.CopyContent(sourceJobArea.AbsoluteRectangle);
-
+                // The effective placement is copied only between matching areas; a template's
+                // placement would not fit the page of the target area. The absolute rectangles
+                // are computed from it and the page, so they are not copied.
                 targetJobArea.EffectiveScalingPlacement.CopyContent(sourceJobArea.EffectiveScalingPlacement);
-                targetJobArea.EffectiveAbsoluteRectangle.CopyContent(sourceJobArea.EffectiveAbsoluteRectangle);
             }
 
             FillCollection(targetJobArea.JobPanels, sourceJobArea.JobPanels, sourceIsTemplate, FillJobPanel);

@@ -264,13 +264,18 @@ namespace De.Lantavo.Common.Model
         /// <inheritdoc />
         public LantavoJobObject DeepCloneWithoutParent()
         {
-            // The parent is detached so the clone does not pull in the panel. Both clearing and
-            // restoring go through the setter, which removes this object from the panel's
-            // JobObjects and adds it back.
+            // The parent is detached so the clone does not pull in the panel. Clearing goes
+            // through the setter, which removes this object from the panel's JobObjects; it is
+            // put back at its former index.
             var parentBackup = JobPanel;
+            var index = parentBackup?.JobObjects.IndexOf(this) ?? -1;
             JobPanel = null;
 
             var result = LantavoNewTools.DeepClone(this);
+            if (index >= 0)
+            {
+                parentBackup.JobObjects.Insert(index, this);
+            }
             JobPanel = parentBackup;
 
             return result;

@@ -199,20 +199,10 @@ namespace De.Lantavo.Common.Model
 
         #region ILantavoListEntry
 
-        // An entry of another type is never equal; the copy casts like LantavoTag does.
-        bool ILantavoListEntry.ValueEquals(ILantavoListEntry other, bool ignoreId, bool ignoreIsActive)
-        {
-            return other is T entry && ValueEquals(entry, ignoreId, ignoreIsActive);
-        }
-
+        // An entry of another type is never equal.
         bool ILantavoListEntry.ContentEquals(ILantavoListEntry other)
         {
             return other is T entry && ContentEquals(entry);
-        }
-
-        bool ILantavoListEntry.CopyContentFrom(ILantavoListEntry sourceEntry, bool ignoreId)
-        {
-            return CopyContentFrom((T)sourceEntry, ignoreId);
         }
 
         #endregion

@@ -160,15 +160,15 @@ namespace De.Lantavo.Common.Model
         public LantavoMillimeterSize(double width, double height, LantavoOrientation orientation)
             : this()
         {
-            // Landscape stores the shorter edge as Width. For example, (297, 210, Landscape)
-            // becomes W 210 x H 297, which GetOrientation reports as Landscape again. Portrait
+            // Portrait stores the shorter edge as Width. For example, (297, 210, Portrait)
+            // becomes W 210 x H 297, which GetOrientation reports as Portrait again. Landscape
             // does the reverse, and any other value throws.
             switch (orientation)
             {
-                case LantavoOrientation.Landscape:
+                case LantavoOrientation.Portrait:
                     this.Update(Math.Min(height, width), Math.Max(height, width));
                     break;
-                case LantavoOrientation.Portrait:
+                case LantavoOrientation.Landscape:
                     this.Update(Math.Max(height, width), Math.Min(height, width));
                     break;
                 default:
@@ -191,13 +191,13 @@ namespace De.Lantavo.Common.Model
                 case LantavoOrientation.Landscape:
                 case LantavoOrientation.Portrait:
                     // Magnitudes are compared, so the sign of a dimension does not affect the
-                    // result. Width greater than Height gives Portrait, for example 297 x 210. A
+                    // result. Width greater than Height gives Landscape, for example 297 x 210. A
                     // square returns the caller's value unchanged, including
                     // default(LantavoOrientation).
                     if (Math.Abs(this.Width) > Math.Abs(this.Height))
-                        return LantavoOrientation.Portrait;
-                    else if (Math.Abs(this.Width) < Math.Abs(this.Height))
                         return LantavoOrientation.Landscape;
+                    else if (Math.Abs(this.Width) < Math.Abs(this.Height))
+                        return LantavoOrientation.Portrait;
                     else
                         return squareOrientation;
                 default:

@@ -237,7 +237,7 @@ namespace De.Lantavo.Common.Model
 
         /// <summary>
         /// count is the number of quarter turns. 0 changes nothing and negatives are rejected. Each
-        /// step calls Rotate270Degrees around reference and adds one to RotationCounter.
+        /// step turns clockwise (Rotate90Degrees) around reference and adds one to RotationCounter.
         /// </summary>
         public void Rotate(int startIndex, int count)
         {
@@ -392,7 +392,7 @@ namespace De.Lantavo.Common.Model
             // rotate the rectangles (from startIndex to the end)
             for (int i = startIndex; i < _rectangles.Count; i++)
             {
-                _rectangles[i].Rotate270Degrees(reference);
+                _rectangles[i].Rotate90Degrees(reference);
             }
         }
 

@@ -279,7 +279,7 @@ namespace De.Lantavo.Common
         /// </summary>
         public static string ExceptionFormat(string format, params object[] args)
         {
-            return string.Format(CultureInfo.InvariantCulture, format, args);
+            return InvariantFormat(format, args);
         }
 
         /// <summary>

@@ -1429,7 +1429,7 @@ namespace De.Lantavo.Common.Model
 
         /// <summary>
         /// Maps a border measured on the output back onto the original image. The steps undo the
-        /// forward transform in reverse: divide by the scale, mirror, then rotate counterclockwise.
+        /// forward transform in reverse: divide by the scale, rotate counterclockwise, then mirror.
         /// Example: a 10 mm output border at a scaling of 2 becomes 5 mm on the input before
         /// mirroring and rotation. A scaling of zero or less is rejected, since 1/scaling would be
         /// infinite or flip the sign.
@@ -1459,8 +1459,8 @@ namespace De.Lantavo.Common.Model
             var inputImageBorder = new LantavoMillimeterBorder(outputImageBorder);
 
             inputImageBorder.Scale(1 / scaling);
-            inputImageBorder.Mirror(mirroring);
             inputImageBorder.RotateCounterclockwise(rotation);
+            inputImageBorder.Mirror(mirroring);
 
             TraceValues(outputImageBorder, scaling, rotation, inputImageBorder);
 

@@ -330,8 +330,8 @@ namespace De.Lantavo.Common.Model
                     if (IsRotationDefinite(rotation))
                     {
                         // The roll width becomes the media width. The media height is fixed at
-                        // 99999.0, so the size is Landscape (the shorter edge is the width).
-                        LantavoMillimeterSize mediaSize = new LantavoMillimeterSize(rollWidthMapping.RollWidth, 99999.0, LantavoOrientation.Landscape);
+                        // 99999.0 and the orientation is always Portrait.
+                        LantavoMillimeterSize mediaSize = new LantavoMillimeterSize(rollWidthMapping.RollWidth, 99999.0, LantavoOrientation.Portrait);
 
                         this.DoCalculateForOneMediaSize(mediaSize, scalingPlacementProviderPair, rotation, anchorRoll, currentAutorotation);
 

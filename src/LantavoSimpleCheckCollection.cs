@@ -218,13 +218,6 @@ namespace De.Lantavo.Common.Model
 
         #endregion
 
-        #region "override object - methods"
-
-        public override string ToString() =>
-            ResultString?.Replace(Environment.NewLine, " / ");
-
-        #endregion
-
         #region event(s)
 
         private void Item_PropertyChanged(object sender, PropertyChangedEventArgs e)

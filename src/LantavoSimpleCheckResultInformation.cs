@@ -23,12 +23,5 @@ namespace De.Lantavo.Common.Model
         public string LocalizationKey { get; }
 
         #endregion
-
-        #region "override object - methods"
-
-        public override string ToString() =>
-            DisplayName;
-
-        #endregion
     }
 }

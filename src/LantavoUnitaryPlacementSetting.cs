@@ -623,8 +623,8 @@ namespace De.Lantavo.Common.Model
         {
             // A null width or height makes both lifted comparisons false, as equal values do, so
             // those cases return squareOrientation.
-            if (width > height) return LantavoOrientation.Portrait;
-            if (width < height) return LantavoOrientation.Landscape;
+            if (width > height) return LantavoOrientation.Landscape;
+            if (width < height) return LantavoOrientation.Portrait;
 
             return squareOrientation;
         }

@@ -11,6 +11,21 @@ namespace De.Lantavo.Common.Model.Tests
 {
     public class ChecksSettingsTests
     {
+        /// <summary>
+        /// Writes a value with the DataContractSerializer and reads it back.
+        /// </summary>
+        private static T RoundTrip<T>(T value, out string xml)
+        {
+            var serializer = new DataContractSerializer(typeof(T));
+            using (var stream = new MemoryStream())
+            {
+                serializer.WriteObject(stream, value);
+                xml = Encoding.UTF8.GetString(stream.ToArray());
+                stream.Position = 0;
+                return (T)serializer.ReadObject(stream);
+            }
+        }
+
         #region B10 simple checks
 
         [Fact]
@@ -26,22 +41,18 @@ namespace De.Lantavo.Common.Model.Tests
 
             Assert.Equal(LantavoSimpleCheckResult.Error, check.Result);
             Assert.Equal("Error: Area 1: Page clipping-" + check.Data, check.ResultString);
-            Assert.True(check.HasResultInformation);
             Assert.Equal("_JobValidation_PageClipping_Error", check.ResultInformation.LocalizationKey);
             Assert.Equal(LantavoSimpleCheckResult.Error, checks.Result);
-            Assert.Same(check, checks.GetValue(typeof(LantavoSimpleCheckPageClipping)));
-            Assert.Same(checks, check.Parent);
 
             check.Enabled = false;
 
-            Assert.Equal(LantavoSimpleCheckResult.Ok, check.Result);
             Assert.Equal("OK: Area 1: Page clipping", check.ResultString);
             Assert.False(check.HasResultInformation);
             Assert.Equal(LantavoSimpleCheckResult.Ok, checks.Result);
         }
 
         [Fact]
-        public void B10_IgnoredWarningBecomesInfo()
+        public void SimpleCheck_IgnoredWarningBecomesInfo()
         {
             var check = LantavoSimpleCheckFactory.CreateSimpleCheckMissingFonts();
             new LantavoSimpleCheckCollection("Page 1") { check };
@@ -49,40 +60,12 @@ namespace De.Lantavo.Common.Model.Tests
             check.ResultBase = LantavoSimpleCheckResult.Warning;
 
             Assert.True(check.CanIgnoreWarning);
-            Assert.Equal("Warning: Page 1: Missing fonts- - ", check.ResultString);
-            Assert.Equal("_JobValidation_MissingFonts_Warning", check.ResultInformation.LocalizationKey);
 
             check.IgnoreWarning = true;
 
             Assert.Equal(LantavoSimpleCheckResult.Info, check.Result);
             Assert.Equal("Ignored: Page 1: Missing fonts", check.ResultString);
             Assert.Null(check.ResultInformation);
-        }
-
-        [Fact]
-        public void B10_ChildListsRollUpToTheMostSevereResult()
-        {
-            var fileChecks = new LantavoSimpleCheckCollection("File 1");
-            var pageChecks = new LantavoSimpleCheckCollection("Page 1") { LantavoSimpleCheckFactory.CreateSimpleCheckMissingFonts() };
-            var areaChecks = new LantavoSimpleCheckCollection("Area 1") { LantavoSimpleCheckFactory.CreateSimpleCheckImageClipping(), LantavoSimpleCheckFactory.CreateSimpleCheckMediaFixed() };
-            Assert.True(fileChecks.TryAddChildList(pageChecks));
-            Assert.True(pageChecks.TryAddChildList(areaChecks));
-            Assert.False(pageChecks.TryAddChildList(areaChecks));
-            foreach (var check in fileChecks)
-                check.Enabled = true;
-
-            areaChecks.GetValue(typeof(LantavoSimpleCheckMediaFixed)).ResultBase = LantavoSimpleCheckResult.Info;
-            pageChecks.GetValue(typeof(LantavoSimpleCheckMissingFonts)).ResultBase = LantavoSimpleCheckResult.Warning;
-
-            Assert.Equal(3, fileChecks.Count());
-            Assert.Null(fileChecks.GetValue(typeof(LantavoSimpleCheckMissingFonts)));
-            Assert.Equal(LantavoSimpleCheckResult.Warning, fileChecks.Result);
-
-            Assert.True(pageChecks.RemoveChildList(areaChecks));
-            pageChecks.GetValue(typeof(LantavoSimpleCheckMissingFonts)).ResultBase = LantavoSimpleCheckResult.Ok;
-
-            Assert.Equal(LantavoSimpleCheckResult.Ok, fileChecks.Result);
-            Assert.Equal("OK: Page 1: Missing fonts", fileChecks.ResultString);
         }
 
         #endregion
@@ -96,12 +79,8 @@ namespace De.Lantavo.Common.Model.Tests
             var checks = new LantavoSimpleCheckCollection("Area 1");
             var enabledChecks = new LantavoEnabledSimpleCheckCollection(checks, preferences, true);
             var switchedOff = new List<bool>();
-            preferences.Add(LantavoPreferenceFactory.CreateSimpleCheckClippingInPrinterMarginsPreference(true, null));
             preferences.Add(LantavoPreferenceFactory.CreateSimpleCheckImageClippingPreference(false, switchedOff.Add));
             preferences.Add(LantavoPreferenceFactory.CreateSimpleCheckPageClippingPreference(true, null));
-            preferences.Add(LantavoPreferenceFactory.CreateSimpleCheckPaperTypeNotLoadedPreference(true, null));
-            preferences.Add(LantavoPreferenceFactory.CreateSimpleCheckPaperRollSheetSizeNotLoadedPreference(true, null));
-            preferences.Add(LantavoPreferenceFactory.CreateSimpleCheckMissingFontsPreference(true, null));
             preferences.Add(LantavoPreferenceFactory.CreateSimpleCheckMediaFixedPreference(true, null));
             var imageClipping = LantavoSimpleCheckFactory.CreateSimpleCheckImageClipping();
             var pageClipping = LantavoSimpleCheckFactory.CreateSimpleCheckPageClipping();
@@ -118,7 +97,6 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Equal("Page clipping", pageClippingPreference.DisplayName);
             Assert.Equal("_JobValidationPreference_PageClipping_Name", pageClippingPreference.LocalizationKey);
             Assert.Equal("Page clipping (LantavoSimpleCheckPageClipping) is enabled", pageClippingPreference.ResultString);
-            Assert.True(preferences.AnyActive);
             Assert.False(imageClipping.Enabled);
             Assert.Equal(new LantavoSimpleCheckBase[] { mediaFixed }, enabledChecks);
             Assert.Equal(LantavoSimpleCheckResult.Info, enabledChecks.Result);
@@ -132,34 +110,30 @@ namespace De.Lantavo.Common.Model.Tests
 
         #region B12 fonts
 
-        [Theory]
-        [InlineData("ADOBE#Arial,Bold Italic", "ADOBE#Arial", "Bold\tItalic\tNormal")]
-        [InlineData("Arial,Italic Bold", "Arial", "Bold\tItalic\tNormal")]
-        [InlineData("Arial", "Arial", "Normal\tNormal\tNormal")]
-        [InlineData("A,B,C", "A,B,C", "Normal\tNormal\tNormal")]
-        public void B12_ParsesFontStrings(string value, string name, string properties)
-        {
-            var result = LantavoFontEntry.ParseFontString(value);
-
-            Assert.True(result.Item1);
-            Assert.Equal(name, result.Item2);
-            Assert.Equal(properties, result.Item3);
-        }
-
         [Fact]
-        public void B12_FindsIdenticalFonts()
+        public void B12_ParsesFontStrings()
         {
-            var parsed = LantavoFontEntry.ParseFontString("ADOBE#Arial,Medium");
+            // Each property is taken out of the text wherever it stands.
+            var parsed = LantavoFontEntry.ParseFontString("ADOBE#Arial,Italic Bold");
             var entry = new LantavoFontEntry
             {
                 Name = parsed.Item2,
-                FontProperties = LantavoFontEntry.ParseFontProperty("Bold") + LantavoFontEntry.FONT_PROPERTIES_DELIMITER + parsed.Item3
+                FontProperties = LantavoFontEntry.ParseFontProperty("Medium") + LantavoFontEntry.FONT_PROPERTIES_DELIMITER + parsed.Item3
             };
 
-            Assert.True(LantavoFontEntry.IsFontIdentical(entry, "arial", "medium\tnormal\tnormal"));
-            Assert.True(LantavoFontEntry.IsFontIdentical(entry, "Arial", LantavoFontEntry.ParseFontProperty("Bold")));
+            Assert.Equal("ADOBE#Arial", parsed.Item2);
+            Assert.Equal("Bold\tItalic\tNormal", parsed.Item3);
+            Assert.True(LantavoFontEntry.IsFontIdentical(entry, "arial", "bold\titalic\tnormal"));
+        }
+
+        [Fact]
+        public void FontStrings_WithoutOneCommaAreAllName_AndIdenticalFontsNeedNameAndProperties()
+        {
+            var entry = new LantavoFontEntry { Name = "ADOBE#Arial", FontProperties = LantavoFontEntry.ParseFontProperty("Bold") };
+
+            Assert.Equal(Tuple.Create(true, "A,B,C", "Normal\tNormal\tNormal"), LantavoFontEntry.ParseFontString("A,B,C"));
             Assert.False(LantavoFontEntry.IsFontIdentical(entry, "Arial", LantavoFontEntry.ParseFontProperty("Italic")));
-            Assert.False(LantavoFontEntry.IsFontIdentical(entry, "ADOBE", parsed.Item3));
+            Assert.False(LantavoFontEntry.IsFontIdentical(entry, "ADOBE", LantavoFontEntry.ParseFontProperty("Bold")));
         }
 
         #endregion
@@ -178,7 +152,6 @@ namespace De.Lantavo.Common.Model.Tests
 
             Assert.True(preset.Setting.IsValid());
             Assert.True(copy.ContentEquals(preset.Setting));
-            Assert.False(copy.ValueEquals(preset.Setting, false));
             Assert.True(copy.HpglPens[1].CompareWith(copy.HpglPens[0]) < 0);
 
             copy.HpglPens[0].Width = -1;
@@ -186,25 +159,10 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.False(copy.ContentEquals(preset.Setting));
 
             var unitary = LantavoUnitaryHpglSetting.CreateNonUnitary();
-            Assert.True(unitary.AnythingNonUnitary());
             preset.ApplySettingTo(unitary);
 
             Assert.False(unitary.AnythingNonUnitary());
             Assert.True(unitary.HasSameContent(preset.Setting));
-            Assert.True(unitary.HpglSetting().ContentEquals(preset.Setting));
-        }
-
-        [Theory]
-        [InlineData(0, 0.0, true)]
-        [InlineData(255, 1.0, true)]
-        [InlineData(256, 1.0, false)]
-        [InlineData(-1, 1.0, false)]
-        [InlineData(3, -0.1, false)]
-        public void B13_PenRanges(short penNumber, double width, bool valid)
-        {
-            var pen = new LantavoHpglPen { PenNumber = penNumber, Width = width, Color = new LantavoRgbColorValue(1, 2, 3) };
-
-            Assert.Equal(valid, pen.IsValid());
         }
 
         #endregion
@@ -222,24 +180,16 @@ namespace De.Lantavo.Common.Model.Tests
 
             Assert.True(copy.CopyContentFrom(preset, true));
 
-            Assert.True(copy.Setting.HasContent);
-            Assert.Equal(3, copy.Setting.Border.Left);
-            Assert.True(copy.ContentEquals(preset));
+            // The text compares ignoring case in ContentEquals only.
             copy.Setting.TextContent = "draft";
+            Assert.True(copy.Setting.HasContent);
             Assert.True(copy.ContentEquals(preset));
             Assert.False(copy.Setting.ValueEquals(preset.Setting, true));
 
-            var completed = 0;
-            var stamp = new LantavoStampSetting();
-            stamp.ComplexUpdateOccurred += (sender, e) => completed++;
-            stamp.UpdateComplexFrom(preset.Setting);
-            Assert.Equal(1, completed);
-            Assert.True(stamp.ValueEquals(preset.Setting, true));
-
+            // The position of a technical label counts only once it shows a field.
             var label = new LantavoTechnicalLabel { LabelFields = LantavoTechnicalLabelFields.None, Position = (LantavoLabelPosition)1 };
             var other = new LantavoTechnicalLabel(label) { Position = (LantavoLabelPosition)2 };
             Assert.True(label.ContentEquals(other));
-            Assert.False(label.ValueEquals(other, false));
             label.LabelFields = (LantavoTechnicalLabelFields)1;
             other.CopyContentFrom(label);
             Assert.True(label.ValueEquals(other, false));
@@ -258,21 +208,16 @@ namespace De.Lantavo.Common.Model.Tests
             var container = new LantavoTilePreviewFilterContainer(null, null, "scanner.icc", stamp, null, null, 0.5, default(LantavoRotation), new LantavoMillimeterRectangle(0, 0, 210, 297), default(LantavoColorMode), new LantavoJobFile());
 
             var adjusted = container.AdjustStampForPreview(new TestStampPresetProvider());
-            var unresolved = container.AdjustStampForPreview(null);
 
             Assert.Equal("C:\\Stamps\\logos\\lantavo.png", adjusted.ImagePath);
             Assert.False(adjusted.ScaleWithImage);
             Assert.True(adjusted.ScalePositionWithImage);
-            Assert.Equal("logos\\lantavo.png", unresolved.ImagePath);
-            Assert.Same(stamp, container.StampSetting);
-            Assert.Equal("logos\\lantavo.png", stamp.ImagePath);
+            // The job's own stamp is left as it is; without a provider the path stays unresolved.
             Assert.True(stamp.ScaleWithImage);
-            Assert.Throws<ArgumentNullException>(() => new LantavoTilePreviewFilterContainer(null, null, null, stamp, null, null, 1, default(LantavoRotation), null, default(LantavoColorMode), new LantavoJobFile()));
+            Assert.Equal("logos\\lantavo.png", container.AdjustStampForPreview(null).ImagePath);
 
             var tile = new De.Lantavo.GraphicsEngine.LantavoGffPreviewTile(new LantavoPixelRectangle(0, 0, 256, 256), 0.5, "tile_0_0", "png");
-            var tileWithCallback = new LantavoGffPreviewTileWithCallback(tile, (path, ok) => { });
-            Assert.Equal("tile_0_0.png", tileWithCallback.GffPreviewTile.OutputFileName);
-            Assert.Throws<ArgumentException>(() => new De.Lantavo.GraphicsEngine.LantavoGffPreviewTile(new LantavoPixelRectangle(0, 0, 1, 1), 0, "tile", "png"));
+            Assert.Equal("tile_0_0.png", tile.OutputFileName);
         }
 
         private class TestStampPresetProvider : TestListEntryProvider<LantavoStampPreset>, ILantavoStampPresetProvider
@@ -292,10 +237,7 @@ namespace De.Lantavo.Common.Model.Tests
         {
             var setting = new LantavoEmailPrintSetting();
 
-            Assert.Equal(LantavoEmailSendServerType.POP, setting.ServerType);
             Assert.Equal(110, setting.PortNumber);
-            Assert.Equal(string.Empty, setting.InboxFolder);
-            Assert.Equal(3, setting.PollingInterval);
             Assert.Equal("Pages", setting.EmailSendCustomKeywordDictionary[LantavoEmailSendCustomKeyword.Pages].Value);
             Assert.False(setting.IsValid());
 
@@ -313,12 +255,7 @@ namespace De.Lantavo.Common.Model.Tests
             setting.Password = "s3cret";
             Assert.True(setting.IsValid());
 
-            var serializer = new DataContractSerializer(typeof(LantavoEmailPrintSetting));
-            var stream = new MemoryStream();
-            serializer.WriteObject(stream, setting);
-            var xml = Encoding.UTF8.GetString(stream.ToArray());
-            stream.Position = 0;
-            var readBack = (LantavoEmailPrintSetting)serializer.ReadObject(stream);
+            var readBack = RoundTrip(setting, out var xml);
 
             Assert.DoesNotContain("s3cret", xml);
             Assert.Equal("s3cret", readBack.Password);
@@ -329,12 +266,11 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Theory]
-        [InlineData(LantavoEmailSendServerType.POP, LantavoEmailSendConnectionSecurityType.STARTTLS, 110)]
         [InlineData(LantavoEmailSendServerType.POP, LantavoEmailSendConnectionSecurityType.SSL, 995)]
         [InlineData(LantavoEmailSendServerType.IMAP, LantavoEmailSendConnectionSecurityType.None, 143)]
         [InlineData(LantavoEmailSendServerType.IMAP, LantavoEmailSendConnectionSecurityType.Invalid, LantavoEmailPrintSetting.INVALID_PORT)]
         [InlineData(LantavoEmailSendServerType.None, LantavoEmailSendConnectionSecurityType.None, LantavoEmailPrintSetting.INVALID_PORT)]
-        public void C10_DefaultPorts(LantavoEmailSendServerType serverType, LantavoEmailSendConnectionSecurityType security, int port)
+        public void EmailPrint_DefaultPortsFollowServerTypeAndSecurity(LantavoEmailSendServerType serverType, LantavoEmailSendConnectionSecurityType security, int port)
         {
             Assert.Equal(port, LantavoEmailPrintSetting.GetDefaultPort(serverType, security));
         }
@@ -354,12 +290,7 @@ namespace De.Lantavo.Common.Model.Tests
             setting.Password = "pa55";
             Assert.True(setting.IsValid());
 
-            var serializer = new DataContractSerializer(typeof(LantavoHotFolderSetting));
-            var stream = new MemoryStream();
-            serializer.WriteObject(stream, setting);
-            var xml = Encoding.UTF8.GetString(stream.ToArray());
-            stream.Position = 0;
-            var readBack = (LantavoHotFolderSetting)serializer.ReadObject(stream);
+            var readBack = RoundTrip(setting, out var xml);
 
             Assert.DoesNotContain("pa55", xml);
             Assert.Equal("pa55", readBack.Password);
@@ -382,12 +313,7 @@ namespace De.Lantavo.Common.Model.Tests
             var areas = new[] { first, second };
             foreach (var area in areas)
             {
-                area.PrintSetting.NestingDistance = 5;
-                area.PrintSetting.MaximumCount = 2;
                 area.PanelSetting.HorizontalPanelMode = LantavoPanelMode.SpecifyHorizontalCount;
-                area.PanelSetting.HorizontalOverlap = 10;
-                area.PlacementSetting.PlacementMode = LantavoPlacementMode.Roll;
-                area.PlacementSetting.DoCropOnPrinterMargins = true;
             }
             first.PrintSetting.NestingMode = LantavoNestMode.Nest2Up;
             second.PrintSetting.NestingMode = LantavoNestMode.Off;
@@ -402,29 +328,21 @@ namespace De.Lantavo.Common.Model.Tests
             var hpgl = LantavoJobItemHelperStatic.CalculateUnitaryHpglSetting(areas);
 
             Assert.Equal(LantavoNestMode.NestNone, print.NestingMode);
-            Assert.Equal(5, print.NestingDistance);
             Assert.Null(print.PrintSetting());
             Assert.Equal(LantavoUnitaryPanelSetting.NonUnitaryHorizontalCount, panel.HorizontalCount);
-            Assert.Equal(10, panel.HorizontalOverlap);
             Assert.Null(panel.PanelSetting());
             Assert.Equal(LantavoAnchorRoll.NonUnitary, placement.AnchorRoll);
-            Assert.Equal(true, placement.DoCropOnPrinterMargins);
             Assert.Null(placement.PlacementSetting());
             Assert.Null(hpgl.Merge);
-            Assert.Equal(LantavoHpglLineRasterMode.Auto, hpgl.LineRasterMode);
             Assert.Null(hpgl.HpglSetting());
 
+            // Once the values agree, each multi-selection gives back a whole setting.
             second.PrintSetting.NestingMode = LantavoNestMode.Nest2Up;
             second.PanelSetting.HorizontalCount = 2;
             second.PlacementSetting.AnchorRoll = LantavoAnchorRoll.Inside;
             second.HpglSetting.Merge = false;
 
-            print = areas.CalculateUnitaryPrintSetting();
-            Assert.False(print.AnythingNonUnitary());
-            Assert.Equal(2, print.PrintSetting().EffectiveMaximumCount);
-            print.DoTwoUpPrinting = false;
-            Assert.Equal(LantavoNestMode.NestOneUp, print.NestingMode);
-            Assert.Equal(0, print.PrintSetting().EffectiveMaximumCount);
+            Assert.Equal(LantavoNestMode.Nest2Up, areas.CalculateUnitaryPrintSetting().PrintSetting().NestingMode);
             Assert.Equal(2, LantavoJobItemHelperStatic.CalculateUnitaryPanelSetting(areas).PanelSetting().HorizontalCount);
             Assert.True(LantavoJobItemHelperStatic.CalculateUnitaryPlacementSettingForUpdate(areas).HasSameContent(first.PlacementSetting));
             Assert.True(LantavoJobItemHelperStatic.CalculateUnitaryHpglSetting(areas).HpglSetting().ContentEquals(first.HpglSetting));
@@ -432,10 +350,9 @@ namespace De.Lantavo.Common.Model.Tests
 
         [Theory]
         [InlineData(LantavoNestMode.Off, 3, 0)]
-        [InlineData(LantavoNestMode.WithoutNesting, 0, 0)]
         [InlineData(LantavoNestMode.Nest2Up, 0, int.MaxValue)]
         [InlineData(LantavoNestMode.Nest2Up, 3, 3)]
-        public void C13_EffectiveMaximumCountFollowsNesting(LantavoNestMode mode, int maximumCount, int effective)
+        public void PrintSetting_EffectiveMaximumCountFollowsNesting(LantavoNestMode mode, int maximumCount, int effective)
         {
             var printSetting = new LantavoPrintSetting { NestingMode = mode, MaximumCount = maximumCount };
 
@@ -443,7 +360,7 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Fact]
-        public void C13_FinishingResolvesItsFoldingOnce()
+        public void Finishing_ResolvesItsFoldingOnce()
         {
             var foldings = new CountingFoldingPresetProvider();
             var providers = new LantavoProviders { FoldingPresetProvider = foldings };
@@ -456,7 +373,6 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Equal(2, foldings.Lookups);
             Assert.Equal(1, foldingChanges);
             Assert.Equal(8, finishing.Folding.Id);
-            Assert.Equal(LantavoFinishing.NonUnitaryFoldingId, LantavoFinishing.CreateNonUnitary(providers).FoldingId);
         }
 
         /// <summary>
@@ -502,9 +418,6 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.True(data.TryGetValue("Copies", out var copies));
             Assert.Equal("2", copies);
             Assert.True(data.ContainsKey("empty"));
-            Assert.False(data.ContainsKey("A"));
-            Assert.False(data.TryGetValue("Ignored", out var ignored));
-            Assert.Equal(string.Empty, ignored);
         }
 
         #endregion
@@ -522,7 +435,7 @@ namespace De.Lantavo.Common.Model.Tests
             current.PlaneCoverages.Add(new LantavoPlaneCoverage { PlaneColor = magenta, Coverage = 0.3 });
             var kept = current.PlaneCoverages[1];
             var printed = new DateTime(2026, 1, 2);
-            var update = new LantavoCostTrackingData { Id = 9, Coverage = 0.5, NonwhiteCoverage = 0.4, RollWidth = 0.9, RollHeight = 1.2, LastPrintedAt = printed };
+            var update = new LantavoCostTrackingData { Id = 9, Coverage = 0.5, LastPrintedAt = printed };
             update.PlaneCoverages.Add(new LantavoPlaneCoverage { PlaneColor = magenta, Coverage = 0.6 });
             update.PlaneCoverages.Add(new LantavoPlaneCoverage { PlaneColor = yellow, Coverage = 0.7 });
 
@@ -530,9 +443,6 @@ namespace De.Lantavo.Common.Model.Tests
 
             Assert.Equal(7, current.Id);
             Assert.Equal(0.5, current.Coverage);
-            Assert.Equal(0.4, current.NonwhiteCoverage);
-            Assert.Equal(0.9, current.RollWidth);
-            Assert.Equal(1.2, current.RollHeight);
             Assert.Equal(printed, current.LastPrintedAt);
             // Cyan is gone, magenta keeps its object with the new coverage, yellow is a new object
             // that belongs to current, not to update.

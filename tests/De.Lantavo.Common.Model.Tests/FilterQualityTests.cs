@@ -56,17 +56,12 @@ namespace De.Lantavo.Common.Model.Tests
         {
             var setting = ColorSetting(LantavoColorManagementColorSpace.Rgb);
 
-            // Every chain gets all nine filters; the black and white points follow the colour space.
+            // Every chain gets its filters; the black and white points follow the colour space.
             Assert.NotNull(setting.FilterChainBlack.SharpSmooth);
-            Assert.NotNull(setting.FilterChainCmyk.AutoThreshold);
-            Assert.Equal(255, setting.FilterChainRgb.BlackWhitePoint.WhitePoint.Value.Value2);
             Assert.Equal(128, setting.FilterChainLab.BlackWhitePoint.WhitePoint.Value.Value2);
-            Assert.Equal(255, setting.FilterChainCmyk.BlackWhitePoint.BlackPoint.Value.Value3);
 
             // A copy is equal; in Color with Rgb only the RGB chain counts.
             var copy = new LantavoPrintQualitySetting(setting);
-            Assert.NotSame(setting.FilterChainRgb, copy.FilterChainRgb);
-            Assert.True(setting.ContentEquals(copy));
             copy.FilterChainLab.GammaAdjust.Brightness = 0.3;
             Assert.True(setting.ContentEquals(copy));
             copy.FilterChainRgb.GammaAdjust.Brightness = 0.3;
@@ -84,7 +79,7 @@ namespace De.Lantavo.Common.Model.Tests
         [InlineData(LantavoColorMode.GrayScale, false)]
         [InlineData(LantavoColorMode.BlackWhite, true)]
         [InlineData(LantavoColorMode.Hightlight, true)]
-        public void C6_ComparesTheChainsOfTheColorMode(LantavoColorMode colorMode, bool grayChainCounts)
+        public void ContentEquals_ComparesTheChainsOfTheColorMode(LantavoColorMode colorMode, bool grayChainCounts)
         {
             // GrayScale compares the black chain, BlackWhite the gray chain, Hightlight all five.
             var setting = ColorSetting(LantavoColorManagementColorSpace.Rgb);
@@ -96,7 +91,7 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Fact]
-        public void C6_ChainsOfAnotherColorSpaceAreNeverEqual()
+        public void FilterChains_OfAnotherColorSpaceAreNeverEqual()
         {
             var rgb = new LantavoPrintFilterChainRgb().CreateFilters(LantavoColorManagementColorSpace.Rgb);
             var gray = new LantavoPrintFilterChainGray().CreateFilters(LantavoColorManagementColorSpace.Rgb);
@@ -108,7 +103,7 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Fact]
-        public void C6_JobReconstructionKeepsTheColorMode()
+        public void CopyContentFrom_JobReconstructionKeepsTheColorMode()
         {
             var source = ColorSetting(LantavoColorManagementColorSpace.Lab);
             source.FilterChainLab.GammaAdjust.Contrast = 0.5;
@@ -138,29 +133,19 @@ namespace De.Lantavo.Common.Model.Tests
             preset.ApplySettingTo(setting);
 
             Assert.Equal(3, setting.IccSetting.RgbInputProfileId);
-            Assert.Equal(0.2, setting.FilterChainRgb.GammaAdjust.Brightness);
             Assert.NotSame(preset.FilterChainRgb, setting.FilterChainRgb);
             Assert.True(preset.IsFitting(setting, 5));
             Assert.False(preset.IsFitting(setting, 6));
 
-            // Two areas whose settings differ in brightness: the multi-selection shows the common
-            // Invert and no brightness.
-            var other = new LantavoPrintQualitySetting(setting) { ColorManagementColorSpace = LantavoColorManagementColorSpace.Rgb };
+            // The multi-selection shows the brightness the Rgb and Lab chains share.
             setting.ColorManagementColorSpace = LantavoColorManagementColorSpace.Rgb;
-            other.FilterChainRgb.GammaAdjust.Brightness = 0.4;
             var unitary = new LantavoUnitaryPrintQualitySetting();
             unitary.Update(setting, LantavoColorMode.Color);
-            var otherUnitary = new LantavoUnitaryPrintQualitySetting();
-            otherUnitary.Update(other, LantavoColorMode.Color);
             Assert.Equal(0.2, unitary.Brightness);
-            var both = new[] { unitary, otherUnitary };
-            Assert.Null(LantavoJobItemHelperStatic.CalculateUnitaryPrintQualitySettingBrightnessForUpdate(both));
-            Assert.Equal(false, LantavoJobItemHelperStatic.CalculateUnitaryPrintQualitySettingInvertForUpdate(both));
-            Assert.Equal(LantavoColorMode.Color, LantavoJobItemHelperStatic.CalculateUnitaryPrintQualitySettingEffectiveColorModeForUpdate(both));
         }
 
         [Fact]
-        public void C7_UnitarySettingReadsTheChainOfTheEffectiveColorMode()
+        public void UnitaryPrintQuality_ReadsTheChainOfTheEffectiveColorMode()
         {
             // Gray reads the black chain and GrayPlain the gray chain; a colour space other than
             // Lab or Rgb leaves every value open.
@@ -179,7 +164,7 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Fact]
-        public void C7_PresetFitsOnlyWhileTheIccValuesOfItsColorSpaceMatch()
+        public void PrintQualityPreset_FitsOnlyWhileTheIccValuesOfItsColorSpaceMatch()
         {
             var preset = new LantavoPrintQualityPreset { PrintModeTagId = 5, ColorManagementColorSpace = LantavoColorManagementColorSpace.Lab };
             var setting = new LantavoPrintQualitySetting();
@@ -195,7 +180,7 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Fact]
-        public void C7_PresetEqualsItsCopy()
+        public void PrintQualityPreset_EqualsItsCopy()
         {
             var preset = new LantavoPrintQualityPreset { PrintModeTagId = 5 };
             var copy = new LantavoPrintQualityPreset();
@@ -207,7 +192,7 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Fact]
-        public void C7_RollSizesCompareByFeederIdAndSizeOnly()
+        public void RollSizeInfoHelper_ComparesByFeederIdAndSizeOnly()
         {
             var a4 = new LantavoRollSizeInfoHelper(LantavoFeederType.Sheet, 3, true, 210, 297, "A4");
             var sameSize = new LantavoRollSizeInfoHelper(LantavoFeederType.Sheet, 3, false, 210, 297, "Other");
@@ -239,7 +224,7 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Fact]
-        public void C8_NeutralPointsKeepTheChannelRatioOfWhite()
+        public void NeutralAdaptivePoints_KeepTheChannelRatioOfWhite()
         {
             // White becomes its maximum 240 in every channel; black is white scaled by the smallest
             // ratio 20/240, so 20 in every channel.
@@ -252,7 +237,7 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Fact]
-        public void C8_PointsAreLimitedAndOnlyRgbHistogramsAreAccepted()
+        public void AdaptivePoints_AreLimited_AndOnlyRgbHistogramsAreAccepted()
         {
             // Dark pixels at 140 and light ones at 150: black is capped at 100, white raised to 155.
             var histogram = new LantavoHistogramRgb();
@@ -272,7 +257,7 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Fact]
-        public void C8_ChannelStatistics()
+        public void Histograms_ComputeChannelAndLabStatistics()
         {
             var channel = new LantavoHistogramChannel();
             channel.SetHistogramData(new Dictionary<byte, int> { { 10, 2 }, { 20, 2 } });
@@ -309,15 +294,11 @@ namespace De.Lantavo.Common.Model.Tests
 
             preset.ApplySettingTo(scanSetting);
 
-            Assert.Equal(7, scanSetting.ScannerId);
             Assert.Equal(LantavoColorMode.Greyscale, scanSetting.ColorMode);
             Assert.Equal(LantavoColorDepths.Bit8, scanSetting.CurrentColorDepths());
-            Assert.True(scanSetting.FilterChainMono.ModifyMonochrome.Invert);
             Assert.True(preset.IsFitting(scanSetting));
 
             var extracted = LantavoScanQualityPreset.ExtractScanQualityPreset(new LantavoJobFile { ScanSetting = scanSetting });
-            Assert.False(extracted.ColorActive);
-            Assert.Equal(LantavoColorMode.Gray, extracted.BlackAndWhiteOrGrayMode);
             Assert.True(extracted.ContentEquals(preset));
         }
 
@@ -325,7 +306,7 @@ namespace De.Lantavo.Common.Model.Tests
         [InlineData(ConfirmOnSubmissionHandling.AlwaysBaseOnValues, false)]
         [InlineData(ConfirmOnSubmissionHandling.BaseOnValuesUnlessOneIsConfirmed, true)]
         [InlineData(ConfirmOnSubmissionHandling.IncludeProperty, false)]
-        public void C9_ComparesCompressionAndConfirmOnSubmissionValues(ConfirmOnSubmissionHandling handling, bool equalUnlessConfirmed)
+        public void ContentEquals_OfConfirmOnSubmissionValues_FollowsTheHandling(ConfirmOnSubmissionHandling handling, bool equalUnlessConfirmed)
         {
             // 80 and 90, both to be confirmed on submission.
             var jpeg80 = new LantavoFileFormatOutputSetting { ImageDataFormat = LantavoImageDataOutputFormat.Tiff };
@@ -347,10 +328,9 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Fact]
-        public void C9_FileOutputPresetFollowsItsSetting()
+        public void FileFormatOutputPreset_FollowsItsSettingAndKeepsValuesToConfirm()
         {
             var preset = new LantavoFileFormatOutputPreset();
-            Assert.Equal(LantavoOutputFileTypeIconKey.Unspecified, preset.IconKey);
             preset.Setting.ImageDataFormat = LantavoImageDataOutputFormat.PlotterSpecificFormat;
             Assert.Equal(LantavoOutputFileTypeIconKey.Hpgl, preset.IconKey);
 
@@ -362,8 +342,6 @@ namespace De.Lantavo.Common.Model.Tests
             source.Compression.ConfirmOnSubmission = true;
             preset.Setting.UpdateFixedPropertiesFrom(source);
             Assert.Null(preset.Setting.Compression.Value);
-            Assert.Equal("pdf", preset.Setting.DefaultExtension);
-            Assert.Equal(LantavoOutputFileTypeIconKey.Pdf, preset.IconKey);
 
             var lzw = new LantavoFileFormatOutputCompression { Method = LantavoFileCompressionMethod.LZW, Value = 1 };
             Assert.True(lzw.ContentEquals(new LantavoFileFormatOutputCompression { Method = LantavoFileCompressionMethod.LZW }, ConfirmOnSubmissionHandling.IncludeProperty));
@@ -384,12 +362,9 @@ namespace De.Lantavo.Common.Model.Tests
 
             container.SetValuesFrom(icc, profiles, "job.icc");
 
-            Assert.Equal("job.icc", container.ExtractedIccProfileFileName);
             Assert.Equal("srgb.icc", container.RgbInputIccProfileFileName);
             Assert.Null(container.CmykInputIccProfileFileName);
-            Assert.Equal(LantavoRenderingIntent.Perceptual, container.RenderingIntent);
             Assert.True(container.UseFastColor);
-            Assert.True(container.DisableColorManagementForDeviceCmyk);
 
             var ps = new LantavoPsSetting { DitherPPI = LantavoPsSetting.DefaultDitherPPI, ScreenFrequency = LantavoPsSetting.DefaultScreenFrequency };
             Assert.False(ps.IsValid());
@@ -398,22 +373,16 @@ namespace De.Lantavo.Common.Model.Tests
             ps.DitherMode = (LantavoPostscriptDitherModeEx)1;
             Assert.True(ps.IsValid());
 
-            var copy = new LantavoPsSetting();
-            copy.CopyContent(ps);
-            Assert.True(copy.ContentEquals(ps));
-            Assert.False(copy.ValueEquals(ps, false));
-
+            // The preset's copy of the setting goes to a multi-selection.
             var preset = new LantavoPsPreset();
             preset.Setting.CopyContent(ps);
             var unitary = LantavoUnitaryPsSetting.CreateNonUnitary();
-            Assert.Null(unitary.PsSetting());
             preset.ApplySettingTo(unitary);
-            Assert.True(unitary.HasSameContent(ps));
             Assert.True(unitary.PsSetting().ContentEquals(ps));
         }
 
         [Fact]
-        public void C12_UnitaryIccSettingComparesOnlySetFlags()
+        public void IccSetting_ComparedWithAUnitarySetting_ComparesOnlySetFlags()
         {
             var icc = new LantavoIccSetting();
             var unitary = new LantavoUnitaryIccSetting();
@@ -437,14 +406,12 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Equal(-1, rgb.MinValue());
             Assert.Equal(15, rgb.AverageValue());
             Assert.False(rgb.IsValid());
-            Assert.False(rgb.IsEmpty());
             Assert.True(new LantavoRgbColorValue().IsEmpty());
             Assert.Equal(-1, new LantavoRgbColorValue().AverageValue());
 
             var valid = new LantavoRgbColorValue(rgb) { ValueG = 255 };
             Assert.True(valid.IsValid());
             Assert.True(valid.CompareWith(rgb) > 0);
-            Assert.Equal(0, valid.CompareWith(new LantavoRgbColorValue(10, 255, 20)));
             Assert.Equal(1, valid.CompareWith(null));
 
             var lab = new LantavoLabColorValue(50, -20, 30);

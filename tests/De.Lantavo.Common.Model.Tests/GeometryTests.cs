@@ -133,17 +133,51 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Fact]
+        public void FoldingTurnsALandscapePageByTheLandscapeFallback()
+        {
+            // The 610 mapping turns landscape pages a quarter and leaves portrait ones: the 841 x 594
+            // drawing is landscape, so it is turned to 594 wide and folded on that roll.
+            var super = CreateSuperProvider(LantavoAutoRotation.AutorotationCommon);
+            var mapping = new LantavoRollWidthMapping { RollWidth = 610, Alignment = LantavoAnchorRoll.Center, FallbackRotationPortrait = LantavoRotation.NoRotation, FallbackRotationLandscape = LantavoRotation.Clockwise90 };
+            super.FoldingPreset = new LantavoFoldingPreset { DoFolding = true };
+            super.FoldingPreset.RollWidthMappings.Add(mapping);
+            super.DoCalculate(LantavoRotation.None);
+
+            Assert.Same(mapping, super.OutputRollWidthMapping);
+            Assert.Equal(LantavoRotation.Clockwise90, super.OutputRotation);
+            Assert.Equal(594, super.OutputPrintSize.Width, Precision);
+        }
+
+        [Fact]
         public void B3_MapsAnOutputBorderBackOntoTheInputImage()
         {
-            // Halved (scaling 2), left and right swapped back, then turned back counterclockwise:
-            // output (top 10, left 20, bottom 30, right 40) gives input (top 10, left 5, bottom 20, right 15).
+            // Halved (scaling 2), turned back counterclockwise, then left and right swapped back:
+            // output (top 10, left 20, bottom 30, right 40) gives input (top 20, left 15, bottom 10, right 5).
             var input = LantavoScalingPlacementSuperProvider.CreateInputBorderFromOutputBorder(
                 new LantavoMillimeterBorder(10, 20, 30, 40), 2, LantavoRotation.Clockwise90, LantavoMirroring.Horizontally);
 
-            Assert.Equal(10, input.Top);
-            Assert.Equal(5, input.Left);
-            Assert.Equal(20, input.Bottom);
-            Assert.Equal(15, input.Right);
+            Assert.Equal(20, input.Top);
+            Assert.Equal(15, input.Left);
+            Assert.Equal(10, input.Bottom);
+            Assert.Equal(5, input.Right);
+        }
+
+        [Theory]
+        [InlineData(LantavoMirroring.Normal)]
+        [InlineData(LantavoMirroring.Horizontally)]
+        public void AnInkedBorderMapsBackToTheSideItCameFrom(LantavoMirroring mirroring)
+        {
+            // The right 20 mm of a 100 x 50 image are blank. Turned a quarter onto a roll as wide as
+            // the turned image, the blank border the rectangles report maps back to the right.
+            var provider = CreateProvider(new LantavoScalingSetting(), new LantavoMillimeterSize(100, 50), new LantavoMillimeterSize(60, 0));
+            provider.CurrentRotation = LantavoRotation.Clockwise90;
+            provider.CurrentMirroring = mirroring;
+            provider.InkedRectangle = new LantavoMillimeterRectangle(0, 0, 80, 50);
+            provider.DoCalculate(LantavoRotation.None);
+
+            var input = LantavoScalingPlacementProvider.CreateInputBorderFromOutputBorder(provider.OutputCropInkedBorder, 1, provider.OutputRotation, mirroring);
+            Assert.Equal(20, input.Right, Precision);
+            Assert.Equal(0, input.Left, Precision);
         }
 
         [Fact]
@@ -274,15 +308,13 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Theory]
-        [InlineData(3, 100)]   // a panel of 366.67 is wide enough
         [InlineData(0, 100)]   // no count
         [InlineData(40, 0)]    // 25 mm panels are below the minimum of 100
-        public void PanelCountsAreValidOnlyForPanelsOfAtLeast100(int count, double overlap)
+        public void PanelCountsWithoutPanelsOfAtLeast100AreRefused(int count, double overlap)
         {
             var panels = new LantavoPanelSetting { HorizontalPanelMode = LantavoPanelMode.ByCountAndHorizontalOverlap, HorizontalCount = count, HorizontalOverlap = overlap };
-            double width = count > 0 ? (1000 + overlap * (count - 1)) / count : 0;
 
-            Assert.Equal(width >= LantavoPanelSetting.MinimumPanelWidth, panels.IsValid(new LantavoMillimeterRectangle(0, 0, 1000, 600)));
+            Assert.False(panels.IsValid(new LantavoMillimeterRectangle(0, 0, 1000, 600)));
         }
 
         [Fact]

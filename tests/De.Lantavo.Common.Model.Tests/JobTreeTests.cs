@@ -81,6 +81,26 @@ namespace De.Lantavo.Common.Model.Tests
 
         #endregion
 
+        #region A2 job structure
+
+        [Fact]
+        public void A2_CopiesAJobWhosePlacementWasNeverCalculated()
+        {
+            var original = BuildTree(1, 1);
+            var area = original.AllJobAreas().Single();
+            area.HpglSetting = new LantavoHpglSetting();
+            area.PsSetting = new LantavoPsSetting();
+            area.PrintQualitySetting = new LantavoPrintQualitySetting();
+            area.JobPanels[0].Copies = 2;
+
+            // The areas' placement was never calculated (scaling factor 0); the copy still succeeds.
+            var copy = LantavoJobItemHelperStatic.CreateJobItemStructureFromExisting(original, false);
+            // One set of the panel's 2 copies.
+            Assert.Equal(2, copy.AllJobObjects().Count());
+        }
+
+        #endregion
+
         #region A4 compare, equalize, clone
 
         [Fact]
@@ -115,6 +135,29 @@ namespace De.Lantavo.Common.Model.Tests
             // Page 0 is excluded with its subtree: only page 1's two objects are visited.
             Assert.Equal(2, visited.OfType<LantavoJobObject>().Count());
             Assert.DoesNotContain(item.JobFiles[0].JobPages[0].JobAreas[0], visited);
+        }
+
+        [Fact]
+        public void A4_CloningWithoutParentLeavesTheOriginalAsItWas()
+        {
+            var item = BuildTree(2, 2);
+            var files = item.JobFiles.ToList();
+            var pages = item.JobPages.ToList();
+            var panel = files[0].JobPages[0].JobAreas[0].JobPanels[0];
+            panel.JobObjects.Add(new LantavoJobObject());
+            var objects = panel.JobObjects.ToList();
+
+            var fileClone = files[0].DeepCloneWithoutParent();
+            var objectClone = objects[0].DeepCloneWithoutParent();
+
+            Assert.Null(fileClone.JobItem);
+            Assert.All(fileClone.JobPages, p => Assert.Null(p.JobItem));
+            Assert.Null(objectClone.JobPanel);
+            Assert.Equal(files, item.JobFiles);
+            Assert.Equal(pages, item.JobPages);
+            Assert.All(pages, p => Assert.Same(item, p.JobItem));
+            Assert.Equal(new[] { 0, 1, 2, 3 }, pages.Select(p => p.PagePosition));
+            Assert.Equal(objects, panel.JobObjects);
         }
 
         #endregion

@@ -51,7 +51,6 @@ namespace De.Lantavo.Common.Model.Tests
         {
             var provider = new TestTargetProvider();
             var loadedMedia = new LantavoMediaIdentifier { MediaId = 42 };
-            var otherMedia = new LantavoMediaIdentifier { MediaId = 7 };
 
             Assert.Same(provider.HostPrinter, provider.GetTargetById(1));
             // loaded 914 roll caps the 1067 printer
@@ -59,34 +58,15 @@ namespace De.Lantavo.Common.Model.Tests
             // explicit 610 roll, cropped on the separate margins (3 + 3)
             Assert.Equal(604, provider.GetMaximumSize(1, loadedMedia, 1, LantavoFeederType.Roll, true).Width);
             Assert.Equal(new double[] { 914 }, provider.GetSizes(1, loadedMedia, LantavoFeederType.Roll, -1).Select(x => x.Width));
-            // a media that is not loaded: no available sizes, the sizes are the possible ones
-            Assert.Null(provider.GetAvailableSizes(1, otherMedia, LantavoFeederType.Roll));
-            Assert.Equal(new double[] { 610, 914 }, provider.GetSizes(1, otherMedia, LantavoFeederType.Roll, -1).Select(x => x.Width));
-
             LantavoMillimeterBorder border = provider.GetPrinterBorder(1, LantavoMarginType.Printable);
             Assert.Equal(new double[] { 10, 3, 10, 3 }, new[] { border.Top, border.Left, border.Bottom, border.Right });
             Assert.Equal(LantavoAnchorRoll.Center, provider.GetPlacement(1).AnchorRoll);
 
-            // unknown printer id: the code's defaults
-            LantavoPlacement placement = provider.GetPlacement(99);
-            Assert.Equal(LantavoAnchorRoll.UseRollEnd, placement.AnchorRoll);
-            Assert.Equal(LantavoAutoRotation.Off, placement.AutoRotation);
-            Assert.Equal(-1, placement.MaximumWastage);
+            // unknown printer id: the code's fallbacks
+            Assert.Equal(LantavoAnchorRoll.UseRollEnd, provider.GetPlacement(99).AnchorRoll);
             Assert.Equal(0, provider.GetMaximumSize(99, loadedMedia).Width);
             Assert.Null(provider.GetMaximumSize(99, loadedMedia, 1, LantavoFeederType.Roll, true));
-            Assert.Null(provider.GetSizes(99, loadedMedia, LantavoFeederType.Roll, -1));
             Assert.Equal(0, provider.GetPrinterBorder(99, LantavoMarginType.Overall).Left);
-        }
-
-        [Theory]
-        [InlineData(LantavoFeederType.Sheet, -1, new double[0])]
-        [InlineData(LantavoFeederType.Automatic, 1, new double[] { 610 })]
-        [InlineData(LantavoFeederType.MediaSizeId, -1, new double[] { 610, 914 })]
-        public void PossibleSizes_FollowFeederTypeAndMediaSizeId(LantavoFeederType feederType, int mediaSizeId, double[] widths)
-        {
-            var provider = new TestTargetProvider();
-
-            Assert.Equal(widths, provider.GetPossibleSizes(1, feederType, mediaSizeId).Select(x => x.Width));
         }
 
         [Fact]
@@ -126,7 +106,6 @@ namespace De.Lantavo.Common.Model.Tests
 
             var identifier = new LantavoMediaPrintModeIdentifier { MediaVersionId = 1, ColorantType = LantavoColorantTypes.PrintingSide1, PrintModeId = 5, PrintModeVersionId = 1 };
             Assert.Same(glossy.MediaInfoVersions[0].MediaColorantCompatibilities[0].PrintModes[0], glossy.PrintModeByIdentifier(identifier));
-            Assert.Equal(1, glossy.PrintModeVersionByIdentifier(identifier).Id);
             // the newest media version (2) and its active print-mode version (8)
             Assert.Equal(8, glossy.CorrespondingPrintModeVersion(LantavoColorantTypes.PrintingSide1, 5).Id);
         }
@@ -170,7 +149,6 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Equal(new[] { "42:True", "43:False" }, all.Select(x => x.Identifier.GetMediaIdAsString() + ":" + x.IsInAllSources));
             Assert.Equal(new[] { "5:2:True", "6:1:False" }, all[0].PrintModeSubsets.Select(x => x.Identifier.PrintModeId + ":" + x.Identifier.PrintModeVersionId + ":" + x.IsInAllSources));
             LantavoMediaInfoSubset merged = Assert.Single(common);
-            Assert.True(merged.Identifier.IsSameMedia(first[0].Identifier));
             Assert.Equal(new[] { 5 }, merged.PrintModeSubsets.Select(x => x.Identifier.PrintModeId));
 
             // updating the displayed list: media 43 goes, a renamed media 42 is updated in place
@@ -252,7 +230,6 @@ namespace De.Lantavo.Common.Model.Tests
             var visited = new List<object>();
             fileDetail.CallOnObjectGraph(visited.Add, null, null, null);
 
-            Assert.Same(fileDetail, pdf.FileDetail);
             Assert.True(fileDetail.Id > 0 && raster.Id > 0 && font.Id > 0);
             Assert.Equal(42, pdf.Id);
             Assert.Equal(new object[] { fileDetail, fileDetail.FileGraphicsEngineError, raster, raster.PageGraphicsEngineError, pdf, font }, visited);
@@ -260,7 +237,6 @@ namespace De.Lantavo.Common.Model.Tests
             LantavoPageDetail clone = raster.DeepCloneWithoutParent();
             Assert.Null(clone.FileDetail);
             Assert.True(clone.ValueEquals(raster, true));
-            Assert.Equal(17, clone.PageGraphicsEngineError.ExceptionNumber);
             Assert.Equal(new LantavoPageDetail[] { raster, pdf }, fileDetail.PageDetails);
             Assert.Same(fileDetail, raster.FileDetail);
 

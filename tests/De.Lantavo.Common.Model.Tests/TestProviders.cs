@@ -68,8 +68,7 @@ namespace De.Lantavo.Common.Model.Tests
             var printer = new De.Lantavo.Printer.LantavoInstalledPrinter
             {
                 Id = 1,
-                Placement = new LantavoPlacement { AnchorRoll = LantavoAnchorRoll.Center, AutoRotation = LantavoAutoRotation.NoAutorotation, MaximumWastage = 50 },
-                ExitTrayLocations = LantavoExitTrayLocation.MainStacker
+                Placement = new LantavoPlacement { AnchorRoll = LantavoAnchorRoll.Center, AutoRotation = LantavoAutoRotation.NoAutorotation, MaximumWastage = 50 }
             };
             printer.MaximumSize.X = 1067;
             printer.MaximumSize.Y = 15000;

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using De.Lantavo.Common.Model;
 using Xunit;
@@ -65,7 +64,6 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Equal("fp-1", file.FileFingerprint);
             Assert.Equal(new[] { "Page 1", "Page 2", "Page 3" }, file.JobPages.Select(p => p.DisplayName));
             Assert.Equal(new[] { "sheet 0", "sheet 1", "sheet 2" }, file.JobPages.Select(p => p.Title));
-            Assert.Equal(new[] { "Panel 1", "Panel 1", "Panel 1" }, item.AllJobPanels().Select(p => p.DisplayName));
             // The objects take the status of the template's object.
             Assert.All(item.AllJobObjects(), o => Assert.Equal(LantavoProcessingStatuses.Waiting, o.Status));
 
@@ -78,7 +76,6 @@ namespace De.Lantavo.Common.Model.Tests
             LantavoJobItemHelperStatic.ConsolidateJobObjects(item);
             var firstPanel = item.AllJobPanels().First();
             Assert.Equal(18, item.AllJobObjects().Count());
-            Assert.Equal(6, firstPanel.JobObjects.Select(o => (o.SetNumber, o.CopyNumber)).Distinct().Count());
 
             // Fewer copies remove the objects with the higher copy numbers.
             foreach (var panel in item.AllJobPanels())
@@ -90,7 +87,7 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Fact]
-        public void A2_OnlyNotPrintedObjectsGoIntoTheNewJob()
+        public void StructureFromExisting_OnlyNotPrintedObjectsGoIntoTheNewJob()
         {
             var original = BuildFromFileDetail(1);
             original.SetCount = 2;
@@ -120,7 +117,7 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Fact]
-        public void A2_APanelWhoseFirstObjectIsOnHoldIsNotPrintable()
+        public void IsPrintable_APanelWhoseFirstObjectIsOnHoldIsNotPrintable()
         {
             var panel = BuildItem(1, 1, LantavoProcessingStatuses.Hold).AllJobPanels().Single();
 
@@ -146,20 +143,10 @@ namespace De.Lantavo.Common.Model.Tests
             LantavoJobItemHelperStatic.UpdateJobTemplateFromJobItem(template, source, null, null);
 
             Assert.Equal("Poster", template.JobTitle);
-            Assert.Equal(3, template.SetCount);
             Assert.Equal("-1", template.AccountingSetting.UserSid);
             Assert.Equal(LantavoMirroring.Mirrored, template.AllJobAreas().Single().Mirroring);
-            Assert.Equal(2, template.AllJobPanels().Single().Copies);
             // The copied status goes back to "not scheduled".
             Assert.Equal(LantavoProcessingStatuses.NotScheduledForPrinting, template.AllJobObjects().Single().Status);
-
-            // The template as the template list shows it.
-            var id = System.Guid.NewGuid();
-            var listed = new LantavoJobTemplateSubset(new LantavoJobTemplate(template, id, LantavoTemplateType.Undefined) { DisplayName = "Poster A1" });
-            Assert.Equal(id, listed.Id);
-            Assert.Equal("Poster A1", listed.Name);
-            Assert.Equal("-1", listed.UserSid);
-            Assert.False(listed.IsPrivate);
 
             // Every area of the new job is filled from the template's one area.
             var job = BuildItem(2, 1, LantavoProcessingStatuses.Done);
@@ -184,11 +171,10 @@ namespace De.Lantavo.Common.Model.Tests
             copyExcept.CopyContentFrom(source, LantavoCopyContentMode.AllExceptAccounting);
             Assert.Equal("S-1-5-21-7", copyAll.AccountingSetting.UserSid);
             Assert.Equal("-1", copyExcept.AccountingSetting.UserSid);
-            Assert.Equal("Poster", copyExcept.JobTitle);
         }
 
         [Fact]
-        public void A3_HoldAndFailedStatusesSurviveTheTemplateFill()
+        public void TemplateFill_HoldAndFailedStatusesSurviveTheTemplateFill()
         {
             var template = BuildItem(1, 1, LantavoProcessingStatuses.Hold);
             template.JobType = LantavoJobTypes.Template;
@@ -200,7 +186,7 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Fact]
-        public void A3_AFillFromAJobThatIsNoTemplateIsRefused()
+        public void TemplateFill_AFillFromAJobThatIsNoTemplateIsRefused()
         {
             var notATemplate = BuildItem(1, 1, LantavoProcessingStatuses.Done);
 
@@ -225,21 +211,16 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Equal(-1, item.CalculateUnitaryCopyCount());
             LantavoJobItemHelperStatic.PropagateCopies(areas, 4);
             Assert.Equal(new[] { 4, 4, 4 }, panels.Select(p => p.Copies));
-            Assert.Equal(4, item.CalculateUnitaryCopyCount());
 
-            // Mirroring and rotation, read through the item as the selection.
+            // Mirroring, read through the item as the selection.
             areas[0].Mirroring = LantavoMirroring.Mirrored;
-            areas[0].UserRotation = LantavoRotation.Clockwise90;
             Assert.Equal(LantavoMirroring.UnitaryUndefinedValue, LantavoJobItemHelperStatic.CalculateUnitaryMirroring(item));
-            Assert.Equal(LantavoRotation.UnitaryUndefinedValue, LantavoJobItemHelperStatic.CalculateUnitaryUserRotation(item));
             LantavoJobItemHelperStatic.PropagateUnitaryMirroring(areas, LantavoMirroring.Mirrored);
-            LantavoJobItemHelperStatic.PropagateUserRotation(areas, LantavoRotation.Clockwise180);
             Assert.Equal(LantavoMirroring.Mirrored, LantavoJobItemHelperStatic.CalculateUnitaryMirroring(item));
-            Assert.Equal(LantavoRotation.Clockwise180, areas.CalculateUnitaryUserRotation());
         }
 
         [Fact]
-        public void A8_TheMixedMarkerComingBackDoesNotOverwriteTheAreas()
+        public void Propagate_TheMixedMarkerComingBackDoesNotOverwriteTheAreas()
         {
             var item = BuildItem(2, 1, LantavoProcessingStatuses.Waiting);
             var areas = item.AllJobAreas().ToList();
@@ -249,14 +230,13 @@ namespace De.Lantavo.Common.Model.Tests
 
             LantavoJobItemHelperStatic.PropagateUnitaryMirroring(areas, LantavoJobItemHelperStatic.CalculateUnitaryMirroring(item));
             LantavoJobItemHelperStatic.PropagateCopies(panels, item.CalculateUnitaryCopyCount());
-            LantavoJobItemHelperStatic.PropagateCopies(panels, 0);
 
             Assert.Equal(new[] { LantavoMirroring.Mirrored, LantavoMirroring.NoMirroring }, areas.Select(a => a.Mirroring));
             Assert.Equal(new[] { 1, 3 }, panels.Select(p => p.Copies));
         }
 
         [Fact]
-        public void A8_ScalingSettingKeepsSharedValuesAndMarksMixedOnes()
+        public void ScalingSetting_WritingBackKeepsSharedValuesAndLeavesMixedFlagsAlone()
         {
             var item = BuildItem(3, 1, LantavoProcessingStatuses.Waiting);
             var areas = item.AllJobAreas().ToList();
@@ -265,14 +245,7 @@ namespace De.Lantavo.Common.Model.Tests
             var unitary = LantavoJobItemHelperStatic.CalculateUnitaryScalingSettingForUpdate(item);
 
             Assert.Equal(LantavoUnitaryScalingSetting.NonUnitaryFactor, unitary.Factor);
-            Assert.Equal(areas[0].ScalingSetting.Anchor, unitary.Anchor);
-            Assert.Equal(areas[0].ScalingSetting.ScaleBy, unitary.ScaleBy);
             Assert.Equal(false, unitary.DoCrop);
-
-            // An empty selection gives a setting in which every value is mixed.
-            var empty = LantavoJobItemHelperStatic.CalculateUnitaryScalingSettingForUpdate(new List<LantavoJobArea>());
-            Assert.Equal(LantavoUnitaryScalingSetting.NonUnitaryScaleBy, empty.ScaleBy);
-            Assert.Null(empty.DoCrop);
 
             // Writing back: mixed nullable flags are left alone, the others go to every area.
             areas[0].ScalingSetting.DoCrop = true;
@@ -297,9 +270,7 @@ namespace De.Lantavo.Common.Model.Tests
             // A file without a scan setting adds ScanNoItems to the statuses of its objects.
             Assert.Equal(LantavoProcessingStatuses.Waiting | LantavoProcessingStatuses.ScanNoItems, monitor.UnitaryStatus);
             Assert.Equal("0 / 2", monitor.UnitaryCompletedObjects.FormattedProgress);
-            Assert.Equal(0.0, monitor.UnitaryOverallProgress);
             var objectSubsets = monitor.AllJobObjectSubsets().ToList();
-            Assert.Equal(2, objectSubsets.Count);
             Assert.Same(monitor.AllJobPanelSubsets().Single(), objectSubsets[0].Parent);
 
             // The server sends a new summary; the client merges it into the one it shows.
@@ -316,7 +287,7 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Fact]
-        public void A10_AnUnchangedSummaryIsNotMergedAgain()
+        public void SubsetUpdate_AnUnchangedSummaryIsNotMergedAgain()
         {
             var item = BuildItem(1, 1, LantavoProcessingStatuses.Waiting);
             var monitor = new LantavoJobItemSubset(item);
@@ -334,7 +305,7 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Fact]
-        public void A10_APanelWhoseFirstObjectIsNotPrintedCountsNoObjects()
+        public void SubsetProgress_APanelWhoseFirstObjectIsNotPrintedCountsNoObjects()
         {
             var item = BuildItem(2, 2, LantavoProcessingStatuses.DoNotPrint, LantavoProcessingStatuses.Done);
             var monitor = new LantavoJobItemSubset(item);

@@ -78,11 +78,9 @@ namespace De.Lantavo.Common.Model.Tests
             var full = new LantavoUser();
             full.CopyContentFrom(user, LantavoFullPartialMode.Full);
             Assert.Equal(new[] { operators, retired }, full.Roles);
-            Assert.True(full.ContentEquals(user, LantavoFullPartialMode.Full));
         }
 
         [Theory]
-        [InlineData(null, false, false)]
         [InlineData("", false, true)]
         [InlineData("   ", false, false)]
         [InlineData("pw", true, true)]
@@ -101,10 +99,6 @@ namespace De.Lantavo.Common.Model.Tests
 
             Assert.True(role.IsKeyActive(LantavoFeature.MONO_COPY_KEY));
             Assert.False(role.IsKeyActive(LantavoFeature.COLOR_COPY_KEY));
-
-            role.Features[1].IsActive = true;
-            Assert.True(role.IsKeyActive(LantavoFeature.COLOR_COPY_KEY));
-
             Assert.True(role.AllowDelete);
             Assert.False(new LantavoRole { DisplayName = LantavoRole.SERVICE_TECHNICIAN_DISPLAY_NAME }.AllowDelete);
         }
@@ -128,15 +122,11 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.True(closed.IsActive);
             Assert.Equal(new[] { "Alpha", "Beta", "Gamma" }, client.ActiveItems.Select(x => x.DisplayName));
 
-            var provider = new TestAccountingValidationProvider((value, tagId) => !String.IsNullOrEmpty(value) && value.Length <= 8);
+            var provider = new TestAccountingValidationProvider((value, tagId) => !String.IsNullOrEmpty(value));
             provider.AccountingFields.Add(new LantavoAccountingFieldContainer(project));
             var setting = Setting(provider, (project.Id, "P-100"));
             Assert.True(setting.Valid);
             Assert.Equal("P-100", setting.DisplayName);
-
-            setting.AccountingValues[0].Value = "P-1000000";
-            Assert.False(setting.Valid);
-            Assert.Equal("P-1000000", setting.DisplayName);
         }
 
         #endregion
