@@ -124,6 +124,15 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Equal("ADOBE#Arial", parsed.Item2);
             Assert.Equal("Bold\tItalic\tNormal", parsed.Item3);
             Assert.True(LantavoFontEntry.IsFontIdentical(entry, "arial", "bold\titalic\tnormal"));
+
+            // a substituted font: the replacement name is taken over and compared case-sensitively
+            var font = new LantavoFont { Name = "Arial", ReplaceFontName = "Helvetica" };
+            var copy = new LantavoFont();
+            copy.ValueEqualizeTo(font, null);
+            Assert.Equal("Helvetica", copy.ReplaceFontName);
+            Assert.True(copy.ValueEquals(font, true));
+            copy.ReplaceFontName = "helvetica";
+            Assert.False(copy.ValueEquals(font, true));
         }
 
         [Fact]

@@ -142,6 +142,16 @@ namespace De.Lantavo.Common.Model.Tests
             var unitary = new LantavoUnitaryPrintQualitySetting();
             unitary.Update(setting, LantavoColorMode.Color);
             Assert.Equal(0.2, unitary.Brightness);
+
+            // A preset taken back from a job area keeps its values but no calculated adaptive value.
+            var jobArea = new LantavoJobArea { PrintQualitySetting = setting };
+            jobArea.PrintModeIdentifier.TagId = 7;
+            setting.FilterChainRgb.BlackWhitePoint.BlackPoint.IsAdaptive = true;
+            var extracted = LantavoPrintQualityPreset.ExtractPrintQualityPreset(jobArea);
+            Assert.Equal(new[] { 7, 3 }, new[] { extracted.PrintModeTagId, extracted.IccSetting.RgbInputProfileId });
+            Assert.Equal(0.2, extracted.FilterChainRgb.GammaAdjust.Brightness);
+            Assert.False(setting.FilterChainRgb.BlackWhitePoint.NeedAdaptiveCalculation());
+            Assert.True(extracted.FilterChainRgb.BlackWhitePoint.NeedAdaptiveCalculation());
         }
 
         [Fact]

@@ -58,6 +58,11 @@ namespace De.Lantavo.Common.Model.Tests
             // explicit 610 roll, cropped on the separate margins (3 + 3)
             Assert.Equal(604, provider.GetMaximumSize(1, loadedMedia, 1, LantavoFeederType.Roll, true).Width);
             Assert.Equal(new double[] { 914 }, provider.GetSizes(1, loadedMedia, LantavoFeederType.Roll, -1).Select(x => x.Width));
+            // loaded: only the 914 roll (size 2); possible: every known roll the roll feeder takes
+            Assert.Equal(new double[] { 914 }, provider.GetAvailableSizes(1, loadedMedia, LantavoFeederType.Roll).Select(x => x.Width));
+            Assert.Null(provider.GetAvailableSizes(1, loadedMedia, LantavoFeederType.Roll, 1));
+            Assert.Equal(new double[] { 610, 914 }, provider.GetPossibleSizes(1, LantavoFeederType.Roll).Select(x => x.Width));
+            Assert.Empty(provider.GetPossibleSizes(1, LantavoFeederType.Sheet));
             LantavoMillimeterBorder border = provider.GetPrinterBorder(1, LantavoMarginType.Printable);
             Assert.Equal(new double[] { 10, 3, 10, 3 }, new[] { border.Top, border.Left, border.Bottom, border.Right });
             Assert.Equal(LantavoAnchorRoll.Center, provider.GetPlacement(1).AnchorRoll);
@@ -108,6 +113,14 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Same(glossy.MediaInfoVersions[0].MediaColorantCompatibilities[0].PrintModes[0], glossy.PrintModeByIdentifier(identifier));
             // the newest media version (2) and its active print-mode version (8)
             Assert.Equal(8, glossy.CorrespondingPrintModeVersion(LantavoColorantTypes.PrintingSide1, 5).Id);
+
+            // filter-chain setup: a filter already there is kept, the missing ones come with the colour space's points
+            var gamma = new LantavoFilterGammaAdjust { Brightness = 0.4 };
+            var chain = new LantavoPrintFilterChainCmyk { GammaAdjust = gamma }.CreateFilters(LantavoColorManagementColorSpace.Cmyk);
+            Assert.Same(gamma, chain.GammaAdjust);
+            Assert.Equal(new short[] { 255, 0 }, new[] { chain.BlackWhitePoint.BlackPoint.Value.Value3, chain.BlackWhitePoint.WhitePoint.Value.Value0 });
+            chain.NullifyFilters();
+            Assert.True(chain.GammaAdjust == null && chain.BlackWhitePoint == null && chain.SnapGrey == null);
         }
 
         [Fact]

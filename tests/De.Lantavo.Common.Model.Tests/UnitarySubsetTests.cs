@@ -92,8 +92,6 @@ namespace De.Lantavo.Common.Model.Tests
             var original = BuildFromFileDetail(1);
             original.SetCount = 2;
             original.AllJobPanels().Single().Copies = 2;
-            // As after the placement calculation, which the reprint copies.
-            original.AllJobAreas().Single().EffectiveScalingPlacement.ScalingFactor = 1.0;
             LantavoJobItemHelperStatic.ConsolidateJobObjects(original);
             foreach (var jobObject in original.AllJobObjects())
             {
