@@ -1332,8 +1332,8 @@ namespace De.Lantavo.Common.Model
 		}
 
 		/// <summary>
-		/// Nested objects are updated in place, keeping the existing instances. HPGL and PS
-		/// settings are created from the source only when missing. A null source throws.
+		/// Nested objects are updated in place, keeping the existing instances. HPGL, PS and
+		/// print-quality settings are created from the source only when missing. A null source throws.
 		/// </summary>
 		public void CopyContentFrom(LantavoJobArea source, LantavoCopyContentMode copyMode)
 		{
@@ -1383,7 +1383,14 @@ namespace De.Lantavo.Common.Model
 			TechnicalLabelPresetUserSid = source.TechnicalLabelPresetUserSid;
 			TrimLine = source.TrimLine;
 			UserRotation = source.UserRotation;
-			PrintQualitySetting.CopyContentFrom(source.PrintQualitySetting, copyMode);
+			if (PrintQualitySetting == null)
+			{
+				PrintQualitySetting = new LantavoPrintQualitySetting(source.PrintQualitySetting);
+			}
+			else
+			{
+				PrintQualitySetting.CopyContentFrom(source.PrintQualitySetting, copyMode);
+			}
 
 			// Complex device specific values
 

@@ -190,12 +190,12 @@ namespace De.Lantavo.Common.Model
             }
             ILantavoParentChildren<ILantavoJobCreationListItem, ILantavoJobCreationListItem> child = includeSelf
                                                                                              ? instance
-                                                                                             : instance.Children.FirstOrDefault();
+                                                                                             : instance.Children?.FirstOrDefault();
             // Only the first child of each level is followed. A matching descendant under a later
             // sibling is never found.
             while (child as TDescendant == null && child != null)
             {
-                child = child.Children.FirstOrDefault();
+                child = child.Children?.FirstOrDefault();
             }
             return child as TDescendant;
         }

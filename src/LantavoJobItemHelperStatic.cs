@@ -505,9 +505,10 @@ namespace De.Lantavo.Common.Model
         /// </summary>
         private static void FillJobItem(LantavoJobItem targetJobItem, LantavoJobItem sourceJobItem, bool sourceIsTemplate)
         {
-            // A template copy leaves out accounting and passes sourceIsTemplate on, so the copy
+            // A template copy (FromTemplate) keeps the target's names, indexes and paths, leaves
+            // out accounting and passes sourceIsTemplate on, so the copy
             // works one-to-many all the way down.
-            targetJobItem.CopyContentFrom(sourceJobItem, sourceIsTemplate ? LantavoCopyContentMode.AllExceptAccounting : LantavoCopyContentMode.All, sourceIsTemplate);
+            targetJobItem.CopyContentFrom(sourceJobItem, sourceIsTemplate ? LantavoCopyContentMode.FromTemplate : LantavoCopyContentMode.All, sourceIsTemplate);
 
             FillCollection(targetJobItem.JobFiles, sourceJobItem.JobFiles, sourceIsTemplate, FillJobFile);
         }
@@ -517,7 +518,7 @@ namespace De.Lantavo.Common.Model
         /// </summary>
         private static void FillJobFile(LantavoJobFile targetJobFile, LantavoJobFile sourceJobFile, bool sourceIsTemplate)
         {
-            targetJobFile.CopyContentFrom(sourceJobFile, sourceIsTemplate ? LantavoCopyContentMode.AllExceptAccounting : LantavoCopyContentMode.All);
+            targetJobFile.CopyContentFrom(sourceJobFile, sourceIsTemplate ? LantavoCopyContentMode.FromTemplate : LantavoCopyContentMode.All);
 
             FillCollection(targetJobFile.JobPages, sourceJobFile.JobPages, sourceIsTemplate, FillJobPage);
         }
@@ -527,7 +528,7 @@ namespace De.Lantavo.Common.Model
         /// </summary>
         private static void FillJobPage(LantavoJobPage targetJobPage, LantavoJobPage sourceJobPage, bool sourceIsTemplate)
         {
-            targetJobPage.CopyContentFrom(sourceJobPage, sourceIsTemplate ? LantavoCopyContentMode.AllExceptAccounting : LantavoCopyContentMode.All);
+            targetJobPage.CopyContentFrom(sourceJobPage, sourceIsTemplate ? LantavoCopyContentMode.FromTemplate : LantavoCopyContentMode.All);
 
             FillCollection(targetJobPage.JobAreas, sourceJobPage.JobAreas, sourceIsTemplate, FillJobArea);
         }
@@ -537,7 +538,7 @@ namespace De.Lantavo.Common.Model
         /// </summary>
         private static void FillJobArea(LantavoJobArea targetJobArea, LantavoJobArea sourceJobArea, bool sourceIsTemplate)
         {
-            targetJobArea.CopyContentFrom(sourceJobArea, sourceIsTemplate ? LantavoCopyContentMode.AllExceptAccounting : LantavoCopyContentMode.All);
+            targetJobArea.CopyContentFrom(sourceJobArea, sourceIsTemplate ? LantavoCopyContentMode.FromTemplate : LantavoCopyContentMode.All);
 
             if (!sourceIsTemplate)
             {
@@ -555,7 +556,7 @@ namespace De.Lantavo.Common.Model
         /// </summary>
         private static void FillJobPanel(LantavoJobPanel targetJobPanel, LantavoJobPanel sourceJobPanel, bool sourceIsTemplate)
         {
-            targetJobPanel.CopyContentFrom(sourceJobPanel, sourceIsTemplate ? LantavoCopyContentMode.AllExceptAccounting : LantavoCopyContentMode.All);
+            targetJobPanel.CopyContentFrom(sourceJobPanel, sourceIsTemplate ? LantavoCopyContentMode.FromTemplate : LantavoCopyContentMode.All);
 
             FillCollection(targetJobPanel.JobObjects, sourceJobPanel.JobObjects, sourceIsTemplate, FillJobObject);
         }
@@ -565,7 +566,7 @@ namespace De.Lantavo.Common.Model
         /// </summary>
         private static void FillJobObject(LantavoJobObject targetJobObject, LantavoJobObject sourceJobObject, bool sourceIsTemplate)
         {
-            targetJobObject.CopyContentFrom(sourceJobObject, sourceIsTemplate ? LantavoCopyContentMode.AllExceptAccounting : LantavoCopyContentMode.All);
+            targetJobObject.CopyContentFrom(sourceJobObject, sourceIsTemplate ? LantavoCopyContentMode.FromTemplate : LantavoCopyContentMode.All);
         }
 
         /// <summary>

@@ -63,6 +63,9 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Same(file1, jobObject.GetAncestor<LantavoJobFile>(false));
             Assert.Same(item, jobObject.GetAncestor<LantavoJobItem>(false));
             Assert.Same(item.JobFiles[0].JobPages[0].JobAreas[0].JobPanels[0].JobObjects[0], item.GetFirstDescendant<LantavoJobObject>(false));
+            // Below the leaf there is nothing to find.
+            Assert.Null(jobObject.GetFirstDescendant<LantavoJobPage>(true));
+            Assert.Null(item.GetFirstDescendant<LantavoJobItem>(false));
             Assert.Equal(2, item.ChildrenCount);
             Assert.True(page.HasSingleChild);
             Assert.Equal(4, item.AllJobObjects().Count());

@@ -62,6 +62,8 @@ namespace De.Lantavo.Common.Model.Tests
             var file = item.JobFiles.Single();
 
             Assert.Equal("fp-1", file.FileFingerprint);
+            // The file keeps the name and path it is given, not the template's.
+            Assert.Equal(("plan.pdf", System.IO.Path.Combine("in", "plan.pdf")), (file.DisplayName, file.OriginalFileName));
             Assert.Equal(new[] { "Page 1", "Page 2", "Page 3" }, file.JobPages.Select(p => p.DisplayName));
             Assert.Equal(new[] { "sheet 0", "sheet 1", "sheet 2" }, file.JobPages.Select(p => p.Title));
             // The objects take the status of the template's object.
@@ -147,8 +149,11 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Equal(LantavoProcessingStatuses.NotScheduledForPrinting, template.AllJobObjects().Single().Status);
 
             // Every area of the new job is filled from the template's one area.
-            var job = BuildItem(2, 1, LantavoProcessingStatuses.Done);
+            var job = BuildFromFileDetail(2);
             LantavoJobItemHelperStatic.FillJobItemFromJobTemplate(job, template);
+            // The pages and the file keep their own names, indexes and path.
+            Assert.Equal(new[] { ("Page 1", 0), ("Page 2", 1) }, job.JobFiles[0].JobPages.Select(p => (p.DisplayName, p.PageIndex)));
+            Assert.Equal(System.IO.Path.Combine("in", "plan.pdf"), job.JobFiles[0].OriginalFileName);
             Assert.Equal(3, job.SetCount);
             Assert.Equal(new[] { LantavoMirroring.Mirrored, LantavoMirroring.Mirrored }, job.AllJobAreas().Select(a => a.Mirroring));
             Assert.Equal(new[] { 2, 2 }, job.AllJobPanels().Select(p => p.Copies));
@@ -161,6 +166,11 @@ namespace De.Lantavo.Common.Model.Tests
             page.ApplyTemplateContentFrom(template.JobFiles[0]);
             Assert.True(page.IsInkedArea);
             Assert.Equal("Page 7", page.DisplayName);
+
+            // An area without settings of its own takes them all from the source.
+            var blankArea = new LantavoJobArea();
+            blankArea.CopyContentFrom(job.AllJobAreas().First());
+            Assert.NotNull(blankArea.PrintQualitySetting);
 
             // Content copy with and without the accounting data.
             var copyAll = LantavoJobItemHelperStatic.CreateJobItemStructure();
