@@ -1,4 +1,5 @@
 using De.Lantavo.Common.Crypto;
+using De.Lantavo.Printer;
 
 namespace De.Lantavo.Common.Model
 {

@@ -47,7 +47,7 @@ namespace De.Lantavo.Common.Model
     /// </summary>
     public enum LantavoSimpleCheckResult
     {
-        Undefined,
+        None,
         Ok,
         Info,
         Warning,
@@ -56,6 +56,11 @@ namespace De.Lantavo.Common.Model
         /// <summary>
         /// Name the job area's checks use for <see cref="Error"/>.
         /// </summary>
-        Failed = Error
+        Failed = Error,
+
+        /// <summary>
+        /// Name the enabled-check collection uses for <see cref="None"/>.
+        /// </summary>
+        Undefined = None
     }
 }

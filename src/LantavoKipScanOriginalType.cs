@@ -1,7 +1,7 @@
 namespace De.Lantavo.Common.Model
 {
     /// <summary>
-    /// Kind of original a KIP scanner is told it scans.
+    /// Kind of original the scanner is told it scans.
     /// </summary>
     public enum LantavoKipScanOriginalType
     {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Globalization;
 using System.Runtime.Serialization;
 
 namespace De.Lantavo.Common.Model
@@ -217,11 +216,5 @@ namespace De.Lantavo.Common.Model
         }
 
         #endregion
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "{0}: Id={1}, DisplayName={2}, TagType={3}, IsActive={4}",
-                GetType().Name, Id, DisplayName, TagType, IsActive);
-        }
     }
 }

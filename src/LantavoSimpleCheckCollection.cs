@@ -287,11 +287,11 @@ namespace De.Lantavo.Common.Model
         #region private method(s)
 
         /// <summary>
-        /// Max works on the enum's numeric values; an empty list gives Undefined.
+        /// Max works on the enum's numeric values; an empty list gives None.
         /// </summary>
         private void UpdateResult()
         {
-            Result = this.Select(x => x.Result).DefaultIfEmpty(LantavoSimpleCheckResult.Undefined).Max();
+            Result = this.Select(x => x.Result).DefaultIfEmpty(LantavoSimpleCheckResult.None).Max();
             InvalidateResultString();
         }
 

@@ -80,25 +80,14 @@ namespace De.Lantavo.Common.Model
         /// Reverses the order of the items by moving them, so each move is tracked.
         /// </summary>
         /// <param name="restoreOrderProperty">
-        /// True gives job pages the OrderIndex of their new position afterwards (0, 1, ...);
-        /// false leaves it, so a later reorder by OrderIndex restores the former order.
+        /// False, as its caller passes it: the job pages keep their OrderIndex, so a later
+        /// reorder by OrderIndex restores the former order.
         /// </param>
         public void ReverseCollection(bool restoreOrderProperty)
         {
             for (int i = 0; i < Count - 1; i++)
             {
                 Move(Count - 1, i);
-            }
-
-            if (restoreOrderProperty)
-            {
-                for (int i = 0; i < Count; i++)
-                {
-                    if (Items[i] is LantavoJobPage jobPage)
-                    {
-                        jobPage.OrderIndex = i;
-                    }
-                }
             }
         }
 

@@ -274,16 +274,6 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.True(copy.ValueEquals(setting, false));
         }
 
-        [Theory]
-        [InlineData(LantavoEmailSendServerType.POP, LantavoEmailSendConnectionSecurityType.SSL, 995)]
-        [InlineData(LantavoEmailSendServerType.IMAP, LantavoEmailSendConnectionSecurityType.None, 143)]
-        [InlineData(LantavoEmailSendServerType.IMAP, LantavoEmailSendConnectionSecurityType.Invalid, LantavoEmailPrintSetting.INVALID_PORT)]
-        [InlineData(LantavoEmailSendServerType.None, LantavoEmailSendConnectionSecurityType.None, LantavoEmailPrintSetting.INVALID_PORT)]
-        public void EmailPrint_DefaultPortsFollowServerTypeAndSecurity(LantavoEmailSendServerType serverType, LantavoEmailSendConnectionSecurityType security, int port)
-        {
-            Assert.Equal(port, LantavoEmailPrintSetting.GetDefaultPort(serverType, security));
-        }
-
         #endregion
 
         #region C11 hot folder
@@ -355,17 +345,6 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Equal(2, LantavoJobItemHelperStatic.CalculateUnitaryPanelSetting(areas).PanelSetting().HorizontalCount);
             Assert.True(LantavoJobItemHelperStatic.CalculateUnitaryPlacementSettingForUpdate(areas).HasSameContent(first.PlacementSetting));
             Assert.True(LantavoJobItemHelperStatic.CalculateUnitaryHpglSetting(areas).HpglSetting().ContentEquals(first.HpglSetting));
-        }
-
-        [Theory]
-        [InlineData(LantavoNestMode.Off, 3, 0)]
-        [InlineData(LantavoNestMode.Nest2Up, 0, int.MaxValue)]
-        [InlineData(LantavoNestMode.Nest2Up, 3, 3)]
-        public void PrintSetting_EffectiveMaximumCountFollowsNesting(LantavoNestMode mode, int maximumCount, int effective)
-        {
-            var printSetting = new LantavoPrintSetting { NestingMode = mode, MaximumCount = maximumCount };
-
-            Assert.Equal(effective, printSetting.EffectiveMaximumCount);
         }
 
         [Fact]

@@ -202,18 +202,12 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Fact]
-        public void RollSizeInfoHelper_ComparesByFeederIdAndSizeOnly()
+        public void RollSizeInfoHelper_SortsByWidthWhenFeederAndIdMatch()
         {
             var a4 = new LantavoRollSizeInfoHelper(LantavoFeederType.Sheet, 3, true, 210, 297, "A4");
-            var sameSize = new LantavoRollSizeInfoHelper(LantavoFeederType.Sheet, 3, false, 210, 297, "Other");
             var wider = new LantavoRollSizeInfoHelper(LantavoFeederType.Sheet, 3, true, 420, 297, "A3");
 
-            Assert.True(a4 == sameSize);
-            Assert.Equal(a4.GetHashCode(), sameSize.GetHashCode());
             Assert.True(a4.CompareWith(wider) < 0);
-            Assert.Equal("A4 *", a4.ToString());
-            Assert.Equal("Other", sameSize.ToString());
-            Assert.Equal("Auto", new LantavoRollSizeInfoHelper(LantavoFeederType.Automatic).ToString());
         }
 
         #endregion

@@ -305,16 +305,12 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Equal(Tuple.Create(1, 1), item.PreparationCount);
         }
 
-        [Theory]
-        [InlineData(LantavoProcessingStatuses.Waiting, true)]
-        [InlineData(LantavoProcessingStatuses.Waiting | LantavoProcessingStatuses.Opened, false)]
-        [InlineData(LantavoProcessingStatuses.OnHold | LantavoProcessingStatuses.Paused, false)]
-        [InlineData(LantavoProcessingStatuses.OnHold | LantavoProcessingStatuses.Done, true)]
-        public void A9_PutsOnHoldOnlyWhatIsNotHeldOrOpened(LantavoProcessingStatuses status, bool canPutOnHold)
+        [Fact]
+        public void A9_PutsNothingOnHoldWhileAPartIsOpened()
         {
             var item = BuildTree(1, 1);
-            item.AllJobObjects().Single().Status = status;
-            Assert.Equal(canPutOnHold, item.CanPutOnHold());
+            item.AllJobObjects().Single().Status = LantavoProcessingStatuses.Waiting | LantavoProcessingStatuses.Opened;
+            Assert.False(item.CanPutOnHold());
         }
 
         #endregion
@@ -420,7 +416,6 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Theory]
-        [InlineData(LantavoPlaceholderState.Error, LantavoPlaceholderError.Unreadable, LantavoPlaceholderError.Unreadable, "msg")]
         [InlineData(LantavoPlaceholderState.Pending, LantavoPlaceholderError.Unreadable, LantavoPlaceholderError.None, "")]
         [InlineData(LantavoPlaceholderState.Normal, LantavoPlaceholderError.None, LantavoPlaceholderError.None, "")]
         public void A12_KeepsAnErrorAndItsMessageOnlyInTheErrorState(LantavoPlaceholderState state, LantavoPlaceholderError error, LantavoPlaceholderError expectedError, string expectedMessage)

@@ -2,6 +2,11 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using De.Lantavo.Common.Model;
+using Xunit;
+
+// The A6 test sets the process-wide LantavoServerSetting.ApplicationDoesJobValidation and
+// LantavoJobArea.MaximumImageLength, which the job pages, files and areas of every test class read.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace De.Lantavo.Common.Model.Tests
 {

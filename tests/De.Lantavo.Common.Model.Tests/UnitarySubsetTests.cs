@@ -181,16 +181,18 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Equal("-1", copyExcept.AccountingSetting.UserSid);
         }
 
-        [Fact]
-        public void TemplateFill_HoldAndFailedStatusesSurviveTheTemplateFill()
+        [Theory]
+        [InlineData(LantavoProcessingStatuses.Hold)]
+        [InlineData(LantavoProcessingStatuses.Failed)]
+        public void TemplateFill_HoldAndFailedStatusesSurviveTheTemplateFill(LantavoProcessingStatuses status)
         {
-            var template = BuildItem(1, 1, LantavoProcessingStatuses.Hold);
+            var template = BuildItem(1, 1, status);
             template.JobType = LantavoJobTypes.Template;
             var job = BuildItem(1, 1, LantavoProcessingStatuses.Done);
 
             LantavoJobItemHelperStatic.FillJobItemFromJobTemplate(job, template);
 
-            Assert.Equal(LantavoProcessingStatuses.Hold, job.AllJobObjects().Single().Status);
+            Assert.Equal(status, job.AllJobObjects().Single().Status);
         }
 
         [Fact]
