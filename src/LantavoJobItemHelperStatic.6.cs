@@ -569,9 +569,9 @@ namespace De.Lantavo.Common.Model
 
         public static LantavoProcessState CalculateUnitaryActive(LantavoProcessingStatuses status)
         {
-            // Any Aborted flag disables the object. All other statuses, including none at all,
-            // count as Enabled.
-            return status.HasAny(LantavoProcessingStatuses.Aborted) ? LantavoProcessState.Disabled : LantavoProcessState.Enabled;
+            // An Aborted flag or the CollisionNotActive bit that PropagateUnitaryActive writes
+            // disables the object. All other statuses, including none at all, count as Enabled.
+            return status.HasAny(LantavoProcessingStatuses.Aborted | LantavoProcessingStatuses.CollisionNotActive) ? LantavoProcessState.Disabled : LantavoProcessState.Enabled;
         }
 
         #endregion

@@ -348,10 +348,13 @@ namespace De.Lantavo.Common.Model.Tests
             item.Reorder();
             Assert.Equal(sorted, item.JobPages);
 
-            // Pages whose objects are all active are numbered; an aborted one gets 0.
+            // Pages whose objects are all active are numbered; an aborted or deactivated one gets 0.
             pages[3].AllJobObjects().Single().Status = LantavoProcessingStatuses.Aborted;
             item.AdjustDisplayNumbers();
             Assert.Equal(new[] { 1, 0, 2, 3 }, item.JobPages.Select(p => p.DisplayNumber));
+            LantavoJobItemHelperStatic.PropagateUnitaryActive(pages[1].JobAreas, LantavoProcessState.Disabled);
+            item.AdjustDisplayNumbers();
+            Assert.Equal(new[] { 0, 0, 1, 2 }, item.JobPages.Select(p => p.DisplayNumber));
         }
 
         #endregion

@@ -227,6 +227,10 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Equal(LantavoMirroring.UnitaryUndefinedValue, LantavoJobItemHelperStatic.CalculateUnitaryMirroring(item));
             LantavoJobItemHelperStatic.PropagateUnitaryMirroring(areas, LantavoMirroring.Mirrored);
             Assert.Equal(LantavoMirroring.Mirrored, LantavoJobItemHelperStatic.CalculateUnitaryMirroring(item));
+
+            // Active: what is written to the areas is read back from their page.
+            LantavoJobItemHelperStatic.PropagateUnitaryActive(areas, LantavoProcessState.Disabled);
+            Assert.Equal(LantavoProcessState.Disabled, LantavoJobItemHelperStatic.CalculateUnitaryActive(item.JobFiles[0].JobPages[0]));
         }
 
         [Fact]
