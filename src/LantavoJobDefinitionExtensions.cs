@@ -611,9 +611,10 @@ namespace De.Lantavo.Common.Model
             }
 
             // For subsets the scan status of every file subset is ORed in as well. Because of
-            // this, a pending scan state affects the action checks that use this overload.
+            // this, a pending scan state affects the action checks that use this overload. The
+            // ScanNoItems mark of a file without a scan is no scan state and is left out.
             var scanSettingStatuses = jobItemSubset.JobFileSubsets.Aggregate(LantavoProcessingStatuses.Undefined,
-                                                                          (ss, jf) => ss | jf.ScanStatus);
+                                                                          (ss, jf) => ss | (jf.ScanStatus & ~LantavoProcessingStatuses.ScanNoItems));
             var jobObjectStatuses = jobItemSubset.JobFileSubsets.Aggregate(LantavoProcessingStatuses.Undefined,
                                                                              (sf, jf) => sf | jf.JobPageSubsets.
                                                                                                      Aggregate(

@@ -305,12 +305,20 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Equal(Tuple.Create(1, 1), item.PreparationCount);
         }
 
-        [Fact]
-        public void A9_PutsNothingOnHoldWhileAPartIsOpened()
+        [Theory]
+        [InlineData(LantavoProcessingStatuses.Waiting, true, true)]
+        [InlineData(LantavoProcessingStatuses.Waiting | LantavoProcessingStatuses.Opened, false, true)]
+        [InlineData(LantavoProcessingStatuses.OnHold | LantavoProcessingStatuses.Paused, false, false)]
+        public void A9_ItemAndSummaryPutOnHoldAndMoveByTheSameRule(LantavoProcessingStatuses status, bool canPutOnHold, bool canMove)
         {
             var item = BuildTree(1, 1);
-            item.AllJobObjects().Single().Status = LantavoProcessingStatuses.Waiting | LantavoProcessingStatuses.Opened;
-            Assert.False(item.CanPutOnHold());
+            item.AllJobObjects().Single().Status = status;
+            Assert.Equal(canPutOnHold, item.CanPutOnHold());
+
+            // The summary of a print job answers as its item.
+            var monitor = new LantavoJobItemSubset(item);
+            Assert.Equal(canPutOnHold, monitor.CanPutOnHold());
+            Assert.Equal(canMove, monitor.CanMove());
         }
 
         #endregion
