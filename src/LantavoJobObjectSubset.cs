@@ -277,6 +277,44 @@ namespace De.Lantavo.Common.Model
             RaisePropertyChanged(propertyName);
         }
 
+        protected override void SubscribeAdditionalChildrenRelatedEvents()
+        {
+            base.SubscribeAdditionalChildrenRelatedEvents();
+            // The object listens to its own notifications, as the file subset does, so that a
+            // change of its values rolls up.
+            PropertyChanged += Data_PropertyChanged;
+        }
+
+        /// <summary>
+        /// Status, WaitingReason and FinishedAt feed the unitary values, and these are recomputed
+        /// here.
+        /// </summary>
+        private void Data_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            try
+            {
+                var propertyName = e.PropertyName;
+                if (propertyName == nameof(Status))
+                {
+                    UpdateUnitaryStatus();
+                    UpdateUnitaryCompletedObjects();
+                    UpdateUnitaryOverallProgress();
+                }
+                else if (propertyName == nameof(WaitingReason))
+                {
+                    UpdateUnitaryWaitingReason();
+                }
+                else if (propertyName == nameof(FinishedAt))
+                {
+                    UpdateUnitaryFinishedAt();
+                }
+            }
+            catch (Exception exception)
+            {
+                LantavoTracer.TraceException(exception);
+            }
+        }
+
         #endregion
 
         #region Deserialization

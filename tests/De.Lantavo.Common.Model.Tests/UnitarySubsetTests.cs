@@ -298,6 +298,15 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Equal("1 / 2", monitor.UnitaryCompletedObjects.FormattedProgress);
             Assert.Equal(0.5, monitor.UnitaryOverallProgress);
             Assert.Same(objectSubsets[0], monitor.AllJobObjectSubsets().First());
+
+            // The server's values taken over by one object subset roll up to the summary.
+            var finishedAt = new System.DateTime(2026, 1, 2);
+            objectSubsets[1].ValueEqualizeTo(new LantavoJobObjectSubset { Status = LantavoProcessingStatuses.Done, WaitingReason = LantavoWaitingReasons.WaitingForConfirmation, FinishedAt = finishedAt }, null);
+            Assert.Equal(LantavoProcessingStatuses.Done | LantavoProcessingStatuses.ScanNoItems, monitor.UnitaryStatus);
+            Assert.Equal("2 / 2", monitor.UnitaryCompletedObjects.FormattedProgress);
+            Assert.Equal(1.0, monitor.UnitaryOverallProgress);
+            Assert.Equal(LantavoWaitingReasons.WaitingForConfirmation, monitor.UnitaryWaitingReason);
+            Assert.Equal(finishedAt, monitor.UnitaryFinishedAt);
         }
 
         [Fact]
