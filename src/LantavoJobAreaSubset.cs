@@ -628,7 +628,9 @@ namespace De.Lantavo.Common.Model
         protected override void SubscribeAdditionalChildrenRelatedEvents()
         {
             base.SubscribeAdditionalChildrenRelatedEvents();
+            PropertyChanged -= Data_PropertyChanged;
             PropertyChanged += Data_PropertyChanged;
+            MediaIdentifier.ComplexUpdateOccurred -= MediaIdentifier_ComplexUpdateOccurred;
             MediaIdentifier.ComplexUpdateOccurred += MediaIdentifier_ComplexUpdateOccurred;
         }
 

@@ -597,6 +597,7 @@ namespace De.Lantavo.Common.Model
             base.SubscribeAdditionalChildrenRelatedEvents();
             // The object listens to its own notifications so that a status change triggers
             // recomputation.
+            PropertyChanged -= Data_PropertyChanged;
             PropertyChanged += Data_PropertyChanged;
         }
 

@@ -282,6 +282,7 @@ namespace De.Lantavo.Common.Model
             base.SubscribeAdditionalChildrenRelatedEvents();
             // The object listens to its own notifications, as the file subset does, so that a
             // change of its values rolls up.
+            PropertyChanged -= Data_PropertyChanged;
             PropertyChanged += Data_PropertyChanged;
         }
 

@@ -207,7 +207,6 @@ namespace De.Lantavo.Common.Model
                 _childrenCount = 0;
                 _hasChildren = false;
                 _hasSingleChild = false;
-                _backupChildrenCollectionReference = null;
                 _backupChildrenReferences = null;
 
                 if (subscribeChildrenRelatedEvents)
@@ -218,10 +217,13 @@ namespace De.Lantavo.Common.Model
 
                     // subscribe for PropertyChanged that's relevant to children in all relevant classes 
                     // IMPORTANT: update properties AFTER conditions ARE SWITCHED TO SECOND STATE!
+                    ((INotifyPropertyChanged)this).PropertyChanged -= ParentOrChildren_PropertyChanged;
                     ((INotifyPropertyChanged)this).PropertyChanged += ParentOrChildren_PropertyChanged;
 
                     // subscribe for CollectionChanged of all(!) relevant classes for the children
                     // IMPORTANT: update properties AFTER conditions ARE SWITCHED TO SECOND STATE!
+                    // A repeated call detaches from the collection and children kept in
+                    // _backupChildrenCollectionReference first.
                     RenewChildrenCollectionSubscription();
                 }
             }

@@ -403,9 +403,11 @@ namespace De.Lantavo.Common.Model
         {
             base.SubscribeAdditionalChildrenRelatedEvents();
             var me = (INotifyPropertyChanged)this;
+            me.PropertyChanged -= OwnUnitary_PropertyChanged;
             me.PropertyChanged += OwnUnitary_PropertyChanged;
             // Subscribes to the single instance created in InitializeUnitaryProperties. This
             // relies on that instance never being replaced afterwards.
+            UnitaryCompletedObjects.PropertyChanged -= OwnUnitaryCompletedObjects_PropertyChanged;
             UnitaryCompletedObjects.PropertyChanged += OwnUnitaryCompletedObjects_PropertyChanged;
         }
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using De.Lantavo.Common.Model;
 using Xunit;
 
@@ -49,6 +50,17 @@ namespace De.Lantavo.Common.Model.Tests
             var item = LantavoJobItemHelperStatic.CreateJobItemStructure();
             item.JobFiles.Add(LantavoJobItemHelperStatic.CreateJobFileStructure(fileDetail, System.IO.Path.Combine("in", "plan.pdf"), templateFile));
             return item;
+        }
+
+        /// <summary>
+        /// The handlers on the PropertyChanged of a summary and of its completed objects, on the
+        /// media identifier of an area summary, and so on for every summary below it.
+        /// </summary>
+        private static int Handlers(ILantavoJobMonitorListItem summary)
+        {
+            int Count(object o, string name = "PropertyChanged") => ((System.Delegate)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o)).GetInvocationList().Length;
+            var media = summary is LantavoJobAreaSubset area ? Count(area.MediaIdentifier, nameof(LantavoMediaIdentifier.ComplexUpdateOccurred)) : 0;
+            return Count(summary) + Count(summary.UnitaryCompletedObjects) + media + summary.Children.Sum(Handlers);
         }
 
         #endregion
@@ -307,6 +319,11 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Equal(1.0, monitor.UnitaryOverallProgress);
             Assert.Equal(LantavoWaitingReasons.WaitingForConfirmation, monitor.UnitaryWaitingReason);
             Assert.Equal(finishedAt, monitor.UnitaryFinishedAt);
+
+            // Merging again attaches no handler a second time.
+            var handlers = Handlers(monitor);
+            LantavoJobItemSubset.Updater(monitor, update);
+            Assert.Equal(handlers, Handlers(monitor));
         }
 
         [Fact]
