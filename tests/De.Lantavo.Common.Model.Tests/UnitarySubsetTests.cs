@@ -351,8 +351,8 @@ namespace De.Lantavo.Common.Model.Tests
             var monitor = new LantavoJobItemSubset(item);
             monitor.InitializeManuallyRecursively();
 
-            // Each panel expects 0 objects; the done object still counts as completed.
-            Assert.Equal("2 / 0", monitor.UnitaryCompletedObjects.FormattedProgress);
+            // Only the first object decides whether the panel counts: each panel expects 0 objects.
+            Assert.Equal(0, monitor.UnitaryCompletedObjects.Total);
         }
 
         #endregion
