@@ -113,8 +113,8 @@ namespace De.Lantavo.Common.Model.Tests
         [Fact]
         public void B12_ParsesFontStrings()
         {
-            // Each property is taken out of the text wherever it stands.
-            var parsed = LantavoFontEntry.ParseFontString("ADOBE#Arial,Italic Bold");
+            // The three-word form: weight, style and stretch, where a named weight or style wins over Normal.
+            var parsed = LantavoFontEntry.ParseFontString("ADOBE#Arial,Bold Italic Normal");
             var entry = new LantavoFontEntry
             {
                 Name = parsed.Item2,
