@@ -456,20 +456,18 @@ namespace De.Lantavo.Common.Model
             // for null before use.
             if (AnythingNonUnitary()) return null;
 
-            // .Value is read on every nullable property, including those AnythingNonUnitary skips
-            // for the current mode, so all of them must hold a value here or
-            // InvalidOperationException is thrown. The nested initializers set members of the
-            // PageSize, Border and Offset objects the new instance already holds; they do not
-            // create new ones.
+            // Page size and border, which AnythingNonUnitary skips in some modes, may be mixed here
+            // and then give 0. The nested initializers set members of the PageSize, Border and
+            // Offset objects the new instance already holds; they do not create new ones.
             var result = new LantavoPlacementSetting
             {
                 PlacementMode = PlacementMode,
                 AnchorRoll = AnchorRoll,
                 AnchorPage = AnchorPage,
                 PageSizeId = PageSizeId,
-                PageSize = { Width = PageSizeWidth.Value, Height = PageSizeHeight.Value },
+                PageSize = { Width = PageSizeWidth.GetValueOrDefault(), Height = PageSizeHeight.GetValueOrDefault() },
                 PageSizeOrientation = PageSizeOrientation,
-                Border = { Left = BorderLeft.Value, Right = BorderRight.Value, Top = BorderTop.Value, Bottom = BorderBottom.Value },
+                Border = { Left = BorderLeft.GetValueOrDefault(), Right = BorderRight.GetValueOrDefault(), Top = BorderTop.GetValueOrDefault(), Bottom = BorderBottom.GetValueOrDefault() },
                 Offset = { Horizontal = OffsetHorizontal.Value, Vertical = OffsetVertical.Value },
                 DoCropOnPrinterMargins = DoCropOnPrinterMargins.Value
             };

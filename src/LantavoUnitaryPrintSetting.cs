@@ -296,7 +296,7 @@ namespace De.Lantavo.Common.Model
             {
                 return null;
             }
-            return new LantavoPrintSetting(){MaximumCount = MaximumCount, NestingMode = NestingMode, NestingDistance = NestingDistance, SavePaperCut = SavePaperCut.Value, MaximumHeight = MaximumHeight};
+            return new LantavoPrintSetting(){MaximumCount = MaximumCount, NestingMode = NestingMode, NestingDistance = NestingDistance, SavePaperCut = SavePaperCut.GetValueOrDefault(), MaximumHeight = MaximumHeight};
         }
     }
 }

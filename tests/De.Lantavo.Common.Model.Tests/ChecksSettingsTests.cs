@@ -335,15 +335,21 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Null(hpgl.Merge);
             Assert.Null(hpgl.HpglSetting());
 
-            // Once the values agree, each multi-selection gives back a whole setting.
-            second.PrintSetting.NestingMode = LantavoNestMode.Nest2Up;
+            // Once the values agree, each multi-selection gives back a whole setting, even where
+            // values its mode does not use (save-paper-cut without nesting, borders on a roll) differ.
+            first.PrintSetting.NestingMode = LantavoNestMode.Off;
+            first.PrintSetting.SavePaperCut = true;
             second.PanelSetting.HorizontalCount = 2;
             second.PlacementSetting.AnchorRoll = LantavoAnchorRoll.Inside;
+            first.PlacementSetting.Border.Left = 5;
+            second.PlacementSetting.Border.Left = 10;
             second.HpglSetting.Merge = false;
 
-            Assert.Equal(LantavoNestMode.Nest2Up, areas.CalculateUnitaryPrintSetting().PrintSetting().NestingMode);
+            Assert.Equal(LantavoNestMode.Off, areas.CalculateUnitaryPrintSetting().PrintSetting().NestingMode);
             Assert.Equal(2, LantavoJobItemHelperStatic.CalculateUnitaryPanelSetting(areas).PanelSetting().HorizontalCount);
-            Assert.True(LantavoJobItemHelperStatic.CalculateUnitaryPlacementSettingForUpdate(areas).HasSameContent(first.PlacementSetting));
+            placement = LantavoJobItemHelperStatic.CalculateUnitaryPlacementSettingForUpdate(areas);
+            Assert.True(placement.HasSameContent(first.PlacementSetting));
+            Assert.Equal(LantavoAnchorRoll.Inside, placement.PlacementSetting().AnchorRoll);
             Assert.True(LantavoJobItemHelperStatic.CalculateUnitaryHpglSetting(areas).HpglSetting().ContentEquals(first.HpglSetting));
         }
 
