@@ -85,9 +85,13 @@ namespace De.Lantavo.Common.Model {
 				throw new ArgumentNullException(nameof(setupStringData));
 			}
 
-			// SingleOrDefault throws InvalidOperationException if two pairs share the same key
-			// (ignoring case), and this method has no fallback for that.
-			LantavoSetupStringKeyValue keyValue = setupStringData.SetupStringKeyValues.SingleOrDefault(x => String.Equals(x.Key, key, StringComparison.OrdinalIgnoreCase));
+			LantavoSetupStringKeyValue keyValue;
+			try {
+				keyValue = setupStringData.SetupStringKeyValues.SingleOrDefault(x => String.Equals(x.Key, key, StringComparison.OrdinalIgnoreCase));
+			} catch (InvalidOperationException) {
+				// Case sensitive fallback as in Add, for deserialized pairs sharing a key ignoring case.
+				keyValue = setupStringData.SetupStringKeyValues.FirstOrDefault(x => x.Key == key);
+			}
 			// A missing key and a key with a null value both yield String.Empty; only the return
 			// value tells them apart.
 			value = keyValue?.Value ?? String.Empty;

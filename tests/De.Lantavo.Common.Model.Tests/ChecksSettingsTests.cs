@@ -412,6 +412,10 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.True(data.TryGetValue("Copies", out var copies));
             Assert.Equal("2", copies);
             Assert.True(data.ContainsKey("empty"));
+
+            // Keys that differ only in case, as deserialized data can hold, are told apart exactly.
+            data.SetupStringKeyValues.Add(new LantavoSetupStringKeyValue { Key = "COLOR", Value = "green" });
+            Assert.Equal("green", data.GetValue("COLOR"));
         }
 
         #endregion
