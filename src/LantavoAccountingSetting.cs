@@ -108,13 +108,16 @@ namespace De.Lantavo.Common.Model
         /// <summary>
         /// Runs from the constructor and from InitializeManually. The OnDeserialized handler does
         /// not call it, so a deserialized instance has no item handlers and no derived values until
-        /// InitializeManually is called.
+        /// InitializeManually is called. Handlers are removed before they are added, so they are
+        /// subscribed once however often it runs.
         /// </summary>
         private void InitializePropertiesAndFields()
         {
+            AccountingValues.CollectionChanged -= AccountingValues_CollectionChanged;
             AccountingValues.CollectionChanged += AccountingValues_CollectionChanged;
             foreach (LantavoAccountingValue item in this.AccountingValues)
             {
+                item.PropertyChanged -= AccountingValue_PropertyChanged;
                 item.PropertyChanged += AccountingValue_PropertyChanged;
             }
 

@@ -122,11 +122,20 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.True(closed.IsActive);
             Assert.Equal(new[] { "Alpha", "Beta", "Gamma" }, client.ActiveItems.Select(x => x.DisplayName));
 
-            var provider = new TestAccountingValidationProvider((value, tagId) => !String.IsNullOrEmpty(value));
+            var runs = 0;
+            var provider = new TestAccountingValidationProvider((value, tagId) => { runs++; return !String.IsNullOrEmpty(value); });
             provider.AccountingFields.Add(new LantavoAccountingFieldContainer(project));
             var setting = Setting(provider, (project.Id, "P-100"));
             Assert.True(setting.Valid);
             Assert.Equal("P-100", setting.DisplayName);
+
+            // After InitializeManually (as after deserializing) a changed and an added value each
+            // still run the rule once.
+            setting.InitializeManually();
+            runs = 0;
+            setting.AccountingValues[0].Value = "P-200";
+            setting.AccountingValues.Add(new LantavoAccountingValue { TagId = 9 });
+            Assert.Equal(2, runs);
         }
 
         #endregion
