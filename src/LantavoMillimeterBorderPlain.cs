@@ -15,5 +15,13 @@ namespace De.Lantavo.Common.Model
         {
             get { return Left >= 0 && Top >= 0 && Right >= 0 && Bottom >= 0; }
         }
+
+        /// <summary>
+        /// Shows the border values as <see cref="LantavoMillimeterBorder.ToString"/> does.
+        /// </summary>
+        public override string ToString()
+        {
+            return new LantavoMillimeterBorder(Top, Left, Bottom, Right).ToString();
+        }
     }
 }

@@ -40,7 +40,7 @@ namespace De.Lantavo.Common.Model.Tests
             check.Update();
 
             Assert.Equal(LantavoSimpleCheckResult.Error, check.Result);
-            Assert.Equal("Error: Area 1: Page clipping-" + check.Data, check.ResultString);
+            Assert.Equal("Error: Area 1: Page clipping-(T:0, L:5, B:1, R:-2)", check.ResultString);
             Assert.Equal("_JobValidation_PageClipping_Error", check.ResultInformation.LocalizationKey);
             Assert.Equal(LantavoSimpleCheckResult.Error, checks.Result);
 
