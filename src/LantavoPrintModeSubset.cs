@@ -113,9 +113,9 @@ namespace De.Lantavo.Common.Model
 			ExpertDisplayName = printModeSubset.ExpertDisplayName;
 			IsInAllSources = printModeSubset.IsInAllSources;
 			RenderingResolution = printModeSubset.RenderingResolution;
-			// The resolution is copied as a new object, so changes to a copy do not reach the
-			// original.
-			PrintingResolution = new LantavoResolution(printModeSubset.PrintingResolution);
+			// The resolution, where there is one, is copied as a new object, so changes to a copy
+			// do not reach the original.
+			PrintingResolution = printModeSubset.PrintingResolution == null ? null : new LantavoResolution(printModeSubset.PrintingResolution);
 			SystemTagIds = new ObservableCollection<int>(printModeSubset.SystemTagIds);
 			UserTagIds = new ObservableCollection<int>(printModeSubset.UserTagIds);
 		}
@@ -158,7 +158,7 @@ namespace De.Lantavo.Common.Model
 
 			IsInAllSources = printModeSubset.IsInAllSources;
 			RenderingResolution = printModeSubset.RenderingResolution;
-			PrintingResolution = new LantavoResolution(printModeSubset.PrintingResolution);
+			PrintingResolution = printModeSubset.PrintingResolution == null ? null : new LantavoResolution(printModeSubset.PrintingResolution);
 
 			// Our tags are somehow fake tags and do not hold any tag on their own.
 			SystemTagIds = new ObservableCollection<int>();

@@ -175,6 +175,20 @@ namespace De.Lantavo.Common.Model.Tests
         }
 
         [Fact]
+        public void B8_PrintModeWithoutActiveVersion_IsCopiedWithoutResolution()
+        {
+            LantavoPrintMode noActive = PrintMode(7, 1);
+            noActive.PrintModeVersions[0].IsActive = false;
+            noActive.SystemTags.Add(3);
+            var tag = new LantavoTag { Id = 3, TagType = LantavoTagType.SystemTag, IsVisible = true, DisplayName = "Fine" };
+            List<LantavoMediaInfoSubset> media = Subsets(Media(42, "glossy", noActive));
+
+            // the merge copies the print mode subset, the virtual print mode is built from it with the tag
+            Assert.Null(Assert.Single(Assert.Single(LantavoMediaInfoSubset.MergeMediaInfoSubsets(media, media, false)).PrintModeSubsets).PrintingResolution);
+            Assert.Null(Assert.Single(media[0].PrintModeSubsets[0].CreateVirtualPrintModes(new[] { tag })).PrintingResolution);
+        }
+
+        [Fact]
         public void MergePrintModes_ClearsIdsOnlyWhenVersionsDiffer()
         {
             var sameVersion = new LantavoPrintModeSubset(PrintMode(5, 2));
