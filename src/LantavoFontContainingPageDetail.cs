@@ -63,13 +63,16 @@ namespace De.Lantavo.Common.Model {
 		}
 		#endregion
 		#region ValueEqualizable
-		public void ValueEqualizeTo(global::De.Lantavo.Common.Model.LantavoFontContainingPageDetail other, global::System.Action<global::System.Object> actionWhenRemoved) {
+		public virtual void ValueEqualizeTo(global::De.Lantavo.Common.Model.LantavoFontContainingPageDetail other, global::System.Action<global::System.Object> actionWhenRemoved) {
 			base.ValueEqualizeTo(other, actionWhenRemoved);
 			// Fonts are paired with the other detail's fonts by font Id. Each paired font is
 			// equalized recursively, and actionWhenRemoved is passed on.
 			global::De.Lantavo.Common.LantavoNewToolsPortable.UpdateFrom(this.Fonts, other.Fonts, global::De.Lantavo.Common.Model.LantavoFont.IdComparer, (x, y) => { 
 				x.ValueEqualizeTo(y, actionWhenRemoved);
 			}, null, actionWhenRemoved, null);
+		}
+		public override void ValueEqualizeTo(global::De.Lantavo.Common.Model.LantavoPageDetail other, global::System.Action<global::System.Object> actionWhenRemoved) {
+			this.ValueEqualizeTo(other as global::De.Lantavo.Common.Model.LantavoFontContainingPageDetail, actionWhenRemoved);
 		}
 		#endregion
 		#region CallOnObjectGraph

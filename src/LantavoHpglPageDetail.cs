@@ -114,6 +114,9 @@ namespace De.Lantavo.Common.Model {
 			this.IsMergeControlSeen = other.IsMergeControlSeen;
 			this.IsNoNegativeMotion = other.IsNoNegativeMotion;
 		}
+		public override void ValueEqualizeTo(global::De.Lantavo.Common.Model.LantavoPageDetail other, global::System.Action<global::System.Object> actionWhenRemoved) {
+			this.ValueEqualizeTo(other as global::De.Lantavo.Common.Model.LantavoHpglPageDetail, actionWhenRemoved);
+		}
 		#endregion
 		#region CallOnObjectGraph
 		public override void CallOnObjectGraph(global::System.Action<global::De.Lantavo.Common.Model.ILantavoJobDefinitionEntity> initialAction, global::System.Action<global::De.Lantavo.Common.Model.ILantavoJobDefinitionEntity, global::De.Lantavo.Common.Model.ILantavoJobDefinitionEntity> parentAction, global::System.Action<global::De.Lantavo.Common.Model.ILantavoJobDefinitionEntity> finalAction, global::System.Func<global::De.Lantavo.Common.Model.ILantavoJobDefinitionEntity, global::System.Boolean> exclusion) {

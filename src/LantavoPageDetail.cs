@@ -499,7 +499,7 @@ namespace De.Lantavo.Common.Model
         /// neither this page nor other may have them null. Child entities are matched by Id, and
         /// actionWhenRemoved is passed on for children that are dropped.
         /// </summary>
-        public void ValueEqualizeTo(LantavoPageDetail other, Action<object> actionWhenRemoved)
+        public virtual void ValueEqualizeTo(LantavoPageDetail other, Action<object> actionWhenRemoved)
         {
             if (other == null) throw new ArgumentNullException("other");
             this.PageIndex = other.PageIndex;

@@ -163,6 +163,11 @@ namespace De.Lantavo.Common.Model
             this.MediaBox.ValueEqualizeTo(other.MediaBox, null);
         }
 
+        public override void ValueEqualizeTo(LantavoFontContainingPageDetail other, Action<object> actionWhenRemoved)
+        {
+            this.ValueEqualizeTo(other as LantavoPdfPageDetail, actionWhenRemoved);
+        }
+
         #endregion
 
         #region ILantavoJobDefinitionEntity members

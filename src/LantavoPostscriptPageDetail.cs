@@ -114,6 +114,11 @@ namespace De.Lantavo.Common.Model
       this.DocumentSize.ValueEqualizeTo(other.DocumentSize, null);
     }
 
+    public override void ValueEqualizeTo(LantavoFontContainingPageDetail other, Action<object> actionWhenRemoved)
+    {
+      ValueEqualizeTo(other as LantavoPostscriptPageDetail, actionWhenRemoved);
+    }
+
     #endregion
 
     #region TreeNode like structure methods

@@ -190,6 +190,11 @@ namespace De.Lantavo.Common.Model
          this.InkedAreaPixel.ValueEqualizeTo(other.InkedAreaPixel, null);
       }
 
+      public override void ValueEqualizeTo(LantavoPageDetail other, Action<object> actionWhenRemoved)
+      {
+         ValueEqualizeTo(other as LantavoRasterPageDetail, actionWhenRemoved);
+      }
+
       /// <summary>
       /// Visits this page, then its error and its color space infos, and calls finalAction only
       /// after all of them, so it sees the finished subtree. An excluded page skips its whole

@@ -272,6 +272,25 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Equal(new object[] { 2, "plan", 3, (byte)8 }, new object[] { raster.PageIndex, raster.Title, raster.Copies, raster.BitsPerSample });
         }
 
+        [Fact]
+        public void B9_EqualizesAFileDetailWithEachPageKind()
+        {
+            LantavoFileDetail File(byte bits, string font, double width)
+            {
+                var fileDetail = new LantavoFileDetail { Id = 1 };
+                var pdf = new LantavoPdfPageDetail { Id = 3, MediaBox = new LantavoMillimeterRectangle(0, 0, width, 10) };
+                pdf.Fonts.Add(new LantavoFont { Id = 4, Name = font });
+                fileDetail.PageDetails.Add(new LantavoRasterPageDetail { Id = 2, BitsPerSample = bits });
+                fileDetail.PageDetails.Add(pdf);
+                return fileDetail;
+            }
+            LantavoFileDetail target = File(8, "Arial", 210), source = File(1, "Helvetica", 420);
+
+            // the raster bits, the font and the PDF media box come from the typed overloads
+            target.ValueEqualizeTo(source, null);
+            Assert.True(target.ValueEquals(source, false));
+        }
+
         #endregion
 
         #region C14 feeder media selection
