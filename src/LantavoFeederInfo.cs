@@ -295,6 +295,15 @@ namespace De.Lantavo.Common.Model
 		{
 			bool changed = false;
 
+			// Handlers are detached on every call, also when applyChanges is false. After this the
+			// instance no longer follows the feeder, so writing the selection back below does not
+			// re-select the media or re-merge the size.
+			PropertyChanged -= This_PropertyChanged;
+			Feeder.LoadedMedia.MediaIdBidi.PropertyChanged -= MediaIdBidi_PropertyChanged;
+			Feeder.LoadedMedia.MediaTypeBidi.PropertyChanged -= MediaTypeBidi_PropertyChanged;
+			Feeder.LoadedMedia.MediaSize.PropertyChanged -= MediaSize_PropertyChanged;
+			Feeder.State.PropertyChanged -= State_PropertyChanged;
+
 			if (applyChanges && SelectedMediaInfoSubset != null)
 			{
 				// Only a different media type parameter or printer-specific id sets changed;
@@ -334,13 +343,6 @@ namespace De.Lantavo.Common.Model
 				Feeder.LoadedMedia.MediaSize.PrinterSpecificId = SelectedSize.PrinterSpecificId;
 			}
 
-			// Handlers are detached on every call, also when applyChanges is false. After this the
-			// instance no longer follows the feeder.
-			PropertyChanged -= This_PropertyChanged;
-			Feeder.LoadedMedia.MediaIdBidi.PropertyChanged -= MediaIdBidi_PropertyChanged;
-			Feeder.LoadedMedia.MediaTypeBidi.PropertyChanged -= MediaTypeBidi_PropertyChanged;
-			Feeder.LoadedMedia.MediaSize.PropertyChanged -= MediaSize_PropertyChanged;
-			Feeder.State.PropertyChanged -= State_PropertyChanged;
 			return changed;
 		}
 

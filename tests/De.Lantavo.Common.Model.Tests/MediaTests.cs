@@ -321,24 +321,30 @@ namespace De.Lantavo.Common.Model.Tests
         public void C14_SelectsFeederMediaAndWritesItBack()
         {
             LantavoFeeder feeder = Feeder("43", "matte");
-            List<LantavoMediaInfoSubset> subsets = Subsets(Media(42, "glossy"), Media(43, "matte"), Media(44, "matte"));
+            // media 44 comes in versions 1 and 2
+            LantavoMediaInfo media44 = Media(44, "matte");
+            media44.MediaInfoVersions.Add(Media(44, "matte").MediaInfoVersions[0]);
+            media44.MediaInfoVersions[1].Id = 2;
+            List<LantavoMediaInfoSubset> subsets = Subsets(Media(42, "glossy"), Media(43, "matte"), media44);
             LantavoMediaSize[] sizes = Sizes();
 
             var info = new LantavoFeederInfo(feeder, subsets, new LantavoFeederInfoMediaRestorables(null, true), sizes);
 
-            Assert.Equal(new[] { "43", "44" }, info.SelectableMediaInfoSubsets.Select(x => x.Identifier.GetMediaIdAsString()));
+            Assert.Equal(new[] { "43", "44", "44" }, info.SelectableMediaInfoSubsets.Select(x => x.Identifier.GetMediaIdAsString()));
             Assert.Same(subsets[1], info.SelectedMediaInfoSubset);
             // the 1270 roll is wider than the feeder
             Assert.Equal(new[] { 1, 2 }, info.SelectableSizes.Select(x => x.Id));
             Assert.Same(sizes[1], info.SelectedSize);
             Assert.Equal("None", info.Warnings);
 
-            info.SelectedMediaInfoSubset = subsets[2];
-            info.SelectedSize = sizes[0];
+            // version 2 and a custom size are written back as selected, not re-selected by the feeder's handlers
+            info.SelectedMediaInfoSubset = subsets[3];
+            info.SelectedSize = new LantavoMediaSize { Id = -3, X = 700, Y = 1500 };
             Assert.True(info.Cleanup(true));
 
             Assert.Equal("44", feeder.LoadedMedia.MediaIdBidi.MediaId);
-            Assert.Equal(new object[] { 1, 610d, "R610" }, new object[] { feeder.LoadedMedia.MediaSize.Id, feeder.LoadedMedia.MediaSize.X, feeder.LoadedMedia.MediaSize.PrinterSpecificId });
+            Assert.Same(subsets[3], info.SelectedMediaInfoSubset);
+            Assert.Equal(new object[] { -3, 700d, 1500d, null }, new object[] { feeder.LoadedMedia.MediaSize.Id, feeder.LoadedMedia.MediaSize.X, feeder.LoadedMedia.MediaSize.Y, feeder.LoadedMedia.MediaSize.PrinterSpecificId });
             Assert.Equal("44", info.Restorables().SelectedMediaId);
         }
 
