@@ -128,6 +128,7 @@ namespace De.Lantavo.Common.Model
             }
 
             OutputRectangle = new LantavoMillimeterRectangle();
+            TotalScalingFactor = 1;
         }
 
         /// <summary>

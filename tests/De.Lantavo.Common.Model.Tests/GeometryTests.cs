@@ -246,6 +246,10 @@ namespace De.Lantavo.Common.Model.Tests
 
             Assert.Equal(LantavoAnchorPage.TopRight, LantavoScalingPlacementProvider.RotateAnchorPage(LantavoRotation.Clockwise90, LantavoAnchorPage.TopLeft, false));
             Assert.Equal(LantavoAnchorPage.BottomLeft, LantavoScalingPlacementProvider.RotateAnchorPage(LantavoRotation.Clockwise90, LantavoAnchorPage.TopLeft, true));
+
+            var stacked = new LantavoMillimeterStackedRectangles();
+            stacked.Scale(LantavoMillimeterStackedRectangles.TOTAL_MEDIA_RECTANGLE_INDEX, 2);
+            Assert.Equal(2, stacked.TotalScalingFactor);
         }
 
         [Fact]
