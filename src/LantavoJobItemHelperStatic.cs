@@ -506,8 +506,8 @@ namespace De.Lantavo.Common.Model
         private static void FillJobItem(LantavoJobItem targetJobItem, LantavoJobItem sourceJobItem, bool sourceIsTemplate)
         {
             // A template copy (FromTemplate) keeps the target's names, indexes and paths, leaves
-            // out accounting and passes sourceIsTemplate on, so the copy
-            // works one-to-many all the way down.
+            // out accounting and passes sourceIsTemplate on, so the copy works one-to-many all
+            // the way down.
             targetJobItem.CopyContentFrom(sourceJobItem, sourceIsTemplate ? LantavoCopyContentMode.FromTemplate : LantavoCopyContentMode.All, sourceIsTemplate);
 
             FillCollection(targetJobItem.JobFiles, sourceJobItem.JobFiles, sourceIsTemplate, FillJobFile);
