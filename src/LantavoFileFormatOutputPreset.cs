@@ -101,6 +101,15 @@ namespace De.Lantavo.Common.Model
 
 		// 'Private Methods'
 
+		[OnDeserialized]
+		private void OnDeserializedAttachSettingHandler(StreamingContext context)
+		{
+			if (Setting != null)
+			{
+				Setting.PropertyChanged += Setting_PropertyChanged;
+			}
+		}
+
 		private void Setting_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
 		{
 			try
