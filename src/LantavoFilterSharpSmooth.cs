@@ -392,6 +392,7 @@ namespace De.Lantavo.Common.Model
 			this.PrimalTransfer = false;
 			this.RgbClampMode = LantavoClampRgb.All;
 			this.SharpValue = 50;
+			this.SimpleGrey = false;
 			this.SmoothValue = 50;
 			this.TransferFactor = 1;
 			}
