@@ -130,6 +130,7 @@ namespace De.Lantavo.Common.Model
 
 			SetupStringKeyValues.CallOnItems(item =>
 			{
+				item.SetupStringDataId = this.Id;
 				item.FixTemporaryIdsOnObjectGraph();
 			});
 		}
