@@ -98,7 +98,7 @@ namespace De.Lantavo.Common.Model
 		//-----------------------------------------------------------------------------------------
 		public LantavoImageEntry()
 		{
-			TagType = LantavoTagType.FONT;
+			TagType = LantavoTagType.IMAGE;
 		}
 
 		//-----------------------------------------------------------------------------------------

@@ -20,6 +20,7 @@ namespace De.Lantavo.Common.Model
         FONT,
         ScalingPlacement,
         PluginPreset,
+        IMAGE,
 
         /// <summary>
         /// Same as <see cref="Undefined"/>: a media identified by its substance ids.
