@@ -272,7 +272,8 @@ namespace De.Lantavo.Common.Model
                 return;
             }
             // New items are handled before old ones. If a Replace puts the same panel back, it is
-            // first set to this area, and the ReferenceEquals check below then leaves it attached.
+            // first set to this area, and the check below then leaves it attached because it is
+            // among the new items.
             if (e.NewItems != null)
             {
                 foreach (var newItem in e.NewItems.Cast<LantavoJobPanelSubset>())
@@ -287,7 +288,7 @@ namespace De.Lantavo.Common.Model
                 {
                     // A removed panel that already points at another area keeps that area. Only a
                     // link to this area is cleared.
-                    if (ReferenceEquals(oldItem.JobAreaSubset, this))
+                    if (ReferenceEquals(oldItem.JobAreaSubset, this) && (e.NewItems == null || !e.NewItems.Contains(oldItem)))
                     {
                         oldItem.JobAreaSubset = null;
                     }
