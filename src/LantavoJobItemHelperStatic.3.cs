@@ -399,7 +399,7 @@ namespace De.Lantavo.Common.Model
     /// </summary>
     public static bool? CalculateUnitaryHpglSettingMergeForUpdate(IEnumerable<LantavoUnitaryHpglSetting> unitaryHpglSettings)
     {
-      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c.Merge, LantavoUnitaryHpglSetting.NonUnitaryMerge);
+      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c?.Merge, LantavoUnitaryHpglSetting.NonUnitaryMerge);
     }
 
     /// <summary>
@@ -408,7 +408,7 @@ namespace De.Lantavo.Common.Model
     /// </summary>
     public static bool? CalculateUnitaryHpglSettingSnapToSolidForUpdate(IEnumerable<LantavoUnitaryHpglSetting> unitaryHpglSettings)
     {
-      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c.SnapToSolid, LantavoUnitaryHpglSetting.NonUnitarySnapToSolid);
+      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c?.SnapToSolid, LantavoUnitaryHpglSetting.NonUnitarySnapToSolid);
     }
 
     /// <summary>
@@ -417,7 +417,7 @@ namespace De.Lantavo.Common.Model
     /// </summary>
     public static bool? CalculateUnitaryHpglSettingPenWidthByFileForUpdate(IEnumerable<LantavoUnitaryHpglSetting> unitaryHpglSettings)
     {
-      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c.PenWidthByFile, LantavoUnitaryHpglSetting.NonUnitaryPenWidthByFile);
+      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c?.PenWidthByFile, LantavoUnitaryHpglSetting.NonUnitaryPenWidthByFile);
     }
 
     /// <summary>
@@ -426,7 +426,7 @@ namespace De.Lantavo.Common.Model
     /// </summary>
     public static bool? CalculateUnitaryHpglSettingPenColorByFileForUpdate(IEnumerable<LantavoUnitaryHpglSetting> unitaryHpglSettings)
     {
-      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c.PenColorByFile, LantavoUnitaryHpglSetting.NonUnitaryPenColorByFile);
+      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c?.PenColorByFile, LantavoUnitaryHpglSetting.NonUnitaryPenColorByFile);
     }
 
     /// <summary>
@@ -435,7 +435,7 @@ namespace De.Lantavo.Common.Model
     /// </summary>
     public static LantavoHpglLineRasterMode? CalculateUnitaryHpglSettingLineRasterModeForUpdate(IEnumerable<LantavoUnitaryHpglSetting> unitaryHpglSettings)
     {
-      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c.LineRasterMode, LantavoUnitaryHpglSetting.NonUnitaryLineRasterMode);
+      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c?.LineRasterMode, LantavoUnitaryHpglSetting.NonUnitaryLineRasterMode);
     }
 
     /// <summary>
@@ -444,7 +444,7 @@ namespace De.Lantavo.Common.Model
     /// </summary>
     public static double? CalculateUnitaryHpglSettingLineWidthCompensationForUpdate(IEnumerable<LantavoUnitaryHpglSetting> unitaryHpglSettings)
     {
-      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c.LineWidthCompensation, LantavoUnitaryHpglSetting.NonUnitaryLineWidthCompensation);
+      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c?.LineWidthCompensation, LantavoUnitaryHpglSetting.NonUnitaryLineWidthCompensation);
     }
 
     /// <summary>
@@ -453,7 +453,7 @@ namespace De.Lantavo.Common.Model
     /// </summary>
     public static bool? CalculateUnitaryHpglSettingUseRoundEndCappingsForUpdate(IEnumerable<LantavoUnitaryHpglSetting> unitaryHpglSettings)
     {
-      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c.UseRoundEndCappings, LantavoUnitaryHpglSetting.NonUnitaryUseRoundEndCappings);
+      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c?.UseRoundEndCappings, LantavoUnitaryHpglSetting.NonUnitaryUseRoundEndCappings);
     }
 
     /// <summary>
@@ -462,7 +462,7 @@ namespace De.Lantavo.Common.Model
     /// </summary>
     public static bool? CalculateUnitaryHpglSettingUsePhotoRasterModeForUpdate(IEnumerable<LantavoUnitaryHpglSetting> unitaryHpglSettings)
     {
-      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c.UsePhotoRasterMode, LantavoUnitaryHpglSetting.NonUnitaryUsePhotoRasterMode);
+      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c?.UsePhotoRasterMode, LantavoUnitaryHpglSetting.NonUnitaryUsePhotoRasterMode);
     }
 
     /// <summary>
@@ -471,7 +471,7 @@ namespace De.Lantavo.Common.Model
     /// </summary>
     public static double? CalculateUnitaryHpglSettingRasterDensityForUpdate(IEnumerable<LantavoUnitaryHpglSetting> unitaryHpglSettings)
     {
-      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c.RasterDensity, LantavoUnitaryHpglSetting.NonUnitaryRasterDensity);
+      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c?.RasterDensity, LantavoUnitaryHpglSetting.NonUnitaryRasterDensity);
     }
 
     /// <summary>
@@ -480,7 +480,7 @@ namespace De.Lantavo.Common.Model
     /// </summary>
     public static LantavoHpglRtlRasterMode? CalculateUnitaryHpglSettingRtlRasterModeForUpdate(IEnumerable<LantavoUnitaryHpglSetting> unitaryHpglSettings)
     {
-      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c.RtlRasterMode, LantavoUnitaryHpglSetting.NonUnitaryRtlRasterMode);
+      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c?.RtlRasterMode, LantavoUnitaryHpglSetting.NonUnitaryRtlRasterMode);
     }
 
     /// <summary>
@@ -489,7 +489,7 @@ namespace De.Lantavo.Common.Model
     /// </summary>
     public static string CalculateUnitaryHpglSettingAdditionalParameterForUpdate(IEnumerable<LantavoUnitaryHpglSetting> unitaryHpglSettings)
     {
-      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c.AdditionalParameter, LantavoUnitaryHpglSetting.NonUnitaryAdditionalParameter);
+      return LantavoUnitaryPropertiesHelpers.UnitaryAggregator(unitaryHpglSettings, c => c?.AdditionalParameter, LantavoUnitaryHpglSetting.NonUnitaryAdditionalParameter);
     }
 
     /// <summary>
@@ -505,13 +505,13 @@ namespace De.Lantavo.Common.Model
       {
         // The first entry's pens are the reference. The loop also compares that first entry with
         // itself, which always matches.
-        result = unitaryHpglSettings.First().HpglPens;
+        result = unitaryHpglSettings.First()?.HpglPens;
         if (result == null)
           return LantavoUnitaryHpglSetting.NonUnitaryHpglPens;
 
         foreach (var unitaryHpglSetting in unitaryHpglSettings)
         {
-          var valueToCheck = unitaryHpglSetting.HpglPens;
+          var valueToCheck = unitaryHpglSetting?.HpglPens;
           if (valueToCheck == null)
             return LantavoUnitaryHpglSetting.NonUnitaryHpglPens;
 
