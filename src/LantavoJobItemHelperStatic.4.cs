@@ -552,6 +552,10 @@ namespace De.Lantavo.Common.Model
         // The results are materialised once, because each of the fourteen field aggregations below
         // enumerates them again.
         List<LantavoUnitaryPlacementSetting> unitaryPlacementSettings = jobAreas.Select(x => CalculateUnitaryPlacementSetting(x)).ToList();
+        if (unitaryPlacementSettings.Contains(null))
+        {
+          return null;
+        }
 
         result = new LantavoUnitaryPlacementSetting();
 
