@@ -577,7 +577,7 @@ namespace De.Lantavo.Common.Model
         public static LantavoUnitaryPrintQualitySetting CalculateUnitaryPrintQualitySetting(LantavoJobArea jobArea)
         {
             // An area without a print quality setting gives null here, not a non-unitary object.
-            // Aggregators over collections therefore see null entries.
+            // The collection overload leaves such entries out before aggregating.
             if (jobArea?.PrintQualitySetting != null)
             {
                 var result = new LantavoUnitaryPrintQualitySetting();
@@ -628,9 +628,13 @@ namespace De.Lantavo.Common.Model
                 return LantavoUnitaryPrintQualitySetting.CreateNonUnitary();
             }
 
-            // The list is built once because about twenty aggregators enumerate it. Entries may be
-            // null for areas without a print quality setting.
-            var unitaryPrintQualitySettingCollection = jobAreas.Select(x => LantavoJobItemHelperStatic.CalculateUnitaryPrintQualitySetting(x)).ToList();
+            // The list is built once because about twenty aggregators enumerate it. Areas without
+            // a print quality setting are left out.
+            var unitaryPrintQualitySettingCollection = jobAreas.Select(x => LantavoJobItemHelperStatic.CalculateUnitaryPrintQualitySetting(x)).Where(x => x != null).ToList();
+            if (!unitaryPrintQualitySettingCollection.Any())
+            {
+                return LantavoUnitaryPrintQualitySetting.CreateNonUnitary();
+            }
 
             var result = new LantavoUnitaryPrintQualitySetting();
             // The ICC sub-setting is aggregated field by field and wrapped in its own object, then
