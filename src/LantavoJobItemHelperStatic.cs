@@ -113,12 +113,16 @@ namespace De.Lantavo.Common.Model
                                 if (allJobObjects.Any())
                                 {
                                     // Calculation: current number of copies for Panel divided (ganzahlig) to Number of Copies for the Page (without copies calculated by setNumber)
-                                    int partialCopyCount = allJobObjects.First().JobPanel.Copies;
-                                    // Ceiling of countAllJobObjects / partialCopyCount, e.g. 7
-                                    // pending objects at 3 copies per set give 2 remainder 1, so 3
-                                    // sets. A panel with zero Copies makes the modulo throw
-                                    // DivideByZeroException.
-                                    pageSetCountMax = (countAllJobObjects % partialCopyCount == 0) ? (countAllJobObjects / partialCopyCount) : countAllJobObjects / partialCopyCount + 1;
+                                    // Per panel: ceiling of its pending objects / partialCopyCount,
+                                    // e.g. 7 pending objects at 3 copies per set give 2 remainder 1,
+                                    // so 3 sets; the page takes the largest panel value. A panel
+                                    // with zero Copies makes the modulo throw DivideByZeroException.
+                                    pageSetCountMax = allJobObjects.GroupBy(jo => jo.JobPanel).Max(panelObjects =>
+                                    {
+                                        int partialCopyCount = panelObjects.Key.Copies;
+                                        int countPanelJobObjects = panelObjects.Count(jo => jo.Status.HasAny(LantavoProcessingStatuses.Hold | LantavoProcessingStatuses.Unprinted));
+                                        return (countPanelJobObjects % partialCopyCount == 0) ? (countPanelJobObjects / partialCopyCount) : countPanelJobObjects / partialCopyCount + 1;
+                                    });
                                 }
                                 else
                                 {
