@@ -8,8 +8,9 @@ using De.Lantavo.Common;
 namespace De.Lantavo.Common.Model
 {
     /// <summary>
-    /// All setters are private and only the constructor calls them, so an instance does not change
-    /// after construction, and change notices are raised only while the constructor runs.
+    /// All setters are private and only the constructor and the deserialization callback call them,
+    /// so an instance does not change after construction, and change notices are raised only while
+    /// the constructor runs.
     /// </summary>
     [DataContract]
     public class LantavoPixelSizeWithScaling : INotifyPropertyChanged
@@ -72,10 +73,17 @@ namespace De.Lantavo.Common.Model
         #endregion OriginalSizeToTargetSizeRatio
 
         /// <summary>
-        /// Derived in the constructor and not a data member, so it is not serialized with the other
-        /// values.
+        /// Derived in the constructor, and again after deserialization, and not a data member, so it
+        /// is not serialized with the other values.
         /// </summary>
-        public LantavoPixelSize TargetSize { get; }
+        public LantavoPixelSize TargetSize { get; private set; }
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            if (OriginalPixelSize == null) { return; }
+            TargetSize = new LantavoPixelSize((long)(OriginalPixelSize.Width / OriginalSizeToTargetSizeRatio), (long)(OriginalPixelSize.Height / OriginalSizeToTargetSizeRatio));
+        }
 
         #region GamutWarning
 
