@@ -411,14 +411,14 @@ namespace De.Lantavo.Common.Model
             setting.UnitaryIccSetting.DisableColorManagementForDeviceCmyk = IccSetting.DisableColorManagementForDeviceCmyk;
             setting.UnitaryIccSetting.EnableOverprint = IccSetting.EnableOverprint;
 
-            // Unlike the overload above, the chains are assigned by reference. The setting then
-            // shares the preset's chain instances, so later edits to a chain through either object
+            // As in the overload above, the chains are copied by content. The setting does not
+            // share the preset's chain instances, so later edits to a chain in one object do not
             // show up in the other.
-            setting.FilterChainBlack = FilterChainBlack;
-            setting.FilterChainGray = FilterChainGray;
-            setting.FilterChainLab = FilterChainLab;
-            setting.FilterChainRgb = FilterChainRgb;
-            setting.FilterChainCmyk = FilterChainCmyk;
+            setting.FilterChainBlack = LantavoFilterChain.CopyContentFrom(setting.FilterChainBlack, FilterChainBlack);
+            setting.FilterChainGray = LantavoFilterChain.CopyContentFrom(setting.FilterChainGray, FilterChainGray);
+            setting.FilterChainLab = LantavoFilterChain.CopyContentFrom(setting.FilterChainLab, FilterChainLab);
+            setting.FilterChainRgb = LantavoFilterChain.CopyContentFrom(setting.FilterChainRgb, FilterChainRgb);
+            setting.FilterChainCmyk = LantavoFilterChain.CopyContentFrom(setting.FilterChainCmyk, FilterChainCmyk);
         }
 
         public bool IsFitting(LantavoPrintModeSubset printModeSubset)
