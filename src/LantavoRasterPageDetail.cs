@@ -32,6 +32,7 @@ namespace De.Lantavo.Common.Model
          if (otherRaster == null) return;
          this.BitsPerSample = otherRaster.BitsPerSample;
          this.ResolutionIsGuessed = otherRaster.ResolutionIsGuessed;
+         this.Resolution.ValueEqualizeTo(otherRaster.Resolution, null);
          this.SizePixel.CopyContent(otherRaster.SizePixel);
          this.InkedAreaPixel.CopyContent(otherRaster.InkedAreaPixel);
       }
