@@ -48,8 +48,10 @@ namespace De.Lantavo.Common.Model
          _positionBackup = _position;
          _sizeBackup = _size;
 
-         _positionBackup.PropertyChanged += Child_PropertyChanged;
-         _sizeBackup.PropertyChanged += Child_PropertyChanged;
+         if (_positionBackup != null)
+            _positionBackup.PropertyChanged += Child_PropertyChanged;
+         if (_sizeBackup != null)
+            _sizeBackup.PropertyChanged += Child_PropertyChanged;
 
          PropertyChanged += Own_PropertyChanged;
       }
