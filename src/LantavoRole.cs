@@ -507,7 +507,7 @@ namespace De.Lantavo.Common.Model
 
         public override int GetHashCode()
         {
-            return this.Id.GetHashCode();
+            return this.DisplayName == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(this.DisplayName);
         }
 
         /// <summary>
