@@ -25,7 +25,7 @@ namespace De.Lantavo.Common.Model
         private string _resultString;
         private LantavoSimpleCheckResultInformation _resultInformation;
         private bool _hasResultInformation;
-        private bool _enabled;
+        private bool _enabled = true;
         private string _resultDataInformation;
 
         #endregion
