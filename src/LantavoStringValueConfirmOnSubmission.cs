@@ -77,7 +77,7 @@ namespace De.Lantavo.Common.Model
 
             var result = true;
 
-            if ( Value != null )
+            if ( Value != null || other.Value != null || ConfirmOnSubmission != other.ConfirmOnSubmission )
             {
                 // AlwaysEnabled compares only Value. ConditionalEnabled compares Value only when
                 // other.ConfirmOnSubmission is false, so a value still to be confirmed may differ.
