@@ -294,7 +294,7 @@ namespace De.Lantavo.Common.Model
             {
                // Only clear the back-link if it still points here; an item already taken over by
                // another owner keeps that owner.
-               if (ReferenceEquals(item.CostTrackingData, this))
+               if (ReferenceEquals(item.CostTrackingData, this) && (e.NewItems == null || !e.NewItems.Contains(item)))
                {
                   item.CostTrackingData = null;
                }

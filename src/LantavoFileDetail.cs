@@ -442,7 +442,7 @@ namespace De.Lantavo.Common.Model {
           // A removed page is released only if it still points here, so a page already claimed by
           // another file detail keeps that owner. A change that carries no OldItems releases
           // nothing.
-          if (ReferenceEquals(item.FileDetail, this))
+          if (ReferenceEquals(item.FileDetail, this) && (e.NewItems == null || !e.NewItems.Contains(item)))
           {
             item.FileDetail = null;
           }

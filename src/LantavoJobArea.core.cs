@@ -765,7 +765,7 @@ namespace De.Lantavo.Common.Model
 			{
 				foreach (LantavoJobPanel item in e.OldItems)
 				{
-					if (item.JobArea == this)
+					if (item.JobArea == this && (e.NewItems == null || !e.NewItems.Contains(item)))
 					{
 						item.JobArea = null;
 					}

@@ -1115,7 +1115,7 @@ namespace De.Lantavo.Common.Model
             {
                 foreach (LantavoJobPage item in e.OldItems)
                 {
-                    if (ReferenceEquals(item.JobFile, this))
+                    if (ReferenceEquals(item.JobFile, this) && (e.NewItems == null || !e.NewItems.Contains(item)))
                     {
                         item.JobFile = null;
                     }

@@ -297,7 +297,7 @@ namespace De.Lantavo.Common.Model
                 {
                     // A page that has already been given to another file keeps its new parent.
                     // Only a link back to this file is cleared.
-                    if (ReferenceEquals(item.JobFileSubset, this))
+                    if (ReferenceEquals(item.JobFileSubset, this) && (e.NewItems == null || !e.NewItems.Contains(item)))
                     {
                         item.JobFileSubset = null;
                     }

@@ -534,7 +534,7 @@ namespace De.Lantavo.Common.Model
                 {
                     // The back reference is cleared only if it still points here. A file that has
                     // meanwhile been added to another job keeps that owner.
-                    if (ReferenceEquals(item.JobItem, this))
+                    if (ReferenceEquals(item.JobItem, this) && (e.NewItems == null || !e.NewItems.Contains(item)))
                     {
                         item.JobItem = null;
                     }

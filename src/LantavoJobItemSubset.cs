@@ -285,7 +285,7 @@ namespace De.Lantavo.Common.Model {
 				foreach (LantavoJobFileSubset item in e.OldItems) {
 					// An item that has already been attached to another parent keeps that link;
 					// only a link that still points here is cleared.
-					if (ReferenceEquals(item.JobItemSubset, this)) {
+					if (ReferenceEquals(item.JobItemSubset, this) && (e.NewItems == null || !e.NewItems.Contains(item))) {
 						item.JobItemSubset = null;
 					}
 				}
@@ -531,7 +531,7 @@ namespace De.Lantavo.Common.Model {
 			}
 			if (e.OldItems != null) {
 				foreach (LantavoJobPageSubset item in e.OldItems) {
-					if (ReferenceEquals(item.JobItemSubset, this)) {
+					if (ReferenceEquals(item.JobItemSubset, this) && (e.NewItems == null || !e.NewItems.Contains(item))) {
 						item.JobItemSubset = null;
 					}
 				}

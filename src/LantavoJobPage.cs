@@ -1336,7 +1336,7 @@ namespace De.Lantavo.Common.Model
             {
               foreach (LantavoJobArea oldItem in e.OldItems)
               {
-                 if (ReferenceEquals(oldItem.JobPage, this))
+                 if (ReferenceEquals(oldItem.JobPage, this) && (e.NewItems == null || !e.NewItems.Contains(oldItem)))
                  {
                     oldItem.JobPage = null;
                  }

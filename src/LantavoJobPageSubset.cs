@@ -245,7 +245,7 @@ namespace De.Lantavo.Common.Model
                 {
                     // The back reference is cleared only if it still points here. An area that
                     // already belongs to another page keeps that page.
-                    if (ReferenceEquals(item.JobPageSubset, this))
+                    if (ReferenceEquals(item.JobPageSubset, this) && (e.NewItems == null || !e.NewItems.Contains(item)))
                     {
                         item.JobPageSubset = null;
                     }

@@ -630,7 +630,7 @@ namespace De.Lantavo.Common.Model
                 {
                     // The link is cleared only if it still points here, so an object already moved
                     // to another panel keeps it.
-                    if (ReferenceEquals(item.JobPanel, this))
+                    if (ReferenceEquals(item.JobPanel, this) && (e.NewItems == null || !e.NewItems.Contains(item)))
                     {
                         item.JobPanel = null;
                     }

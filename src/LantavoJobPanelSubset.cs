@@ -186,7 +186,7 @@ namespace De.Lantavo.Common.Model
         {
           // Only clears the back-reference if it still points here, because the item may already
           // have been added to another panel.
-          if (ReferenceEquals(item.JobPanelSubset, this))
+          if (ReferenceEquals(item.JobPanelSubset, this) && (e.NewItems == null || !e.NewItems.Contains(item)))
           {
             item.JobPanelSubset = null;
           }

@@ -430,7 +430,7 @@ namespace De.Lantavo.Common.Model
                 {
                     // Only links that still point here are cleared, so an item that already moved
                     // to another page keeps its new owner.
-                    if (os.PageDetail == this)
+                    if (os.PageDetail == this && (e.NewItems == null || !e.NewItems.Contains(os)))
                     {
                         os.PageDetail = null;
                     }
