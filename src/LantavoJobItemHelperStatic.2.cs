@@ -710,9 +710,8 @@ namespace De.Lantavo.Common.Model
 
             if (jobAreas != null && jobAreas.Any())
             {
-                // An area without a PsSetting contributes null to this list, and each per-field
-                // aggregator receives that null entry.
-                var collection = jobAreas.Select(x => x.CalculateUnitaryPsSetting()).ToList();
+                // Areas without a PsSetting are left out, as PropagateUnitaryPsPreset skips them.
+                var collection = jobAreas.Select(x => x.CalculateUnitaryPsSetting()).Where(x => x != null).ToList();
 
                 returnValue = new LantavoUnitaryPsSetting();
 
