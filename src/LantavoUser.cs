@@ -1016,16 +1016,12 @@ namespace De.Lantavo.Common.Model
 		}
 
 		/// <summary>
-		/// Returns the hash value combining the base hash value with the hash value of the <see cref="Sid"/> by XOR.
+		/// Returns the hash value of the <see cref="DisplayName"/> (case insensitive), as Equals compares it.
 		/// </summary>
 		/// <returns>Generated integer value.</returns>
 		public override int GetHashCode()
 		{
-			// Sid falls back to Id when no explicit value is set, so the Sid term here is never
-			// null in practice, but Equals matches by display name only. Two users with equal
-			// display names but different Sid values can therefore be Equal yet hash differently,
-			// and hash-based collections may keep both.
-			return base.GetHashCode() ^ (Sid != null ? Sid.GetHashCode() : 0);
+			return DisplayName == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(DisplayName);
 		}
 
 		/// <summary>
