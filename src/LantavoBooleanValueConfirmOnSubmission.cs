@@ -75,8 +75,8 @@ namespace De.Lantavo.Common.Model
 
 			bool equalityResult = true;
 
-			// When this.Value is null, every handling mode reports equal.
-			if (this.Value.HasValue)
+			// When both values are null and both flags agree, every handling mode reports equal.
+			if (this.Value.HasValue || other.Value.HasValue || this.ConfirmOnSubmission != other.ConfirmOnSubmission)
 			{
 				switch (confirmOnSubmissionHandling)
 				{
