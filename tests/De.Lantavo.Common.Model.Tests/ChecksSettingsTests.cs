@@ -49,6 +49,11 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Equal("OK: Area 1: Page clipping", check.ResultString);
             Assert.False(check.HasResultInformation);
             Assert.Equal(LantavoSimpleCheckResult.Ok, checks.Result);
+
+            // A new check runs until it is disabled.
+            var fresh = LantavoSimpleCheckFactory.CreateSimpleCheckMissingFonts();
+            fresh.ResultBase = LantavoSimpleCheckResult.Warning;
+            Assert.Equal(LantavoSimpleCheckResult.Warning, fresh.Result);
         }
 
         [Fact]
@@ -351,6 +356,13 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.True(placement.HasSameContent(first.PlacementSetting));
             Assert.Equal(LantavoAnchorRoll.Inside, placement.PlacementSetting().AnchorRoll);
             Assert.True(LantavoJobItemHelperStatic.CalculateUnitaryHpglSetting(areas).HpglSetting().ContentEquals(first.HpglSetting));
+
+            // A new area has no HPGL, PS or print-quality setting: it makes HPGL mixed and the
+            // others are computed without it.
+            var withNewArea = new[] { first, second, new LantavoJobArea() };
+            Assert.Null(LantavoJobItemHelperStatic.CalculateUnitaryHpglSetting(withNewArea).HpglSetting());
+            Assert.Null(withNewArea.CalculateUnitaryPsSetting().PsSetting());
+            Assert.NotNull(LantavoJobItemHelperStatic.CalculateUnitaryPrintQualitySetting(withNewArea));
         }
 
         [Fact]

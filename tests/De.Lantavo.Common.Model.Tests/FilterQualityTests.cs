@@ -349,6 +349,15 @@ namespace De.Lantavo.Common.Model.Tests
 
             var lzw = new LantavoFileFormatOutputCompression { Method = LantavoFileCompressionMethod.LZW, Value = 1 };
             Assert.True(lzw.ContentEquals(new LantavoFileFormatOutputCompression { Method = LantavoFileCompressionMethod.LZW }, ConfirmOnSubmissionHandling.IncludeProperty));
+
+            // Read back from storage, the preset still follows its setting.
+            var serializer = new System.Runtime.Serialization.DataContractSerializer(typeof(LantavoFileFormatOutputPreset));
+            using var stream = new System.IO.MemoryStream();
+            serializer.WriteObject(stream, preset);
+            stream.Position = 0;
+            var read = (LantavoFileFormatOutputPreset)serializer.ReadObject(stream);
+            read.Setting.ImageDataFormat = LantavoImageDataOutputFormat.Tiff;
+            Assert.Equal(LantavoOutputFileTypeIconKey.Tiff, read.IconKey);
         }
 
         #endregion

@@ -75,6 +75,10 @@ namespace De.Lantavo.Common.Model.Tests
 
             page.MoveWithinSiblings(1, false);
             Assert.Same(page, file1.JobPages[1]);
+            // Putting a page back at its own place keeps it in its file.
+            file1.JobPages[1] = page;
+            Assert.Same(file1, page.JobFile);
+            Assert.Same(page, file1.JobPages[1]);
 
             item.Cleanup();
             Assert.Empty(item.JobFiles);

@@ -120,6 +120,16 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Equal(new[] { LantavoProcessingStatuses.Done, LantavoProcessingStatuses.Done, LantavoProcessingStatuses.Done, LantavoProcessingStatuses.Unprinted },
                 reprint.AllJobObjects().OrderBy(o => o.SetNumber).ThenBy(o => o.CopyNumber).Select(o => o.Status));
 
+            // A page tiled into two panels: the sets come from each panel's pending objects, not
+            // from their sum.
+            original.AllJobAreas().Single().JobPanels.Add(new LantavoJobPanel { Copies = 2 });
+            LantavoJobItemHelperStatic.ConsolidateJobObjects(original);
+            foreach (var jobObject in original.AllJobObjects())
+            {
+                jobObject.Status = LantavoProcessingStatuses.Unprinted;
+            }
+            Assert.Equal(2, LantavoJobItemHelperStatic.CreateJobItemStructureFromExisting(original, true).SetCount);
+
             // Nothing pending: no files at all.
             foreach (var jobObject in original.AllJobObjects())
             {
