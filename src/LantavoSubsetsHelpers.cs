@@ -109,7 +109,7 @@ namespace De.Lantavo.Common.Model {
 		///   <para>Results in Null if there is no such source media info subset (by e.g. at least one of the items does not have<br/>
 		///   its own <see cref="ILantavoUnitaryJobSubsetProperties.UnitaryMediaInfoSubset"/> assigned).</para>
 		///   <para>Results in a transient (virtual) media info subset if the items represent the virtual subset definition instead<br/>
-		///   of the detailed subset (SVNT-984, task 3) (since 2.4.21839.0).</para>
+		///   of the detailed subset (since 2.4.21839.0).</para>
 		/// </remarks>
 		/// <param name="items">The items of the unitary job subset.</param>
 		/// <param name="references">The references from which to take a detailed source media subset if there are only virtual media parts.</param>
@@ -179,7 +179,7 @@ namespace De.Lantavo.Common.Model {
 		///   <para>Results in Null if there is no such source print mode subset (by e.g. at least one of the for the source<br/>
 		///   responsible media info subsets does not have its own <see cref="ILantavoUnitaryJobSubsetProperties.UnitaryMediaInfoSubset"/> assigned).</para>
 		///   <para>Results in a transient (virtual) print mode subset if the items represent the virtual subset definition instead<br/>
-		///   of the detailed subset (SVNT-984, task 3) (since 2.4.21839.0).</para>
+		///   of the detailed subset (since 2.4.21839.0).</para>
 		/// </remarks>
 		/// <param name="jobAreas">The job areas of the unitary job subset.</param>
 		/// <param name="references">The references from which to take a detailed source print mode subset if there are only virtual media parts.</param>
