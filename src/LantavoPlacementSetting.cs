@@ -364,7 +364,7 @@ namespace De.Lantavo.Common.Model
     }
 
     /// <summary>
-    /// STANDARD needs a defined roll anchor. ADVANCED needs either a positive PageSizeId, or -2
+    /// STANDARD needs a defined roll anchor. ADVANCED needs either a positive PageSizeId, or Custom
     /// with a PageSize that IsGreaterEqualZero, plus a defined page anchor and an orientation that
     /// is neither UNDEFINED nor MIXED. ADAPTIVE is always valid, and any other mode is invalid.
     /// </summary>
@@ -379,7 +379,7 @@ namespace De.Lantavo.Common.Model
         case LantavoPlacementMode.ADVANCED:
           // CustomSize
           // Note: PreferencesConfig valid not covered, because the Advanced Preset is predefined!
-          if ((PageSizeId == -2 && PageSize != null && PageSize.IsGreaterEqualZero) || PageSizeId > 0)
+          if ((PageSizeId == (int)LantavoPredefinedPageSize.Custom && PageSize != null && PageSize.IsGreaterEqualZero) || PageSizeId > 0)
             resultValue = AnchorPage != LantavoAnchorPage.UNDEFINED && PageSizeOrientation != LantavoOrientation.UNDEFINED && PageSizeOrientation != LantavoOrientation.MIXED;
           else
             resultValue = false;
@@ -432,9 +432,9 @@ namespace De.Lantavo.Common.Model
           if (PageSizeOrientation != other.PageSizeOrientation)
             return false;
           // PageSizeId / Size
-          if (PageSizeId == -2)
+          if (PageSizeId == (int)LantavoPredefinedPageSize.Custom)
           {
-            // For -2 the size must also match by IsEqualContent, on top of the ValueEquals check
+            // For Custom the size must also match by IsEqualContent, on top of the ValueEquals check
             // above.
             if (PageSize == null && other.PageSize != null)
               return false;
@@ -567,8 +567,8 @@ namespace De.Lantavo.Common.Model
           LantavoTracer.TraceDebug(prefix + "AnchorRoll: {0}", AnchorRoll);
           break;
         case LantavoPlacementMode.ADVANCED:
-          // For -2 the explicit width and height are traced instead of the id.
-          if (PageSizeId != -2)
+          // For Custom the explicit width and height are traced instead of the id.
+          if (PageSizeId != (int)LantavoPredefinedPageSize.Custom)
             LantavoTracer.TraceDebug(prefix + "PageSizeId:          {0}", PageSizeId);
           else if (PageSize != null)
           {
