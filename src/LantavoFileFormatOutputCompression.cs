@@ -108,10 +108,10 @@ namespace De.Lantavo.Common.Model {
             case ConfirmOnSubmissionHandling.AlwaysBaseOnValues:
                 // Null equals null, and null never equals a number.
                 return Value == other.Value;
-            // Differing values still count as equal when both sides confirm on submission. For
-            // example, Value 80 and 90 are equal only if both ConfirmOnSubmission flags are true.
+            // Differing values still count as equal when either side confirms on submission. For
+            // example, Value 80 and 90 are unequal only if neither ConfirmOnSubmission flag is true.
             case ConfirmOnSubmissionHandling.BaseOnValuesUnlessOneIsConfirmed:
-                return Value == other.Value || (ConfirmOnSubmission && other.ConfirmOnSubmission);
+                return Value == other.Value || (ConfirmOnSubmission || other.ConfirmOnSubmission);
             case ConfirmOnSubmissionHandling.IncludeProperty:
                 return Value == other.Value && ConfirmOnSubmission == other.ConfirmOnSubmission;
             default:

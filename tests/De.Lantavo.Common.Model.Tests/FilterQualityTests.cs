@@ -321,6 +321,9 @@ namespace De.Lantavo.Common.Model.Tests
             jpeg90.UpdateFrom(jpeg80);
             jpeg90.Compression.Value = 90;
             Assert.Equal(equalUnlessConfirmed, jpeg80.ContentEquals(jpeg90, handling));
+            // One side to be confirmed is enough.
+            jpeg90.Compression.ConfirmOnSubmission = false;
+            Assert.Equal(equalUnlessConfirmed, jpeg80.ContentEquals(jpeg90, handling));
 
             var text = new LantavoStringValueConfirmOnSubmission { Value = "a", ConfirmOnSubmission = true };
             var otherText = new LantavoStringValueConfirmOnSubmission { Value = "b", ConfirmOnSubmission = true };
