@@ -304,7 +304,7 @@ namespace De.Lantavo.Common.Model
 
 		/// <summary>
 		/// Key and Value are compared ordinally and case-sensitively. SetupStringDataId is compared
-		/// even when ignoreId is true, so identical entries under different owners are unequal.
+		/// like the Id, so identical entries under different owners are equal when ignoreId is true.
 		/// </summary>
 		public virtual bool ValueEquals(LantavoSetupStringKeyValue other, bool ignoreId)
 		{
@@ -316,7 +316,7 @@ namespace De.Lantavo.Common.Model
 
 			if (this.Key != other.Key) { return false; }
 			if (this.Value != other.Value) { return false; }
-			if (this.SetupStringDataId != other.SetupStringDataId) { return false; }
+			if (!ignoreId && this.SetupStringDataId != other.SetupStringDataId) { return false; }
 
 			return true;
 		}

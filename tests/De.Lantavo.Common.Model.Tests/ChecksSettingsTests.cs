@@ -428,6 +428,13 @@ namespace De.Lantavo.Common.Model.Tests
             // Keys that differ only in case, as deserialized data can hold, are told apart exactly.
             data.SetupStringKeyValues.Add(new LantavoSetupStringKeyValue { Key = "COLOR", Value = "green" });
             Assert.Equal("green", data.GetValue("COLOR"));
+
+            // The same entries under another owner are equal when ids are ignored.
+            var first = new LantavoSetupStringData();
+            first.ParseParameter("/Copies=2");
+            var second = new LantavoSetupStringData();
+            second.ParseParameter("/Copies=2");
+            Assert.True(first.ValueEquals(second, true));
         }
 
         #endregion
