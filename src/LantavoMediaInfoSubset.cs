@@ -471,9 +471,7 @@ namespace De.Lantavo.Common.Model
             // Remove old items which have been deleted in new job
             foreach (LantavoMediaInfoSubset removalItem in removalMediaInfoSubsets)
             {
-                // A removal alone does not set changed, so the result can be false even though
-                // items were removed.
-                oldCollection.Remove(removalItem);
+                changed |= oldCollection.Remove(removalItem);
             }
 
             // Look for differences and copy

@@ -409,9 +409,7 @@ namespace De.Lantavo.Common.Model
 
 			foreach (LantavoPrintModeSubset remove in toRemove)
 			{
-				// Removing an item does not set collectionHasChanged, so a call that only removes
-				// items returns false.
-				oldCollection.Remove(remove);
+				collectionHasChanged |= oldCollection.Remove(remove);
 			}
 
 			foreach (LantavoPrintModeSubset newItem in newCollection)

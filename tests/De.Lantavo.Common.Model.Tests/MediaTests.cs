@@ -172,6 +172,11 @@ namespace De.Lantavo.Common.Model.Tests
             Assert.Same(all[0], Assert.Single(displayed));
             Assert.True(all[0].IsFavorite);
             Assert.Equal(new[] { 5 }, all[0].PrintModeSubsets.Select(x => x.Identifier.PrintModeId));
+
+            // A removal alone is a change too.
+            Assert.True(LantavoPrintModeSubset.UpdatePrintModeSubsets(all[0].PrintModeSubsets, new LantavoPrintModeSubset[0]));
+            Assert.True(LantavoMediaInfoSubset.UpdateMediaInfoSubsets(displayed, new LantavoMediaInfoSubset[0]));
+            Assert.Empty(displayed);
         }
 
         [Fact]
