@@ -1014,8 +1014,9 @@ namespace De.Lantavo.Common.Model
 									}
 
 									// Outside Factor mode the placement page size is the best fit
-									// for the scaled image plus the placement border.
-									if (PlacementSetting.PlacementMode != LantavoPlacementMode.Factor)
+									// for the scaled image plus the placement border, when the
+									// provider found a placement at all.
+									if ((PlacementSetting.PlacementMode != LantavoPlacementMode.Factor) && (ScalingPlacementProvider.BorderByPlacement != null))
 									{
 										double calculatedPageSizeWidth = ScalingPlacementProvider.ImageSizeAfterSizing.Width;
 										double calculatedPageSizeHeight = ScalingPlacementProvider.ImageSizeAfterSizing.Height;

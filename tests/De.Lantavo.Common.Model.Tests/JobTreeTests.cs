@@ -251,6 +251,14 @@ namespace De.Lantavo.Common.Model.Tests
                 LantavoServerSetting.ApplicationDoesJobValidation = doesJobValidation;
                 LantavoJobArea.MaximumImageLength = maximumImageLength;
             }
+
+            // On a printer the provider does not know, the placement page as medium has no size
+            // yet: no medium is found, and the page is oversized.
+            area.TargetId = 99;
+            area.RequestedFeederType = LantavoFeederType.MediaSizeId;
+            area.RequestedFeederMediaSizeId = -3;
+            area.CalculateEffectiveScalingPlacement(true);
+            Assert.True(area.EffectiveScalingPlacement.IsOversized);
         }
 
         [Fact]
