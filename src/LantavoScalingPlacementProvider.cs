@@ -1213,9 +1213,10 @@ namespace De.Lantavo.Common.Model
             }
 
             // This is called on the instance before and after calculation. It dereferences the
-            // inputs directly, so they must be set when tracing is enabled.
+            // required inputs directly, so they must be set when tracing is enabled; the optional
+            // InkedRectangle may be null.
             LantavoTracer.TraceDebug("OriginalSize:                       {0}", this.OriginalSize.GetRepresentation());
-            LantavoTracer.TraceDebug("InkedRectangle:                     {0}", this.InkedRectangle.GetRepresentation());
+            LantavoTracer.TraceDebug("InkedRectangle:                     {0}", this.InkedRectangle?.GetRepresentation() ?? "null");
             LantavoTracer.TraceDebug("CurrentMaximumPrintSize:            {0}", this.CurrentMediaSize.GetRepresentation());
             LantavoTracer.TraceDebug("CurrentPrinterBorder:               {0}", this.CurrentPrinterBorder.GetRepresentation());
             LantavoTracer.TraceDebug("CurrentDefaultAnchorRoll:           {0}", this.CurrentDefaultAnchorRoll);
